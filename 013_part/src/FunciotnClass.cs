@@ -34,11 +34,12 @@ public class FunciotnClass
         return Convert.ToString((new Database()).ExecuteScalar(p_strSQL));
     }
     /// <summary>
-    /// First column of the first row as a number; 0 when it gives none.
+    /// First column of the first row as a number (a bit as 1 or 0); 0 when it gives none.
     /// </summary>
     public int ExecuteScalar(string p_strSQL)
     {
-        return StringToInt(ExecuteScalarString(p_strSQL));
+        object value = (new Database()).ExecuteScalar(p_strSQL);
+        return value is string || value == null || value == DBNull.Value ? StringToInt(Convert.ToString(value)) : Convert.ToInt32(value);
     }
     public void ExecuteCommand(string p_strSQL)
     {

@@ -31,11 +31,16 @@ namespace SqlServerStandIn
 
         public void Run(string sql)
         {
+            foreach (var batch in Parse(sql).Batches)
+                foreach (var statement in batch.Statements) Execute(statement);
+        }
+
+        static TSqlScript Parse(string sql)
+        {
             IList<ParseError> errors;
             var script = (TSqlScript)new TSql150Parser(true).Parse(new StringReader(sql), out errors);
             if (errors.Count > 0) throw new DataException(errors[0].Message + " (line " + errors[0].Line + ")");
-            foreach (var batch in script.Batches)
-                foreach (var statement in batch.Statements) Execute(statement);
+            return script;
         }
 
         void Execute(TSqlStatement statement)
@@ -44,6 +49,10 @@ namespace SqlServerStandIn
             var test = statement as IfStatement;
             var declare = statement as DeclareVariableStatement;
             var set = statement as SetVariableStatement;
+            var select = statement as SelectStatement;
+            var query = select == null ? null : select.QueryExpression as QuerySpecification;
+            var exec = statement as ExecuteStatement;
+            var procedure = statement as CreateProcedureStatement;
             if (block != null)
                 foreach (var inner in block.StatementList.Statements) Execute(inner);
             else if (test != null)
@@ -53,14 +62,81 @@ namespace SqlServerStandIn
             }
             else if (declare != null)
                 foreach (var d in declare.Declarations)
-                    variables[d.VariableName.Value] = new NpgsqlParameter(d.VariableName.Value, d.Value == null ? DBNull.Value : Scalar(d.Value, "{0}"));
+                    Assign(d.VariableName.Value, d.Value == null ? DBNull.Value : Scalar(d.Value, "{0}"), d.DataType);
             else if (set != null)
-                variables[set.Variable.Name] = new NpgsqlParameter(set.Variable.Name, Scalar(set.Expression, "{0}"));
+                Assign(set.Variable.Name, Scalar(set.Expression, "{0}"), null);
+            else if (query != null && query.SelectElements.All(e => e is SelectSetVariable))
+            {
+                // SELECT @v = x FROM ...: the last row's values go into the variables.
+                var translator = new Translator(statement);
+                var table = Query(translator, translator.Emit(statement), statement).First();
+                if (table.Rows.Count > 0)
+                    for (int i = 0; i < query.SelectElements.Count; i++)
+                        Assign(((SelectSetVariable)query.SelectElements[i]).Variable.Name, table.Rows[table.Rows.Count - 1][i], null);
+            }
+            else if (procedure != null)
+                using (var cmd = new NpgsqlCommand("INSERT INTO tsql_procedures VALUES (@name, @text) ON CONFLICT (name) DO UPDATE SET text = @text", connection))
+                {
+                    cmd.Parameters.AddWithValue("name", procedure.ProcedureReference.Name.BaseIdentifier.Value.ToLowerInvariant());
+                    cmd.Parameters.AddWithValue("text", Text(procedure));
+                    cmd.ExecuteNonQuery();
+                }
+            else if (exec != null)
+                Exec(exec.ExecuteSpecification.ExecutableEntity);
             else
                 Send(new Translator(statement), statement);
             var create = statement as CreateTableStatement;
             if (create != null)
                 Names.Record(connection, create.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value).Concat(new[] { create.SchemaObjectName.BaseIdentifier.Value }));
+        }
+
+        // A stored procedure (kept as its T-SQL text in tsql_procedures) or EXEC('...'): walked
+        // here in a scope of its own, its result sets joining this batch's.
+        void Exec(ExecutableEntity entity)
+        {
+            var nested = new Batch(connection, new NpgsqlCommand().Parameters);
+            var strings = entity as ExecutableStringList;
+            if (strings != null)
+                nested.Run(string.Concat(strings.Strings.Select(part => Convert.ToString(Scalar(part, "{0}")))));
+            else
+            {
+                var name = ((ExecutableProcedureReference)entity).ProcedureReference.ProcedureReference.Name.BaseIdentifier.Value;
+                string text;
+                using (var cmd = new NpgsqlCommand("SELECT text FROM tsql_procedures WHERE name = @name", connection))
+                {
+                    cmd.Parameters.AddWithValue("name", name.ToLowerInvariant());
+                    text = (string)cmd.ExecuteScalar();
+                }
+                if (text == null) throw new DataException("Could not find stored procedure '" + name + "'.");
+                var procedure = (CreateProcedureStatement)Parse(text).Batches[0].Statements[0];
+                for (int i = 0; i < procedure.Parameters.Count; i++)
+                {
+                    var declared = procedure.Parameters[i];
+                    var given = entity.Parameters.FirstOrDefault(p => p.Variable != null && p.Variable.Name.Equals(declared.VariableName.Value, StringComparison.OrdinalIgnoreCase))
+                        ?? (i < entity.Parameters.Count && entity.Parameters[i].Variable == null ? entity.Parameters[i] : null);
+                    var value = given != null ? Scalar(given.ParameterValue, "{0}") : declared.Value != null ? Scalar(declared.Value, "{0}") : DBNull.Value;
+                    nested.Assign(declared.VariableName.Value, value, declared.DataType);
+                }
+                foreach (var inner in procedure.StatementList.Statements) nested.Execute(inner);
+            }
+            Results.AddRange(nested.Results);
+            RowsAffected += nested.RowsAffected;
+        }
+
+        void Assign(string name, object value, DataTypeReference type)
+        {
+            NpgsqlParameter old;
+            var p = new NpgsqlParameter(name, value ?? DBNull.Value);
+            if (type != null) p.NpgsqlDbType = Translator.ParameterType(type);
+            else if (variables.TryGetValue(name, out old) && old.Value == DBNull.Value) p.NpgsqlDbType = old.NpgsqlDbType;
+            variables[name] = p;
+        }
+
+        static string Text(TSqlFragment fragment)
+        {
+            var text = new System.Text.StringBuilder();
+            for (int i = fragment.FirstTokenIndex; i <= fragment.LastTokenIndex; i++) text.Append(fragment.ScriptTokenStream[i].Text);
+            return text.ToString();
         }
 
         object Scalar(TSqlFragment expression, string format)
@@ -83,7 +159,8 @@ namespace SqlServerStandIn
                 foreach (var name in translator.Variables)
                 {
                     NpgsqlParameter p;
-                    if (variables.TryGetValue(name, out p)) cmd.Parameters.Add(new NpgsqlParameter(name, p.Value));
+                    if (variables.TryGetValue(name, out p))
+                        cmd.Parameters.Add(p.Value == DBNull.Value ? new NpgsqlParameter(name, p.NpgsqlDbType) { Value = DBNull.Value } : new NpgsqlParameter(name, p.Value));
                 }
                 using (var reader = cmd.ExecuteReader())
                 {
