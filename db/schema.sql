@@ -31,7 +31,8 @@ CREATE TABLE User_Master (
     Extention_From varchar(10),
     Extention_To varchar(10),
     Disable_Field_Selection int DEFAULT 0,
-    Show_Sql_Statement bit DEFAULT 0
+    Show_Sql_Statement bit DEFAULT 0,
+    Branch_Id int
 )
 
 CREATE TABLE User_Log (
@@ -245,6 +246,8 @@ CREATE TABLE Admin_Extention_Master (
     Ticket_Id int,
     SrNo int,
     ACD_Code_Ext varchar(20),
+    Unique_Id varchar(30),
+    Call_Type varchar(10),
     From_Top int,
     From_Left int
 )

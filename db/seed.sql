@@ -1,3 +1,8 @@
--- The least data that lets the program start: its company. Licence fields stay empty.
+-- The least data that lets the program start and a user sign in: the company (licence fields
+-- stay empty), the admin user (password "admin", kept as GetHash makes it) and the menu rows.
 INSERT INTO Company_Setup (Company_Name, Software_BackColor, Last_Updated_On, Ip_Address, Show_Sql_Statement)
 VALUES ('Call Centre', 'FFFFFF', GETDATE(), '127.0.0.1', 0)
+
+INSERT INTO User_Master (User_Name, User_Pwd, isSuperAdmin, IsTeamLeader) VALUES ('admin', '8C6976E5B54', 1, 0)
+
+INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('AboutUs.aspx', 'About Us', 'Master', 'Help', 1, 1)

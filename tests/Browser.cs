@@ -11,7 +11,8 @@ using Npgsql;
 public class Browser
 {
     public const string Site = "http://127.0.0.1:8088";
-    readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true });
+    readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true })
+    { DefaultRequestHeaders = { { "User-Agent", "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36" } } };
     public string Html { get; private set; }
     public string Url { get; private set; }
 
@@ -70,12 +71,14 @@ public class Browser
         return Html;
     }
 
-    public static void Sql(string sql, params (string, object)[] parameters)
+    public static void Sql(string sql, params (string, object)[] parameters) => Scalar(sql, parameters);
+
+    public static object Scalar(string sql, params (string, object)[] parameters)
     {
         using var connection = new NpgsqlConnection("Host=127.0.0.1;Port=5433;Database=callcentre;Username=callcentre;Password=callcentre");
         connection.Open();
         using var command = new NpgsqlCommand(sql, connection);
         foreach (var (name, value) in parameters) command.Parameters.AddWithValue(name, value);
-        command.ExecuteNonQuery();
+        return command.ExecuteScalar();
     }
 }

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Security.Cryptography;
+using System.Text;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -15,9 +18,9 @@ public class FunciotnClass
     /// <summary>
     /// Runs the given SQL text unchanged through a new Database instance on each call.
     /// </summary>
-    public DataTable GetData(string p_strSQL)
+    public DataTable GetData(string p_strSQL, params object[] p_Values)
     {
-        return ( (new Database()).ProcessQuery(p_strSQL));
+        return ( (new Database()).ProcessQuery(p_strSQL, p_Values));
     }
     /// <summary>
     /// Version of the running program, as its assembly carries it.
@@ -29,21 +32,21 @@ public class FunciotnClass
     /// <summary>
     /// First column of the first row as text; empty when the query gives no row or NULL.
     /// </summary>
-    public string ExecuteScalarString(string p_strSQL)
+    public string ExecuteScalarString(string p_strSQL, params object[] p_Values)
     {
-        return Convert.ToString((new Database()).ExecuteScalar(p_strSQL));
+        return Convert.ToString((new Database()).ExecuteScalar(p_strSQL, p_Values));
     }
     /// <summary>
     /// First column of the first row as a number (a bit as 1 or 0); 0 when it gives none.
     /// </summary>
-    public int ExecuteScalar(string p_strSQL)
+    public int ExecuteScalar(string p_strSQL, params object[] p_Values)
     {
-        object value = (new Database()).ExecuteScalar(p_strSQL);
+        object value = (new Database()).ExecuteScalar(p_strSQL, p_Values);
         return value is string || value == null || value == DBNull.Value ? StringToInt(Convert.ToString(value)) : Convert.ToInt32(value);
     }
-    public void ExecuteCommand(string p_strSQL)
+    public void ExecuteCommand(string p_strSQL, params object[] p_Values)
     {
-        (new Database()).ExecuteCommand(p_strSQL);
+        (new Database()).ExecuteCommand(p_strSQL, p_Values);
     }
     /// <summary>
     /// The whole number that the text holds, else 0.
@@ -52,5 +55,96 @@ public class FunciotnClass
     {
         int iValue;
         return int.TryParse(p_strValue, out iValue) ? iValue : 0;
+    }
+    public string DevelopedBy()
+    {
+        return "Example Softwares";
+    }
+    public string DevelopedByWebsite()
+    {
+        return "http://www.example.com";
+    }
+    /// <summary>
+    /// The first 11 hexadecimal digits of the text's SHA-256: how passwords and software keys are kept.
+    /// </summary>
+    public string GetHash(string p_strText)
+    {
+        using (SHA256 sha = SHA256.Create())
+            return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(p_strText ?? ""))).Replace("-", "").Substring(0, 11);
+    }
+    /// <summary>
+    /// The program's reversible encoding of stored values: letters turn 13 places and digits 5,
+    /// so the same call encodes and decodes.
+    /// </summary>
+    public string EncryptString(string p_strText)
+    {
+        char[] chars = (p_strText ?? "").ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
+        {
+            char c = chars[i];
+            if (c >= 'a' && c <= 'z') chars[i] = (char)('a' + (c - 'a' + 13) % 26);
+            else if (c >= 'A' && c <= 'Z') chars[i] = (char)('A' + (c - 'A' + 13) % 26);
+            else if (c >= '0' && c <= '9') chars[i] = (char)('0' + (c - '0' + 5) % 10);
+        }
+        return new string(chars);
+    }
+    public bool isDemoCopyOfSoftware()
+    {
+        return EncryptString(ExecuteScalarString("SELECT TOP 1 isDemo FROM Company_Setup")) == "True";
+    }
+    /// <summary>
+    /// Days from today to the stored AMC (or demo) end date; a missing date counts as long past.
+    /// </summary>
+    public int AMCExpiringDays()
+    {
+        DateTime dtAmcUpto;
+        if (!DateTime.TryParse(EncryptString(ExecuteScalarString("SELECT TOP 1 AMC_Upto FROM Company_Setup")), CultureInfo.InvariantCulture, DateTimeStyles.None, out dtAmcUpto))
+        {
+            dtAmcUpto = DateTime.MinValue;
+        }
+        return (int)(dtAmcUpto.Date - DateTime.Today).TotalDays;
+    }
+    /// <summary>
+    /// Binds the menu: every registered form for a super admin, else the forms Rights_Master opens
+    /// to the user; Home first.
+    /// </summary>
+    public void getTopMenuElements(ref EO.Web.Menu p_Menu, string p_strUserId, bool p_bIsSuperAdmin)
+    {
+        DataTable dtMenu = p_bIsSuperAdmin
+            ? GetData("SELECT Menu_Type,ISNULL(Sub_Menu_Name,Menu_Name) Sub_Menu_Type,CASE WHEN Sub_Menu_Name IS NULL THEN NULL ELSE Menu_Name END Menu_Name,'../Admin/'+Form_Url Form_Url FROM Menu_Master WHERE RegisteredModule = 1 AND Menu_Type IS NOT NULL ORDER BY Menu_Type,Sub_Menu_Type,Order_No")
+            : GetData("SELECT Menu_Type,Sub_Menu_Type,Menu_Name,'../Admin/'+Form_Url Form_Url FROM Rights_Master JOIN Menu_Master ON Rights_Master.Form_Id = Menu_Master.Form_Id WHERE Form_Open = 1 AND RegisteredModule = 1 AND User_Id = @p0 ORDER BY Menu_Type,Sub_Menu_Type,Order_No", StringToInt(p_strUserId));
+        DataRow drHome = dtMenu.NewRow();
+        drHome["Menu_Type"] = "Home";
+        drHome["Form_Url"] = "../Admin/Home.aspx";
+        dtMenu.Rows.InsertAt(drHome, 0);
+        p_Menu.DataSource = dtMenu;
+        p_Menu.DataFields = "Menu_Type|Sub_Menu_Type|Menu_Name";
+        EO.Web.DataBinding dataBinding = new EO.Web.DataBinding();
+        dataBinding.DataField = "Form_Url";
+        dataBinding.Property = "NavigateUrl";
+        p_Menu.Bindings.Add(dataBinding);
+        p_Menu.DataBind();
+    }
+    /// <summary>
+    /// Fills the list from the query: value from the first column, text from the second, with
+    /// "--Select--" first.
+    /// </summary>
+    public void BindDropDown(ref DropDownList p_ddl, string p_strSQL)
+    {
+        BindList(p_ddl, p_strSQL);
+    }
+    public void BindListBox(ref ListBox p_lst, string p_strSQL)
+    {
+        BindList(p_lst, p_strSQL);
+    }
+    void BindList(ListControl p_List, string p_strSQL)
+    {
+        DataTable dt = GetData(p_strSQL);
+        p_List.Items.Clear();
+        p_List.Items.Add(new ListItem("--Select--"));
+        foreach (DataRow dr in dt.Rows)
+        {
+            p_List.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
+        }
     }
 }

@@ -12,7 +12,7 @@ public partial class Admin_AddExtention : MyDataPage
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        base.IsAuthenticatedUser(System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath), System.IO.Path.GetFileNameWithoutExtension(HttpContext.Current.Request.Url.AbsolutePath), Convert.ToString(Session["UserId"]), out lblAddRight, out lblEditRight, out lblDelRight);
+        base.IsAuthenticatedUser(System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath), System.IO.Path.GetFileNameWithoutExtension(HttpContext.Current.Request.Url.AbsolutePath), Convert.ToString(Session["UserId"]), ref lblAddRight, ref lblEditRight, ref lblDelRight);
 
         if (!IsPostBack)
         {

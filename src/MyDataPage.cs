@@ -1,0 +1,115 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI.WebControls;
+
+/// <summary>
+/// Base of the program's data pages: the helper object, the user's rights on the page, the
+/// messages of the admin master page, the user log, the branch limit and the agent's CRM state.
+/// </summary>
+public class MyDataPage : System.Web.UI.Page
+{
+    protected FunciotnClass FunctionClassObj = new FunciotnClass();
+    protected DataTable dtTemp = new DataTable();
+    protected DataTable dtMain = new DataTable();
+
+    public MyDataPage()
+    {
+    }
+
+    public new Administrator_MasterPage Master
+    {
+        get { return (Administrator_MasterPage)base.Master; }
+    }
+
+    HttpSessionState CurrentSession
+    {
+        get { return HttpContext.Current.Session; }
+    }
+
+    /// <summary>
+    /// Sets the three labels to the user's add, edit and delete rights ("True"/"False") on the
+    /// form whose file name is given; a user whose form is not open goes to unauthorize.aspx.
+    /// A super admin has every right.
+    /// </summary>
+    public void IsAuthenticatedUser(string p_strFileName, string p_strPageName, string p_strUserId, ref Label p_lblAdd, ref Label p_lblEdit, ref Label p_lblDelete)
+    {
+        if (Convert.ToString(CurrentSession["isSuperAdmin"]) == "True")
+        {
+            p_lblAdd.Text = p_lblEdit.Text = p_lblDelete.Text = "True";
+            return;
+        }
+        DataTable dtRights = FunctionClassObj.GetData("SELECT Form_Add,Form_Edit,Form_Delete FROM Rights_Master JOIN Menu_Master ON Rights_Master.Form_Id = Menu_Master.Form_Id WHERE Form_Open = 1 AND Form_Url = @p0 AND User_Id = @p1", p_strFileName, FunctionClassObj.StringToInt(p_strUserId));
+        if (dtRights.Rows.Count == 0)
+        {
+            HttpContext.Current.Response.Redirect("~/Admin/unauthorize.aspx", true);
+            return;
+        }
+        p_lblAdd.Text = dtRights.Rows[0]["Form_Add"].ToString();
+        p_lblEdit.Text = dtRights.Rows[0]["Form_Edit"].ToString();
+        p_lblDelete.Text = dtRights.Rows[0]["Form_Delete"].ToString();
+    }
+
+    public virtual void DisplayMessage(string message)
+    {
+        Master.DisplayMessage(message);
+    }
+
+    public virtual void DisplayError(string error)
+    {
+        Master.DisplayError(error);
+    }
+
+    public void AddUserLog(string p_strText)
+    {
+        FunctionClassObj.ExecuteCommand("INSERT INTO User_Log(User_Id,Log_Date,Log_Text) VALUES(@p0,GETDATE(),@p1)", FunctionClassObj.StringToInt(Convert.ToString(CurrentSession["UserId"])), p_strText);
+    }
+
+    /// <summary>
+    /// " AND [table.]Branch_Id = n" for a user kept to one branch, else empty.
+    /// </summary>
+    public string BranchCondition()
+    {
+        return BranchCondition("");
+    }
+
+    public string BranchCondition(string p_strTableName)
+    {
+        int iBranchId = FunctionClassObj.ExecuteScalar("SELECT Branch_Id FROM User_Master WHERE User_Id = @p0", FunctionClassObj.StringToInt(Convert.ToString(CurrentSession["UserId"])));
+        return iBranchId > 0 ? " AND " + (p_strTableName == "" ? "" : p_strTableName + ".") + "Branch_Id = " + iBranchId : "";
+    }
+
+    /// <summary>
+    /// Records the agent's new state: the open AMS_Log row of the agent ends, a row for the
+    /// state begins, and the extension row shows it.
+    /// </summary>
+    public void UpdateCRMState(string p_strState)
+    {
+        UpdateCRMState(p_strState, null, 0);
+    }
+
+    public void UpdateCRMState(string p_strState, string p_strBreakName, int p_iBreakId)
+    {
+        RecordState(p_strState, p_strBreakName, p_iBreakId, null, FunctionClassObj.StringToInt(Convert.ToString(CurrentSession["CampaignId"])));
+    }
+
+    /// <summary>
+    /// A manual call: the state with the number dialled, its unique id, campaign and call type.
+    /// </summary>
+    public void UpdateCRMState(string p_strState, string p_strCalledNo, string p_strUniqueId, int p_iCampaignId, string p_strCallType)
+    {
+        RecordState(p_strState, null, 0, p_strCalledNo, p_iCampaignId);
+        FunctionClassObj.ExecuteCommand("UPDATE Admin_Extention_Master SET Called_No = @p0,Campaign_Id = @p1,Unique_Id = @p2,Call_Type = @p3 WHERE Extention_No = @p4", p_strCalledNo, p_iCampaignId, p_strUniqueId, p_strCallType, Convert.ToString(CurrentSession["Extention_No"]));
+    }
+
+    void RecordState(string p_strState, string p_strBreakName, int p_iBreakId, string p_strCalledNo, int p_iCampaignId)
+    {
+        string sAgentName = Convert.ToString(CurrentSession["Agent_Name"]);
+        string sExtentionNo = Convert.ToString(CurrentSession["Extention_No"]);
+        FunctionClassObj.ExecuteCommand("UPDATE AMS_Log SET End_Time = GETDATE() WHERE End_Time IS NULL AND Agent_Name = @p0", sAgentName);
+        FunctionClassObj.ExecuteCommand("INSERT INTO AMS_Log(Log_Date,Extention_No,Agent_Name,State,Called_No,Pid,Campaign_Id,Break_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5,@p6)",
+            sExtentionNo, sAgentName, p_strState, p_strCalledNo, FunctionClassObj.StringToInt(Convert.ToString(CurrentSession["Pid"])), p_iCampaignId, p_iBreakId > 0 ? (object)p_iBreakId : null);
+        FunctionClassObj.ExecuteCommand("UPDATE Admin_Extention_Master SET CRM_State = @p0,State_Time = GETDATE(),Break_Name = @p1 WHERE Extention_No = @p2", p_strState, p_strBreakName, sExtentionNo);
+    }
+}

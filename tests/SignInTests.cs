@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using Xunit;
+
+public class SignInTests
+{
+    static string Hash(string text) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(text)))[..11];
+
+    public static Browser SignInAdmin()
+    {
+        var browser = new Browser();
+        browser.Get("/Login.aspx");
+        browser.Post("btnLogin", new() { ["txtUserName"] = "admin", ["txtPassword"] = "admin" });
+        return browser;
+    }
+
+    // An agent, a process with a campaign and a free extension, made as the masters would hold them.
+    public static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N")[..6];
+
+    public static (string agent, string extension, int pid, int campaign) MakeAgent(string name)
+    {
+        name = Unique(name);
+        var pid = Math.Abs(name.GetHashCode() % 100000) + 1000;
+        var extension = (pid % 10000 + 10000).ToString();
+        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Hash("secret")), ("pid", pid));
+        Browser.Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (@pid, @n, false) ON CONFLICT DO NOTHING", ("pid", pid), ("n", "Process " + name));
+        Browser.Sql("INSERT INTO campaign_master(campaign_name, process_id, status) VALUES (@n, @pid, true)", ("n", "Campaign " + name), ("pid", pid));
+        Browser.Sql("INSERT INTO admin_extention_master(extention_no) VALUES (@e) ON CONFLICT DO NOTHING", ("e", extension));
+        var campaign = Convert.ToInt32(Browser.Scalar("SELECT campaign_id FROM campaign_master WHERE process_id = @pid", ("pid", pid)));
+        return (name, extension, pid, campaign);
+    }
+
+    public static Browser SignInAgent((string agent, string extension, int pid, int campaign) a)
+    {
+        var browser = new Browser();
+        browser.Get("/Login.aspx");
+        browser.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
+        browser.Post("btnAgentLogin", new()
+        {
+            ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "secret", ["ddlExtention"] = a.extension,
+            ["ddlProcess"] = a.pid.ToString(), ["ddlCampaign"] = a.campaign.ToString()
+        });
+        return browser;
+    }
+
+    [Fact]
+    public void AdminSignsInToTheFrameWithVersionAndDeveloperInTheTitle()
+    {
+        var browser = SignInAdmin();
+        Assert.EndsWith("/Admin/Default.aspx", browser.Url);
+        Assert.Contains("src=\"Home.aspx\"", browser.Html);
+        Assert.Matches(@"<title>\s*Version [\d.]+ : Customer Support System : By Example Softwares\s*</title>", browser.Html);
+        browser.Get("/Admin/Default.aspx?PageName=AboutUs.aspx");
+        Assert.Contains("src=\"AboutUs.aspx\"", browser.Html);
+    }
+
+    [Fact]
+    public void WrongPasswordOrEmptyFieldSignsNobodyIn()
+    {
+        var browser = new Browser();
+        browser.Get("/Login.aspx");
+        browser.Post("btnLogin", new() { ["txtUserName"] = "admin", ["txtPassword"] = "wrong" });
+        Assert.Equal("Invalid user name or password.", browser.Text("lblMessage"));
+        browser.Post("btnAgentLogin", new() { ["txtAgentName"] = "nobody" });
+        Assert.Equal("Select the extension, process and campaign.", browser.Text("lblMessage"));
+        browser.Get("/Admin/Default.aspx");
+        Assert.EndsWith("/Login.aspx", browser.Url);
+    }
+
+    [Fact]
+    public void WithoutSessionPagesSendToSignIn()
+    {
+        var browser = new Browser();
+        browser.Get("/Admin/Home.aspx");
+        Assert.EndsWith("/Admin/LoginMessage.aspx", browser.Url);
+        Assert.Contains("Sign in", browser.Html);
+        browser.Get("/login.aspx");
+        Assert.Contains("btnAgentLogin", browser.Html);
+    }
+
+    [Fact]
+    public void AgentSignsInTakesTheExtensionAndSignsOut()
+    {
+        var a = MakeAgent("Agent In Out");
+        var wrong = new Browser();
+        wrong.Get("/Login.aspx");
+        wrong.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
+        wrong.Post("btnAgentLogin", new() { ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "bad", ["ddlExtention"] = a.extension, ["ddlCampaign"] = a.campaign.ToString() });
+        Assert.Equal("Invalid agent name or password.", wrong.Text("lblMessage"));
+
+        var browser = SignInAgent(a);
+        Assert.EndsWith("/AgentConsole.aspx", browser.Url);
+        Assert.Equal(a.agent, Browser.Scalar("SELECT agent_name FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));
+        Assert.Equal("Login", Browser.Scalar("SELECT crm_state FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));
+        Assert.Equal(1L, Browser.Scalar("SELECT count(*) FROM ams_log WHERE agent_name = @n AND state = 'Login' AND pid = @pid", ("n", a.agent), ("pid", a.pid)));
+
+        browser.Get("/Admin/LogOut.aspx");
+        Assert.EndsWith("/Login.aspx?Status=Logout", browser.Url);
+        Assert.Equal(DBNull.Value, Browser.Scalar("SELECT agent_name FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));
+        Assert.Equal(1L, Browser.Scalar("SELECT count(*) FROM ams_log WHERE agent_name = @n AND state = 'Logout'", ("n", a.agent)));
+    }
+
+    [Fact]
+    public void MenuShowsEveryRegisteredFormToTheSuperAdminAndOpenedFormsToOthers()
+    {
+        var user = Unique("menu user");
+        Browser.Sql("INSERT INTO menu_master(form_url, menu_name, menu_type, registeredmodule, order_no) VALUES ('Closed.aspx', 'Closed Form', 'Report', true, 1), ('Opened.aspx', 'Opened Form', 'Report', true, 2)");
+        Browser.Sql("INSERT INTO user_master(user_name, user_pwd, issuperadmin) VALUES (@u, @p, false)", ("u", user), ("p", Hash("pw")));
+        Browser.Sql("INSERT INTO rights_master(user_id, form_id, form_open) SELECT u.user_id, m.form_id, true FROM user_master u, menu_master m WHERE u.user_name = @u AND m.form_url = 'Opened.aspx'", ("u", user));
+
+        var admin = SignInAdmin();
+        admin.Get("/Admin/Home.aspx");
+        Assert.Contains("<a href=\"../Admin/Closed.aspx\">Closed Form</a>", admin.Html);
+        Assert.Contains("<a href=\"../Admin/Opened.aspx\">Opened Form</a>", admin.Html);
+
+        var browser = new Browser();
+        browser.Get("/Login.aspx");
+        browser.Post("btnLogin", new() { ["txtUserName"] = user, ["txtPassword"] = "pw" });
+        browser.Get("/Admin/Home.aspx");
+        Assert.Contains("<a href=\"../Admin/Opened.aspx\">Opened Form</a>", browser.Html);
+        Assert.DoesNotContain("Closed Form", browser.Html);
+        Assert.Contains("<a href=\"../Admin/Home.aspx\">Home</a>", browser.Html);
+    }
+
+    [Fact]
+    public void FooterShowsTheExpiredAmcWithoutALicence()
+    {
+        var browser = SignInAdmin();
+        browser.Get("/Admin/Footer.aspx");
+        Assert.Matches(@"^Your AMC has already expired \d+ day\(s\) back\.$", browser.Text("lblRemainingDays"));
+        Assert.Equal("Developed By Example Softwares", browser.Text("HyperLink1"));
+    }
+}
