@@ -293,14 +293,17 @@ CREATE TABLE Agent_Break_Master (
     Break_Time int
 )
 
+-- Row_Id: the record key of the record pages (MyDataPage).
 CREATE TABLE Predefined_No_Master (
     Predefined_Id int IDENTITY(1,1) PRIMARY KEY,
+    Row_Id AS Predefined_Id,
     Predefined_Name varchar(50),
     Phone_No varchar(16)
 )
 
 CREATE TABLE Item_Master (
     Item_ID int IDENTITY(1,1) PRIMARY KEY,
+    Row_Id AS Item_ID,
     Item_Code varchar(50),
     Item_Rate decimal(18,2),
     Item_Category varchar(50)

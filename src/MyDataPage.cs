@@ -1,12 +1,15 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Web;
 using System.Web.SessionState;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 
 /// <summary>
-/// Base of the program's data pages: the helper object, the user's rights on the page, the
-/// messages of the admin master page, the user log, the branch limit and the agent's CRM state.
+/// Base of the program's data pages: the helper object, the current record of TableName in
+/// TableOrderBy order with its moves, the user's rights on the page, the messages of the admin
+/// master page, exports, the user log, the branch limit and the agent's CRM state.
 /// </summary>
 public class MyDataPage : System.Web.UI.Page
 {
@@ -14,7 +17,93 @@ public class MyDataPage : System.Web.UI.Page
     protected DataTable dtTemp = new DataTable();
     protected DataTable dtMain = new DataTable();
 
+    public string TableName = string.Empty;
+    public string TableOrderBy = string.Empty;
+    public int currentPosition;
+    public int rowId;
+
     public MyDataPage()
+    {
+    }
+
+    /// <summary>
+    /// dtMain holds the record at currentPosition (1 is the first in TableOrderBy order), the
+    /// position kept within the records there are; Row_Id is the record's key.
+    /// </summary>
+    public void GetData()
+    {
+        int iCount = FunctionClassObj.ExecuteScalar("SELECT COUNT(*) FROM " + TableName);
+        currentPosition = Math.Max(1, Math.Min(currentPosition, iCount));
+        dtMain = FunctionClassObj.GetData("SELECT * FROM (SELECT *,row_number() OVER (ORDER BY " + TableOrderBy + ") AS Row_No FROM " + TableName + ") AS " + TableName + " WHERE Row_No = " + currentPosition);
+    }
+
+    public virtual void DisplayData()
+    {
+    }
+
+    public virtual void ClearData()
+    {
+    }
+
+    /// <summary>
+    /// The page's own work for a command, after MyButtonClick's; the base deletes the record
+    /// rowId names and shows the record now at the position.
+    /// </summary>
+    public virtual void MyRefresh(string command)
+    {
+        if (command == "Delete")
+        {
+            FunctionClassObj.ExecuteCommand("DELETE FROM " + TableName + " WHERE Row_Id = " + rowId);
+            GetData();
+            DisplayData();
+        }
+    }
+
+    /// <summary>
+    /// First, Previous, Next and Last move to and show that record; Add clears the form; Cancel
+    /// shows the current record again. Then the page's MyRefresh does its part.
+    /// </summary>
+    public void MyButtonClick(string command)
+    {
+        switch (command)
+        {
+            case "First": currentPosition = 1; break;
+            case "Previous": currentPosition--; break;
+            case "Next": currentPosition++; break;
+            case "Last": currentPosition = int.MaxValue; break;
+            case "Add": ClearData(); break;
+            case "Cancel": cancel(); break;
+        }
+        if (command == "First" || command == "Previous" || command == "Next" || command == "Last")
+        {
+            GetData();
+            DisplayData();
+        }
+        MyRefresh(command);
+    }
+
+    public void cancel()
+    {
+        GetData();
+        DisplayData();
+    }
+
+    /// <summary>
+    /// Sends the grid to the browser as an Excel or Word file.
+    /// </summary>
+    public void ExportData(DataGrid p_Grid, string p_strFileName, string p_strType)
+    {
+        StringWriter stringWrite = new StringWriter();
+        p_Grid.RenderControl(new HtmlTextWriter(stringWrite));
+        Response.Clear();
+        Response.AddHeader("Content-Disposition", "attachment; filename=" + p_strFileName);
+        Response.ContentType = p_strType == "Word" ? "application/msword" : "application/vnd.ms-excel";
+        Response.Write(stringWrite.ToString());
+        Response.End();
+    }
+
+    // A grid is rendered on its own for an export.
+    public override void VerifyRenderingInServerForm(Control control)
     {
     }
 

@@ -1,30 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 public class SignInTests
 {
-    static string Hash(string text) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(text)))[..11];
-
-    public static Browser SignInAdmin()
-    {
-        var browser = new Browser();
-        browser.Get("/Login.aspx");
-        browser.Post("btnLogin", new() { ["txtUserName"] = "admin", ["txtPassword"] = "admin" });
-        return browser;
-    }
-
     // An agent, a process with a campaign and a free extension, made as the masters would hold them.
-    public static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N")[..6];
-
     public static (string agent, string extension, int pid, int campaign) MakeAgent(string name)
     {
-        name = Unique(name);
+        name = Browser.Unique(name);
         var pid = Math.Abs(name.GetHashCode() % 100000) + 1000;
         var extension = (pid % 10000 + 10000).ToString();
-        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Hash("secret")), ("pid", pid));
+        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Browser.Hash("secret")), ("pid", pid));
         Browser.Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (@pid, @n, false) ON CONFLICT DO NOTHING", ("pid", pid), ("n", "Process " + name));
         Browser.Sql("INSERT INTO campaign_master(campaign_name, process_id, status) VALUES (@n, @pid, true)", ("n", "Campaign " + name), ("pid", pid));
         Browser.Sql("INSERT INTO admin_extention_master(extention_no) VALUES (@e) ON CONFLICT DO NOTHING", ("e", extension));
@@ -48,7 +34,7 @@ public class SignInTests
     [Fact]
     public void AdminSignsInToTheFrameWithVersionAndDeveloperInTheTitle()
     {
-        var browser = SignInAdmin();
+        var browser = Browser.SignIn();
         Assert.EndsWith("/Admin/Default.aspx", browser.Url);
         Assert.Contains("src=\"Home.aspx\"", browser.Html);
         Assert.Matches(@"<title>\s*Version [\d.]+ : Customer Support System : By Example Softwares\s*</title>", browser.Html);
@@ -105,19 +91,17 @@ public class SignInTests
     [Fact]
     public void MenuShowsEveryRegisteredFormToTheSuperAdminAndOpenedFormsToOthers()
     {
-        var user = Unique("menu user");
+        var user = Browser.Unique("menu user");
         Browser.Sql("INSERT INTO menu_master(form_url, menu_name, menu_type, registeredmodule, order_no) VALUES ('Closed.aspx', 'Closed Form', 'Report', true, 1), ('Opened.aspx', 'Opened Form', 'Report', true, 2)");
-        Browser.Sql("INSERT INTO user_master(user_name, user_pwd, issuperadmin) VALUES (@u, @p, false)", ("u", user), ("p", Hash("pw")));
+        Browser.Sql("INSERT INTO user_master(user_name, user_pwd, issuperadmin) VALUES (@u, @p, false)", ("u", user), ("p", Browser.Hash("pw")));
         Browser.Sql("INSERT INTO rights_master(user_id, form_id, form_open) SELECT u.user_id, m.form_id, true FROM user_master u, menu_master m WHERE u.user_name = @u AND m.form_url = 'Opened.aspx'", ("u", user));
 
-        var admin = SignInAdmin();
+        var admin = Browser.SignIn();
         admin.Get("/Admin/Home.aspx");
         Assert.Contains("<a href=\"../Admin/Closed.aspx\">Closed Form</a>", admin.Html);
         Assert.Contains("<a href=\"../Admin/Opened.aspx\">Opened Form</a>", admin.Html);
 
-        var browser = new Browser();
-        browser.Get("/Login.aspx");
-        browser.Post("btnLogin", new() { ["txtUserName"] = user, ["txtPassword"] = "pw" });
+        var browser = Browser.SignIn(user, "pw");
         browser.Get("/Admin/Home.aspx");
         Assert.Contains("<a href=\"../Admin/Opened.aspx\">Opened Form</a>", browser.Html);
         Assert.DoesNotContain("Closed Form", browser.Html);
@@ -127,7 +111,7 @@ public class SignInTests
     [Fact]
     public void FooterShowsTheExpiredAmcWithoutALicence()
     {
-        var browser = SignInAdmin();
+        var browser = Browser.SignIn();
         browser.Get("/Admin/Footer.aspx");
         Assert.Matches(@"^Your AMC has already expired \d+ day\(s\) back\.$", browser.Text("lblRemainingDays"));
         Assert.Equal("Developed By Example Softwares", browser.Text("HyperLink1"));

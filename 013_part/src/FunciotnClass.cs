@@ -147,4 +147,45 @@ public class FunciotnClass
             p_List.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
         }
     }
+    public decimal StringToDecimal(string p_strValue)
+    {
+        decimal dValue;
+        return decimal.TryParse(p_strValue, NumberStyles.Number, CultureInfo.InvariantCulture, out dValue) ? dValue : 0;
+    }
+    public bool IsDecimal(string p_strValue)
+    {
+        decimal dValue;
+        return decimal.TryParse(p_strValue, NumberStyles.Number, CultureInfo.InvariantCulture, out dValue);
+    }
+    /// <summary>
+    /// Selects the item with the value, if the list has one.
+    /// </summary>
+    public void SelectValue(ref DropDownList p_ddl, string p_strValue)
+    {
+        SelectValue((ListControl)p_ddl, p_strValue);
+    }
+    void SelectValue(ListControl p_List, string p_strValue)
+    {
+        ListItem item = p_List.Items.FindByValue(p_strValue);
+        if (item != null)
+        {
+            p_List.ClearSelection();
+            item.Selected = true;
+        }
+    }
+    /// <summary>
+    /// Whether a record of the table meets the condition: any record when adding, another than
+    /// the one being edited otherwise.
+    /// </summary>
+    public bool CheckExisting(string p_strTableName, string p_strCondition, string p_strMode, int p_iRowId)
+    {
+        return ExecuteScalar("SELECT COUNT(*) FROM " + p_strTableName + " WHERE " + p_strCondition + (p_strMode == "Add" ? "" : " AND Row_Id <> " + p_iRowId)) > 0;
+    }
+    /// <summary>
+    /// Whether the record being edited is still there.
+    /// </summary>
+    public bool CheckTimeStamp(string p_strTableName, int p_iRowId)
+    {
+        return ExecuteScalar("SELECT COUNT(*) FROM " + p_strTableName + " WHERE Row_Id = " + p_iRowId) > 0;
+    }
 }

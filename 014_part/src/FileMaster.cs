@@ -241,7 +241,7 @@ public class FileMaster : MyDataPage, IRequiresSessionState
     }
     protected void imgBtnProcessName_Click(object sender, ImageClickEventArgs e)
     {
-        Response.Redirect("ProcessMaster.aspx?Id=" + FunctionClassObj.StringToInt(DdlProcess.SelectedValue));
+        Response.Redirect("ProcessMaster.aspx?Id=" + FunctionClassObj.StringToInt(Process_Name.SelectedValue));
     }
     protected void imgBtnCampaign_Click(object sender, ImageClickEventArgs e)
     {

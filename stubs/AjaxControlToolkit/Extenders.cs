@@ -1,5 +1,9 @@
 // Stand-in for the AJAX Control Toolkit, which is not served here: the controls the program's
-// code and markup use. Extenders whose only work is in the browser render nothing.
+// code and markup use. Extenders whose only work is in the browser render nothing; a
+// TabContainer shows the active tab's panel under a row of tab links that post back.
+using System;
+using System.ComponentModel;
+using System.Linq;
 using System.Web.UI;
 
 namespace AjaxControlToolkit
@@ -10,4 +14,59 @@ namespace AjaxControlToolkit
     }
 
     public class AlwaysVisibleControlExtender : ExtenderControlBase { }
+
+    public class ValidatorCalloutExtender : ExtenderControlBase { }
+
+    public class TabContainer : Control, IPostBackEventHandler
+    {
+        public event EventHandler ActiveTabChanged;
+        public bool AutoPostBack { get; set; }
+
+        public int ActiveTabIndex
+        {
+            get { return (int)(ViewState["ActiveTabIndex"] ?? 0); }
+            set { ViewState["ActiveTabIndex"] = value; }
+        }
+
+        TabPanel[] Tabs
+        {
+            get { return Controls.OfType<TabPanel>().ToArray(); }
+        }
+
+        public void RaisePostBackEvent(string eventArgument)
+        {
+            ActiveTabIndex = int.Parse(eventArgument);
+            if (ActiveTabChanged != null) ActiveTabChanged(this, EventArgs.Empty);
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            var tabs = Tabs;
+            writer.Write("<div id=\"" + ClientID + "\"><div>");
+            for (int i = 0; i < tabs.Length; i++)
+                writer.Write(" <a id=\"" + ClientID + "_tab" + i + "\" href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString(), true) + "\">"
+                    + (i == ActiveTabIndex ? "<b>" + tabs[i].HeaderText + "</b>" : tabs[i].HeaderText) + "</a>");
+            writer.Write("</div>");
+            if (ActiveTabIndex < tabs.Length) tabs[ActiveTabIndex].RenderControl(writer);
+            writer.Write("</div>");
+        }
+    }
+
+    [ParseChildren(true)]
+    [PersistChildren(false)]
+    public class TabPanel : Control, INamingContainer
+    {
+        public string HeaderText { get; set; }
+
+        [TemplateInstance(TemplateInstance.Single)]
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        [Browsable(false)]
+        public ITemplate ContentTemplate { get; set; }
+
+        protected override void OnInit(EventArgs e)
+        {
+            if (ContentTemplate != null) ContentTemplate.InstantiateIn(this);
+            base.OnInit(e);
+        }
+    }
 }

@@ -72,3 +72,19 @@ DO $$ DECLARE op text; name text; BEGIN
   END LOOP;
 EXCEPTION WHEN duplicate_function THEN NULL;
 END $$;
+
+-- LIKE on a number matches its text, as SQL Server converts it.
+CREATE OR REPLACE FUNCTION tsql_like(a numeric, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT a::text LIKE b';
+DO $$ BEGIN
+  CREATE OPERATOR ~~ (LEFTARG = numeric, RIGHTARG = text, FUNCTION = tsql_like);
+EXCEPTION WHEN duplicate_function THEN NULL;
+END $$;
+
+-- Text parameters compare with text columns without regard to case too.
+CREATE OR REPLACE FUNCTION tsql_ci_eq(a citext, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT a = b::citext';
+CREATE OR REPLACE FUNCTION tsql_ci_ne(a citext, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT a <> b::citext';
+DO $$ BEGIN
+  CREATE OPERATOR = (LEFTARG = citext, RIGHTARG = text, FUNCTION = tsql_ci_eq);
+  CREATE OPERATOR <> (LEFTARG = citext, RIGHTARG = text, FUNCTION = tsql_ci_ne);
+EXCEPTION WHEN duplicate_function THEN NULL;
+END $$;
