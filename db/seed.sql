@@ -10,3 +10,5 @@ INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, Register
 INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('AgentBreakMaster.aspx', 'Agent Break Master', 'Master', 'Masters', 1, 3)
 INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('FileMaster.aspx', 'File Master', 'Master', 'Masters', 1, 4)
 INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('AddExtention.aspx', 'Update Extension', 'Master', 'Masters', 1, 5)
+INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('../cp/ProcessCreation.aspx', 'Process Creation', 'Master', 'Process', 1, 6)
+INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('CreateArchive.aspx', 'Create Archive', 'Master', 'Process', 1, 7)

@@ -8,7 +8,7 @@ public class SignInTests
     public static (string agent, string extension, int pid, int campaign) MakeAgent(string name)
     {
         name = Browser.Unique(name);
-        var pid = Math.Abs(name.GetHashCode() % 100000) + 1000;
+        var pid = Random.Shared.Next(100000, 999999);
         var extension = (pid % 10000 + 10000).ToString();
         Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Browser.Hash("secret")), ("pid", pid));
         Browser.Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (@pid, @n, false) ON CONFLICT DO NOTHING", ("pid", pid), ("n", "Process " + name));

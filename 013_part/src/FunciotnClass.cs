@@ -188,4 +188,16 @@ public class FunciotnClass
     {
         return ExecuteScalar("SELECT COUNT(*) FROM " + p_strTableName + " WHERE Row_Id = " + p_iRowId) > 0;
     }
+    /// <summary>
+    /// Whether the text is a date as the pages take it: dd/MM/yyyy, with or without a time.
+    /// </summary>
+    public bool IsDate(string p_strValue)
+    {
+        DateTime dtValue;
+        return DateTime.TryParseExact((p_strValue ?? "").Trim(), new string[] { "d/M/yyyy", "d/M/yyyy H:m", "d/M/yyyy H:m:s" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtValue);
+    }
+    public bool IsTableExist(string p_strTableName)
+    {
+        return ExecuteScalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE LOWER(TABLE_NAME) = LOWER(@p0)", p_strTableName) > 0;
+    }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the AJAX Control Toolkit, which is not served here: the controls the program's
 // code and markup use. Extenders whose only work is in the browser render nothing; a
-// TabContainer shows the active tab's panel under a row of tab links that post back.
+// TabContainer shows the active tab's panel under a row of tab links that post back; a
+// ModalPopupExtender shows its panel on the response in which Show() was called.
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -16,6 +17,22 @@ namespace AjaxControlToolkit
     public class AlwaysVisibleControlExtender : ExtenderControlBase { }
 
     public class ValidatorCalloutExtender : ExtenderControlBase { }
+
+    public class ModalPopupExtender : ExtenderControlBase
+    {
+        bool shown;
+        public string PopupControlID { get; set; }
+        public string CancelControlID { get; set; }
+
+        public void Show() { shown = true; }
+        public void Hide() { shown = false; }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            NamingContainer.FindControl(PopupControlID).Visible = shown;
+            base.OnPreRender(e);
+        }
+    }
 
     public class TabContainer : Control, IPostBackEventHandler
     {
