@@ -61,6 +61,38 @@ public class Browser
         return (pid, campaign);
     }
 
+    // An agent with a free extension, of the process and campaign given or of new ones, made as
+    // the masters would hold them.
+    public static (string agent, string extension, int pid, int campaign) MakeAgent(string name, int pid = 0, int campaign = 0)
+    {
+        name = Unique(name);
+        pid = pid > 0 ? pid : Random.Shared.Next(100000, 999999);
+        var extension = Random.Shared.Next(10000, 19999).ToString();
+        Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Hash("secret")), ("pid", pid));
+        Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (@pid, @n, false) ON CONFLICT DO NOTHING", ("pid", pid), ("n", "Process " + name));
+        if (campaign == 0)
+            campaign = Convert.ToInt32(Scalar("INSERT INTO campaign_master(campaign_name, process_id, status) VALUES (@n, @pid, true) RETURNING campaign_id", ("n", "Campaign " + name), ("pid", pid)));
+        Sql("INSERT INTO admin_extention_master(extention_no) VALUES (@e) ON CONFLICT DO NOTHING", ("e", extension));
+        return (name, extension, pid, campaign);
+    }
+
+    public static Browser SignInAgent((string agent, string extension, int pid, int campaign) a)
+    {
+        var browser = new Browser();
+        browser.Get("/Login.aspx");
+        browser.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
+        browser.Post("btnAgentLogin", new()
+        {
+            ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "secret", ["ddlExtention"] = a.extension,
+            ["ddlProcess"] = a.pid.ToString(), ["ddlCampaign"] = a.campaign.ToString()
+        });
+        return browser;
+    }
+
+    // Calls an ASP.NET AJAX page method as the page's script does.
+    public string PostJson(string path, string json) =>
+        Send(new HttpRequestMessage(HttpMethod.Post, Site + path) { Content = new StringContent(json, Encoding.UTF8, "application/json") });
+
     public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, Site + path));
 
     // Posts the current page's form with its fields, the changes given, and the control that posts:

@@ -56,7 +56,8 @@ public class ProcessTests
     public void CreateArchiveArchivesDeletesAndUnmarksFilesBehindTheAdminPassword()
     {
         var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Archive"), ("City", "Varchar"));
-        int File(string name) => Convert.ToInt32(Browser.Scalar("INSERT INTO file_master(file_name, isactive, mark_for_deletion) VALUES (@n, false, true) RETURNING file_id", ("n", Browser.Unique(name))));
+        var id = Random.Shared.Next(100000, 999999);
+        int File(string name) => Convert.ToInt32(Browser.Scalar("INSERT INTO file_master(file_id, file_name, isactive, mark_for_deletion) VALUES (@i, @n, false, true) RETURNING file_id", ("i", id++), ("n", Browser.Unique(name))));
         var (archived, deleted, unmarked) = (File("archived"), File("deleted"), File("unmarked"));
         foreach (var (file, phone) in new[] { (archived, "9000000001"), (deleted, "9000000002"), (unmarked, "9000000003") })
         {

@@ -4,33 +4,6 @@ using Xunit;
 
 public class SignInTests
 {
-    // An agent, a process with a campaign and a free extension, made as the masters would hold them.
-    public static (string agent, string extension, int pid, int campaign) MakeAgent(string name)
-    {
-        name = Browser.Unique(name);
-        var pid = Random.Shared.Next(100000, 999999);
-        var extension = (pid % 10000 + 10000).ToString();
-        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, @p, false, @pid)", ("n", name), ("p", Browser.Hash("secret")), ("pid", pid));
-        Browser.Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (@pid, @n, false) ON CONFLICT DO NOTHING", ("pid", pid), ("n", "Process " + name));
-        Browser.Sql("INSERT INTO campaign_master(campaign_name, process_id, status) VALUES (@n, @pid, true)", ("n", "Campaign " + name), ("pid", pid));
-        Browser.Sql("INSERT INTO admin_extention_master(extention_no) VALUES (@e) ON CONFLICT DO NOTHING", ("e", extension));
-        var campaign = Convert.ToInt32(Browser.Scalar("SELECT campaign_id FROM campaign_master WHERE process_id = @pid", ("pid", pid)));
-        return (name, extension, pid, campaign);
-    }
-
-    public static Browser SignInAgent((string agent, string extension, int pid, int campaign) a)
-    {
-        var browser = new Browser();
-        browser.Get("/Login.aspx");
-        browser.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
-        browser.Post("btnAgentLogin", new()
-        {
-            ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "secret", ["ddlExtention"] = a.extension,
-            ["ddlProcess"] = a.pid.ToString(), ["ddlCampaign"] = a.campaign.ToString()
-        });
-        return browser;
-    }
-
     [Fact]
     public void AdminSignsInToTheFrameWithVersionAndDeveloperInTheTitle()
     {
@@ -69,14 +42,14 @@ public class SignInTests
     [Fact]
     public void AgentSignsInTakesTheExtensionAndSignsOut()
     {
-        var a = MakeAgent("Agent In Out");
+        var a = Browser.MakeAgent("Agent In Out");
         var wrong = new Browser();
         wrong.Get("/Login.aspx");
         wrong.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
         wrong.Post("btnAgentLogin", new() { ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "bad", ["ddlExtention"] = a.extension, ["ddlCampaign"] = a.campaign.ToString() });
         Assert.Equal("Invalid agent name or password.", wrong.Text("lblMessage"));
 
-        var browser = SignInAgent(a);
+        var browser = Browser.SignInAgent(a);
         Assert.EndsWith("/AgentConsole.aspx", browser.Url);
         Assert.Equal(a.agent, Browser.Scalar("SELECT agent_name FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));
         Assert.Equal("Login", Browser.Scalar("SELECT crm_state FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));

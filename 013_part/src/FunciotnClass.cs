@@ -200,4 +200,30 @@ public class FunciotnClass
     {
         return ExecuteScalar("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE LOWER(TABLE_NAME) = LOWER(@p0)", p_strTableName) > 0;
     }
+    /// <summary>
+    /// Swaps the day and the month of a date written with slashes, with or without a time:
+    /// dd/MM/yyyy becomes MM/dd/yyyy and back. Null when the text is not such a date.
+    /// </summary>
+    public string ConvertMdy(string p_strDate)
+    {
+        string[] parts = (p_strDate ?? "").Trim().Split(new char[] { ' ' }, 2);
+        string[] date = parts[0].Split('/');
+        int iValue;
+        if (date.Length != 3 || !int.TryParse(date[0], out iValue) || !int.TryParse(date[1], out iValue) || !int.TryParse(date[2], out iValue))
+        {
+            return null;
+        }
+        return date[1] + "/" + date[0] + "/" + date[2] + (parts.Length > 1 ? " " + parts[1] : "");
+    }
+    /// <summary>
+    /// Fills the list from the query: value from the first column, text from the second.
+    /// </summary>
+    public void BindRadioButtonList(ref RadioButtonList p_rbl, string p_strSQL)
+    {
+        p_rbl.Items.Clear();
+        foreach (DataRow dr in GetData(p_strSQL).Rows)
+        {
+            p_rbl.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
+        }
+    }
 }

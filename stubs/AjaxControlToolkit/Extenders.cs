@@ -18,6 +18,18 @@ namespace AjaxControlToolkit
 
     public class ValidatorCalloutExtender : ExtenderControlBase { }
 
+    public class CalendarExtender : ExtenderControlBase
+    {
+        public string Format { get; set; }
+    }
+
+    // Asks the page method ServiceMethod for completions as the user types, in the browser.
+    public class AutoCompleteExtender : ExtenderControlBase
+    {
+        public string ServiceMethod { get; set; }
+        public int MinimumPrefixLength { get; set; }
+    }
+
     public class ModalPopupExtender : ExtenderControlBase
     {
         bool shown;

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="campaignlogstatus.aspx.cs" Inherits="CampaignLogStatus" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CampaignLogStatus" %>
 
 <!DOCTYPE html>
 <html xmlns="http://www.w3.org/1999/xhtml">

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+public class ReportTests
+{
+    static readonly string Today = DateTime.Now.ToString("dd/MM/yyyy");
+
+    [Fact]
+    public void AcdReportsBuildsTheCdrConditionAndOpensTheReport()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("ACD"));
+        Browser.Sql("UPDATE campaign_master SET acd_code = 77 WHERE campaign_id = @c", ("c", campaign));
+        var agent = Browser.MakeAgent("ACD agent", pid, campaign).agent;
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/ACDReports.aspx");
+        Assert.Contains("Group Abandon", browser.Html);
+        Assert.Equal(Today, browser.Value("FromDate"));
+        browser.Post("ddlProcess", new() { ["ddlProcess"] = pid.ToString() }, isButton: false);
+        Assert.Contains("<option value=\"77\">Campaign ACD", browser.Html);
+        Assert.Contains(">" + agent + "</option>", browser.Html);
+
+        browser.Post("imgBtnSearch", new() { ["txtCalled"] = "9876", ["ddlCalled"] = "=", ["ddlCAmpaign"] = "77", ["rbReportType"] = "Date Wise CDR" });
+        Assert.Contains(" AND CDR.called_no = ''9876''", browser.Text("lblMessage"));
+        Assert.Contains(" AND CDR.ACD_Code IN(77)", browser.Text("lblMessage"));
+        Assert.Contains($"window.open('Report.aspx?ReportName=Date Wise CDR&ReportTo=Screen&StartTime={Today} 00:00&EndTime={Today} 23:59&Duration=15'", browser.Html);
+
+        browser.Post("rbTimeWise", new() { ["rbTimeWise"] = " Time Wise" }, isButton: false);
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Group Abandon", ["Duration"] = "30" });
+        Assert.Contains("window.open('Report.aspx?ReportName=Group Abandon Time Wise&ReportTo=Screen", browser.Html);
+        Assert.Contains("&Duration=30'", browser.Html);
+
+        browser.Post("imgBtnSearch", new() { ["txtMinDuration"] = "ten", ["rbReportType"] = "Date Wise CDR" });
+        Assert.Equal("Invalid minimum duration", browser.Text("lblMessage"));
+        browser.Post("imgBtnSearch", new() { ["txtMinDuration"] = "", ["rbReportType"] = "Date Wise CDR DID Email" });
+        Assert.Equal("DID number required for email report", browser.Text("lblMessage"));
+    }
+
+    [Fact]
+    public void AcdReportsCompletesCampaignDidsAsPageMethodsAndKeepsTheDid()
+    {
+        var name = Browser.Unique("Zeta");
+        Browser.Sql("INSERT INTO campaign_master(campaign_name, did_no, status) VALUES (@n, '4455', true)", ("n", name));
+        var browser = Browser.SignIn();
+        foreach (var method in new[] { "GetCompletionList", "GetCompletionList1" })
+        {
+            var json = browser.PostJson("/Admin/ACDReports.aspx/" + method, "{\"prefixText\":\"" + name[..4] + "\",\"count\":10,\"contextKey\":\"\"}");
+            Assert.Contains("\"" + name + " - 4455\"", json);
+        }
+        browser.Get("/Admin/ACDReports.aspx");
+        browser.Post("Did_From", new() { ["Did_From"] = name + " - 4455" }, isButton: false);
+        Assert.Equal("4455", browser.Value("Did_From"));
+    }
+
+    [Theory]
+    [InlineData("Log", "ReportType=Log&ReportTo=Screen", "SELECT row_number() OVER (ORDER BY Log_Date ) AS SNo")]
+    [InlineData("Agent TimeWise Summary", "ReportType=AgentTimeWiseSummary&Duration=15&ReportTo=Screen", "")]
+    [InlineData("Agent Login/Logout Summary", "ReportType=AgentLoginLogoutSummary&ReportTo=Screen", "SELECT Agent_Name,State")]
+    public void AmsLogReportKeepsTheConditionAndOpensTheReportOfItsType(string type, string url, string query)
+    {
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/AMSLogReport.aspx");
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = type, ["txtExtentionNo"] = "201", ["ddlExtFrom"] = "=" });
+        Assert.Contains("window.open('Report.aspx?" + url, browser.Html);
+        Assert.Contains(query, browser.Text("lblMessage"));
+        Assert.Contains("Extention_No ='201'", browser.Text("lblMessage") + Preview(browser));
+    }
+
+    // The query that the report pages keep in Session["searchQuery"], as Preview Report Excel writes it out.
+    static string Preview(Browser browser)
+    {
+        browser.Get("/Admin/PreviewReportExcel.aspx");
+        return browser.Html;
+    }
+
+    [Fact]
+    public void IpPhoneLogReportOpensTheLogReport()
+    {
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/IPPhoneLogReport.aspx");
+        browser.Post("imgBtnSearch", new() { ["XliteStatus"] = "Login", ["rbReportType"] = "Summary" });
+        Assert.Contains($"window.open('Report.aspx?IPReportName=Summary&ReportTo=Screen&StartTime={Today} 00:00&EndTime=", browser.Html);
+    }
+
+    [Theory]
+    [InlineData("Agent", "PreviewReport.aspx?recordPerPageQ=0", "AND Last_Call_Time >= '")]
+    [InlineData("Hangup Summery", "HangupCauseReport.aspx", "")]
+    [InlineData("Campaign", "PreviewReport.aspx?recordPerPageQ=0", " AND Campaign_Id IN (")]
+    public void CampaignReportKeepsItsValuesAndOpensTheWindowOfItsType(string type, string window, string query)
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Campaign report"));
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/CampaignReport.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        browser.Post("btnSubmit", new() { ["Campaign_Name"] = campaign.ToString(), ["From_Date"] = Today, ["rdoReportType"] = type });
+        Assert.Contains("window.open('" + window + "')", browser.Html);
+        if (query != "") Assert.Contains(query + (query.Contains("Campaign_Id") ? campaign + ")" : DateTime.Now.ToString("MM/dd/yyyy")), Preview(browser));
+    }
+
+    [Fact]
+    public void FileReportsOpensTheReportOrThePreview()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("File report"));
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/FileReports.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        browser.Post("imgBtnSearch", new() { ["sCampaign_Name"] = campaign.ToString(), ["File_Status"] = "Active", ["ReportType"] = "File Summary" });
+        Assert.Contains($"window.open('Report.aspx?ProcessId={pid}&FromDate=&ToDate=&FileReports=FileReport&ReportName=File Summary", browser.Html);
+        browser.Post("imgBtnSearch", new() { ["sCampaign_Name"] = campaign.ToString(), ["File_Status"] = "Active", ["ReportType"] = "File Details" });
+        Assert.Contains("window.open('PreviewReport.aspx?recordPerPageQ=0')", browser.Html);
+        Assert.Contains($" AND Campaign_Master.Campaign_Id IN ({campaign}) AND File_Master.IsActive = 1", Preview(browser));
+    }
+
+    [Fact]
+    public void ImportLogReportKeepsTheImportLogQuery()
+    {
+        var (pid, _) = Browser.MakeProcess(Browser.Unique("Import"));
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/ImportLogReport.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        browser.Post("btnSubmit", new() { ["FromDate"] = "01/02/2026" });
+        Assert.Contains("window.open('PreviewReport.aspx?recordPerPageQ=0')", browser.Html);
+        Assert.Contains("AND Log_Date >= '02/01/2026 00:00'", Preview(browser));
+    }
+
+    [Fact]
+    public void AcdGraphChecksItsFiltersAndOpensTheGraphOrExcel()
+    {
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/ACDGraph.aspx");
+        browser.Post("imgBtnSearch", new() { ["txtCalled"] = "9'9" });
+        Assert.Equal("Invalid character in filter value", browser.Text("lblMessage"));
+        browser.Post("imgBtnSearch", new() { ["txtCalled"] = "", ["txtMaxDuration"] = "long" });
+        Assert.Equal("Duration must be a number", browser.Text("lblMessage"));
+        browser.Post("imgBtnSearch", new() { ["txtMaxDuration"] = "", ["rbReportType"] = "DID Email" });
+        Assert.Equal("DID number required for email report", browser.Text("lblMessage"));
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Agent Wise", ["txtExtentionNo"] = "300", ["ddlExtFrom"] = ">=" });
+        Assert.Contains("window.open('ACDGraphReport.aspx?ReportType=Agent Wise'", browser.Html);
+        Assert.Contains("CDR.phone_no >= ''300''", browser.Text("lblMessage"));
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Agent Wise", ["rbReportType2"] = "Excel" });
+        Assert.Contains("window.open('ExcelAutomationPage.aspx?ReportType=Agent Wise'", browser.Html);
+    }
+
+    [Fact]
+    public void PreviewReportExcelWritesTheQueryFileOrSaysThereIsNone()
+    {
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/PreviewReportExcel.aspx");
+        Assert.Equal("Search Query Not Found!!", browser.Text("lblMessage"));
+        browser.Get("/Admin/ImportLogReport.aspx");
+        browser.Post("btnSubmit");
+        browser.Get("/Admin/PreviewReportExcel.aspx");
+        Assert.Matches(@"/ExcelTemp/+CRMReportQuery\d+\.dqy$", browser.Url);
+        Assert.StartsWith("XLODBC", browser.Html);
+        Assert.Contains("SELECT Row_Number() OVER (ORDER BY Log_Date) SrNo", browser.Html);
+    }
+
+    [Fact]
+    public void CampaignAndListLogStatusShowTheDialFiguresOnTheTimer()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Status"));
+        var file = Convert.ToInt32(Browser.Scalar("INSERT INTO file_master(file_id, file_name, isactive, mark_for_deletion) VALUES (@i, @n, true, false) RETURNING file_id", ("i", Random.Shared.Next(100000, 999999)), ("n", Browser.Unique("list"))));
+        Browser.Sql($"INSERT INTO campaign_{pid}_mapping(campaign_id, customer_id, file_id, dialed, disposition) VALUES (@c, 1, @f, true, 'Sale'), (@c, 2, @f, false, NULL), (@c, 3, @f, true, NULL)", ("c", campaign), ("f", file));
+        var browser = Browser.SignInAgent(Browser.MakeAgent("Status agent", pid, campaign));
+
+        browser.Get($"/Admin/campaignlogstatus.aspx?ProcessId={pid}&Process=Status");
+        browser.Post("Timer1", isButton: false);
+        Assert.Matches(@"<td>Campaign Status [0-9a-f]+</td><td>3</td><td>2</td><td>1</td><td>1</td><td>0</td><td>1</td><td>1</td><td>0</td><td>0</td><td>50</td><td>1</td>", browser.Html);
+
+        browser.Get($"/Admin/ListLogStatus.aspx?ProcessId={pid}&Process=Status");
+        browser.Post("Timer1", isButton: false);
+        Assert.Matches(@"<td>list [0-9a-f]+</td><td>3</td><td>2</td>", browser.Html);
+        Assert.Matches(@"<td>&nbsp;</td><td>3</td><td>2</td>", browser.Html);
+    }
+}
