@@ -33,3 +33,5 @@ INSERT INTO Registered_Report_Master (Report_Type, Report_Name, Order_No, Report
     ('AMS', 'Agent Date Wise Summary', 12, 1), ('AMS', 'Agent TimeWise Summary', 13, 1), ('AMS', 'Campaign Date Wise Summary', 14, 1),
     ('AMS', 'Campaign Summary', 15, 1), ('AMS', 'Campaign Wise Agent Summary', 16, 1), ('AMS', 'Date Wise Summary', 17, 1),
     ('AMS', 'Agent Login/Logout Summary', 18, 1)
+INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES
+    ('../cp/AdminReport.aspx', 'Admin Report', 'Report', 'Campaign', 1, 8), ('SMSReport.aspx', 'SMS Report', 'Report', 'SMS', 1, 9)

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Data;
+using System.Net;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -225,5 +228,36 @@ public class FunciotnClass
         {
             p_rbl.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
         }
+    }
+    /// <summary>
+    /// Posts the message to the SMS gateway named in web.config and returns its answer, or the
+    /// reason it could not be reached.
+    /// </summary>
+    public string SendSMS(string p_strAuthString, string p_strPhoneNo, string p_strMessage)
+    {
+        try
+        {
+            using (WebClient client = new WebClient())
+            {
+                NameValueCollection values = new NameValueCollection();
+                values["auth"] = p_strAuthString;
+                values["to"] = p_strPhoneNo;
+                values["text"] = p_strMessage;
+                return Encoding.UTF8.GetString(client.UploadValues(ConfigurationManager.AppSettings["SMSGatewayUrl"], values));
+            }
+        }
+        catch (WebException ex)
+        {
+            return ex.Message;
+        }
+    }
+    public void generateSMSLog(string p_strPhoneNo, string p_strMessage, string p_strStatus, string p_strUserName, string p_strPid)
+    {
+        generateSMSLog(p_strPhoneNo, p_strMessage, p_strStatus, p_strUserName, p_strPid, 0);
+    }
+    public void generateSMSLog(string p_strPhoneNo, string p_strMessage, string p_strStatus, string p_strUserName, string p_strPid, int p_iCampaignId)
+    {
+        ExecuteCommand("INSERT INTO SMS_Log(Log_Date,Phone_No,SMS_Message,Delivery_Status,User_Name,Pid,Campaign_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5)",
+            p_strPhoneNo, p_strMessage, p_strStatus, p_strUserName, StringToInt(p_strPid), p_iCampaignId);
     }
 }

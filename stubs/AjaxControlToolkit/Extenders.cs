@@ -12,6 +12,7 @@ namespace AjaxControlToolkit
     public class ExtenderControlBase : Control
     {
         public string TargetControlID { get; set; }
+        public bool Enabled { get; set; }
     }
 
     public class AlwaysVisibleControlExtender : ExtenderControlBase { }
