@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Web.Security;
 using System.Web.UI.WebControls;
 
 /// <summary>
@@ -35,6 +36,7 @@ public partial class _Login : MyDataPage
         Session["UserName"] = Session["User_Name"] = dtUser.Rows[0]["User_Name"].ToString();
         Session["isSuperAdmin"] = dtUser.Rows[0]["isSuperAdmin"].ToString();
         Session["IsTeamLeader"] = dtUser.Rows[0]["IsTeamLeader"].ToString();
+        FormsAuthentication.SetAuthCookie(dtUser.Rows[0]["User_Name"].ToString(), false);
         Response.Redirect("~/Admin/Default.aspx");
     }
 
@@ -63,6 +65,7 @@ public partial class _Login : MyDataPage
         FunctionClassObj.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = @p0,Campaign_Id = @p1,Caller_Id = NULL,Called_No = NULL,Log_In_Time = GETDATE(),Last_Time = GETDATE(),Break_Name = NULL,Computer_Name = @p2 WHERE Extention_No = @p3",
             Session["Agent_Name"], FunctionClassObj.StringToInt(ddlCampaign.SelectedValue), Session["ComputerName"], ddlExtention.SelectedValue);
         UpdateCRMState("Login");
+        FormsAuthentication.SetAuthCookie(Convert.ToString(Session["Agent_Name"]), false);
         Response.Redirect("AgentConsole.aspx");
     }
 }

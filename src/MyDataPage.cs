@@ -170,6 +170,15 @@ public class MyDataPage : System.Web.UI.Page
     }
 
     /// <summary>
+    /// The campaign whose ACD code is given; the agent's own campaign when none has it.
+    /// </summary>
+    public string getCampaignId(string p_strAcdCode)
+    {
+        string sCampaignId = FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Campaign_Id FROM Campaign_Master WHERE ACD_Code = @p0", FunctionClassObj.StringToInt(p_strAcdCode));
+        return sCampaignId == "" ? Convert.ToString(CurrentSession["CampaignId"]) : sCampaignId;
+    }
+
+    /// <summary>
     /// Records the agent's new state: the open AMS_Log row of the agent ends, a row for the
     /// state begins, and the extension row shows it.
     /// </summary>

@@ -121,6 +121,13 @@ public class Browser
         return Post(link.Groups["target"].Value, isButton: false, argument: link.Groups["argument"].Value);
     }
 
+    // Posts back the link with the given text (a LinkButton or LoginStatus).
+    public string PostLink(string text)
+    {
+        var link = Regex.Match(WebUtility.HtmlDecode(Html), "href=\"javascript:__doPostBack\\('(?<target>[^']*)','(?<argument>[^']*)'\\)\"[^>]*>" + Regex.Escape(text) + "</a>");
+        return Post(link.Groups["target"].Value, isButton: false, argument: link.Groups["argument"].Value);
+    }
+
     string Name(string id)
     {
         var match = Regex.Match(Html, "[\"'](?<name>[\\w$]*\\$" + Regex.Escape(id) + ")[\"']");

@@ -278,6 +278,7 @@ public partial class AgentConsole : MyDataPage
         "WHERE Dialed = 'False' " + Session["CallBack_Condition"].ToString() + SQLCondition + " ORDER BY Call_Again_Time";
 
         dtTemp = FunctionClassObj.GetData(callBackQuery);
+        Session["Callback"] = dtTemp;
         gvCallBack.Caption = "<center><b>CallBack Details</b></center>";
         gvCallBack.DataSource = dtTemp;
         gvCallBack.DataBind();

@@ -70,6 +70,7 @@ public class CallBackManagement : MyDataPage
             strSql += " AND (IsDNC IS NULL OR IsDNC = 0) ";
         }
         dtTemp = FunctionClassObj.GetData(strSql + " ORDER BY Call_Again_Time");
+        Session["Callback"] = dtTemp;
         gvCallBack.DataSource = dtTemp;
         gvCallBack.DataBind();
     }

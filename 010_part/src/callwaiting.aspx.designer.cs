@@ -41,4 +41,5 @@ public partial class _CallWaiting
     protected AjaxControlToolkit.ValidatorCalloutExtender ValidatorCalloutExtender3;
     protected System.Web.UI.UpdatePanel UpdatePanel2;
     protected System.Web.UI.HtmlControls.HtmlTable SoftwareBackColor;
+    protected System.Web.UI.WebControls.GridView gvCallBack;
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.Data;
+using System.Data.Odbc;
 using System.Net;
 using System.Globalization;
 using System.Security.Cryptography;
@@ -259,5 +260,61 @@ public class FunciotnClass
     {
         ExecuteCommand("INSERT INTO SMS_Log(Log_Date,Phone_No,SMS_Message,Delivery_Status,User_Name,Pid,Campaign_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5)",
             p_strPhoneNo, p_strMessage, p_strStatus, p_strUserName, StringToInt(p_strPid), p_iCampaignId);
+    }
+    /// <summary>
+    /// Seconds as hh:mm:ss.
+    /// </summary>
+    public string SecToHour(int p_iSeconds)
+    {
+        return (p_iSeconds / 3600).ToString("00") + ":" + (Math.Abs(p_iSeconds) / 60 % 60).ToString("00") + ":" + (Math.Abs(p_iSeconds) % 60).ToString("00");
+    }
+    public string DateToMDY(string p_strDate)
+    {
+        return ConvertMdy(p_strDate);
+    }
+    /// <summary>
+    /// Whether the text is a phone number: 10 to 16 digits.
+    /// </summary>
+    public bool IsPhoneNo(string p_strPhoneNo)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(p_strPhoneNo ?? "", "^[0-9]{10,16}$");
+    }
+    /// <summary>
+    /// The record of the process that holds the phone number; empty when there is none.
+    /// </summary>
+    public string GetMasterId(string p_strPid, string p_strPhoneNo)
+    {
+        return ExecuteScalarString("SELECT TOP 1 Master_Id FROM Process_" + StringToInt(p_strPid) + "_Master WHERE Phone_No = @p0 ORDER BY Master_Id", p_strPhoneNo);
+    }
+    /// <summary>
+    /// The campaign row (SrNo) of the record in the campaign; with p_iAdd 1 the record is mapped to
+    /// the campaign when it is not yet.
+    /// </summary>
+    public int getCampaignSrNo(int p_iMasterId, int p_iPid, int p_iCampaignId, int p_iAdd)
+    {
+        string sTable = "Campaign_" + p_iPid + "_Mapping";
+        int iSrNo = ExecuteScalar("SELECT TOP 1 SrNo FROM " + sTable + " WHERE Customer_Id = @p0 AND Campaign_Id = @p1 ORDER BY SrNo DESC", p_iMasterId, p_iCampaignId);
+        if (iSrNo == 0 && p_iAdd == 1)
+        {
+            iSrNo = ExecuteScalar("INSERT INTO " + sTable + "(Campaign_Id,Customer_Id,File_Id,Dialed,No_Of_Attempts) VALUES(@p0,@p1,0,1,0);SELECT SCOPE_IDENTITY()", p_iCampaignId, p_iMasterId);
+        }
+        return iSrNo;
+    }
+    /// <summary>
+    /// Fills the list as BindDropDown does, from the ODBC data source named in web.config.
+    /// </summary>
+    public void ODBCBindDropDown(ref DropDownList p_ddl, string p_strSQL)
+    {
+        DataTable dt = new DataTable();
+        using (OdbcDataAdapter adapter = new OdbcDataAdapter(p_strSQL, ConfigurationManager.AppSettings["ODBCConnectionString"]))
+        {
+            adapter.Fill(dt);
+        }
+        p_ddl.Items.Clear();
+        p_ddl.Items.Add(new ListItem("--Select--"));
+        foreach (DataRow dr in dt.Rows)
+        {
+            p_ddl.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
+        }
     }
 }

@@ -1,0 +1,4 @@
+public partial class SOS_test
+{
+    protected global::GroupDropDownList GroupDropDownList1;
+}
