@@ -35,3 +35,7 @@ INSERT INTO Registered_Report_Master (Report_Type, Report_Name, Order_No, Report
     ('AMS', 'Agent Login/Logout Summary', 18, 1)
 INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES
     ('../cp/AdminReport.aspx', 'Admin Report', 'Report', 'Campaign', 1, 8), ('SMSReport.aspx', 'SMS Report', 'Report', 'SMS', 1, 9)
+
+-- The e-mail account of the after-save mail: the mail server that the start command runs on this machine.
+INSERT INTO Email_Accounts (Email_Id, User_Name, Password, SMTP_Server, SMTP_Port, SMTP_IsSSL, Process_Id, isDefault)
+VALUES ('callcentre@localhost', '', '', '127.0.0.1', 8025, 0, 182, 1)

@@ -39,9 +39,14 @@ public class Browser
 
     // A process the admin may view, with a campaign, and its tables made by Process Creation
     // (fields given as name => type, Varchar ones 50 long).
-    public static (int pid, int campaign) MakeProcess(string name, params (string name, string type)[] masterFields)
+    public static (int pid, int campaign) MakeProcess(string name, params (string name, string type)[] masterFields) =>
+        MakeProcess(Random.Shared.Next(100000, 999999), name, masterFields);
+
+    // The process with the id given, made once.
+    public static (int pid, int campaign) MakeProcess(int pid, string name, params (string name, string type)[] masterFields)
     {
-        var pid = Random.Shared.Next(100000, 999999);
+        if ((long)Scalar("SELECT count(*) FROM process WHERE pid = @p", ("p", pid)) > 0)
+            return (pid, Convert.ToInt32(Scalar("SELECT min(campaign_id) FROM campaign_master WHERE process_id = @p", ("p", pid))));
         Sql("INSERT INTO process(pid, process_name, isclosed, process_status) VALUES (@pid, @n, false, true)", ("pid", pid), ("n", name));
         Sql("INSERT INTO process_rights(user_id, process_id, view_process, view_report, export_data) VALUES (1, @pid, true, true, true)", ("pid", pid));
         var campaign = Convert.ToInt32(Scalar("INSERT INTO campaign_master(campaign_name, process_id, status) VALUES (@n, @pid, true) RETURNING campaign_id", ("n", "Campaign " + name), ("pid", pid)));
@@ -54,6 +59,7 @@ public class Browser
             fields[row + "Field_Description"] = masterFields[i].name.Replace("_", " ");
             fields[row + "Field_Name"] = masterFields[i].name;
             fields[row + "Field_Type"] = masterFields[i].type;
+            fields[row + "Order_No"] = (i + 1).ToString();
             fields[row + "Field_Length"] = masterFields[i].type == "Varchar" ? "50" : "";
             fields[row + "Control_Type"] = masterFields[i].type == "Date Time" ? "Date Time Picker" : "Text Box";
         }

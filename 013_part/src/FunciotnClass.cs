@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.Odbc;
 using System.Net;
+using System.Net.Mail;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -316,5 +317,35 @@ public class FunciotnClass
         {
             p_ddl.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
         }
+    }
+    /// <summary>
+    /// Sends an HTML e-mail through the SMTP server given; returns "Mail sent successfully." or
+    /// the reason it failed.
+    /// </summary>
+    public string SendMail(string p_strTo, string p_strCc, string p_strBcc, string p_strFrom, string p_strSubject, string p_strBody, string p_strSmtpServer, string p_strUserName, string p_strPassword, string p_strPort, bool p_bSsl)
+    {
+        try
+        {
+            using (MailMessage message = new MailMessage(p_strFrom, p_strTo, p_strSubject, p_strBody))
+            using (SmtpClient client = new SmtpClient(p_strSmtpServer, StringToInt(p_strPort)))
+            {
+                message.IsBodyHtml = true;
+                if (!string.IsNullOrEmpty(p_strCc)) message.CC.Add(p_strCc);
+                if (!string.IsNullOrEmpty(p_strBcc)) message.Bcc.Add(p_strBcc);
+                client.EnableSsl = p_bSsl;
+                if (!string.IsNullOrEmpty(p_strUserName)) client.Credentials = new NetworkCredential(p_strUserName, p_strPassword);
+                client.Send(message);
+            }
+            return "Mail sent successfully.";
+        }
+        catch (Exception ex)
+        {
+            return ex.Message;
+        }
+    }
+    public void generateEMailLog(string p_strFrom, string p_strTo, string p_strSubject, string p_strBody, string p_strStatus, string p_strAgentName, string p_strAccountId)
+    {
+        ExecuteCommand("INSERT INTO EMail_Log(Log_Date,Email_From,Email_To,Email_Subject,Email_Body,Delivery_Status,Agent_Name,Account_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5,@p6)",
+            p_strFrom, p_strTo, p_strSubject, p_strBody, p_strStatus, p_strAgentName, StringToInt(p_strAccountId));
     }
 }
