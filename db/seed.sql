@@ -39,3 +39,4 @@ INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, Register
 -- The e-mail account of the after-save mail: the mail server that the start command runs on this machine.
 INSERT INTO Email_Accounts (Email_Id, User_Name, Password, SMTP_Server, SMTP_Port, SMTP_IsSSL, Process_Id, isDefault)
 VALUES ('callcentre@localhost', '', '', '127.0.0.1', 8025, 0, 182, 1)
+INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('Update_Registration.aspx', 'Registration', 'Master', 'Help', 1, 10)

@@ -169,6 +169,14 @@ public class FunciotnClass
     {
         SelectValue((ListControl)p_ddl, p_strValue);
     }
+    public void SelectValue(ref RadioButtonList p_rbl, string p_strValue)
+    {
+        SelectValue((ListControl)p_rbl, p_strValue);
+    }
+    public void SelectValue(ref CheckBox p_chk, string p_strValue)
+    {
+        p_chk.Checked = p_strValue == "True";
+    }
     void SelectValue(ListControl p_List, string p_strValue)
     {
         ListItem item = p_List.Items.FindByValue(p_strValue);
@@ -347,5 +355,21 @@ public class FunciotnClass
     {
         ExecuteCommand("INSERT INTO EMail_Log(Log_Date,Email_From,Email_To,Email_Subject,Email_Body,Delivery_Status,Agent_Name,Account_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5,@p6)",
             p_strFrom, p_strTo, p_strSubject, p_strBody, p_strStatus, p_strAgentName, StringToInt(p_strAccountId));
+    }
+    /// <summary>
+    /// The number written with p_iWidth digits, zeros in front.
+    /// </summary>
+    public string CharSlNo(int p_iValue, int p_iWidth)
+    {
+        return p_iValue.ToString().PadLeft(p_iWidth, '0');
+    }
+    /// <summary>
+    /// The registration number of this installation: the first 11 hexadecimal digits of the
+    /// SHA-256 of the machine's name.
+    /// </summary>
+    public static string FingerPrint()
+    {
+        using (SHA256 sha = SHA256.Create())
+            return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName))).Replace("-", "").Substring(0, 11);
     }
 }
