@@ -144,7 +144,10 @@ public class FunciotnClass
     }
     void BindList(ListControl p_List, string p_strSQL)
     {
-        DataTable dt = GetData(p_strSQL);
+        BindList(p_List, GetData(p_strSQL));
+    }
+    void BindList(ListControl p_List, DataTable dt)
+    {
         p_List.Items.Clear();
         p_List.Items.Add(new ListItem("--Select--"));
         foreach (DataRow dr in dt.Rows)
@@ -319,12 +322,7 @@ public class FunciotnClass
         {
             adapter.Fill(dt);
         }
-        p_ddl.Items.Clear();
-        p_ddl.Items.Add(new ListItem("--Select--"));
-        foreach (DataRow dr in dt.Rows)
-        {
-            p_ddl.Items.Add(new ListItem(Convert.ToString(dr[1]), Convert.ToString(dr[0])));
-        }
+        BindList(p_ddl, dt);
     }
     /// <summary>
     /// Sends an HTML e-mail through the SMTP server given; returns "Mail sent successfully." or
@@ -369,7 +367,6 @@ public class FunciotnClass
     /// </summary>
     public static string FingerPrint()
     {
-        using (SHA256 sha = SHA256.Create())
-            return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName))).Replace("-", "").Substring(0, 11);
+        return new FunciotnClass().GetHash(Environment.MachineName);
     }
 }
