@@ -40,3 +40,20 @@ INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, Register
 INSERT INTO Email_Accounts (Email_Id, User_Name, Password, SMTP_Server, SMTP_Port, SMTP_IsSSL, Process_Id, isDefault)
 VALUES ('callcentre@localhost', '', '', '127.0.0.1', 8025, 0, 182, 1)
 INSERT INTO Menu_Master (Form_Url, Menu_Name, Menu_Type, Sub_Menu_Type, RegisteredModule, Order_No) VALUES ('Update_Registration.aspx', 'Registration', 'Master', 'Help', 1, 10)
+
+-- One process to try the agent side with: process 1 "Sales", its fields and tables as Process Creation
+-- makes them (master field City, log field premium, which Call Waiting reads), a campaign, an agent
+-- (password "agent", kept as GetHash makes it) and extension 101 as the PBX would write it.
+INSERT INTO Process (Pid, Process_Name, IsClosed) VALUES (1, 'Sales', 0)
+INSERT INTO Process_Rights (User_Id, Process_Id, View_Process, View_Report, Export_Data) VALUES (1, 1, 1, 1, 1)
+INSERT INTO Process_Master(pid,Field_Description,Field_Name,Group_Name,Call_Status,Field_Type,Field_Length,Decimal_Length,Control_Type,Control_Width,Control_Lines,Combo_Value,Default_Value,Allow_Null,Agent_Editable,User_Editable,Show_In_CallTrail,Send_By_Email,Order_No,Unique_Field,Allow_Filter,Remarks,By_Other_DB,Add_In_Wave_File,Java_Script,Agent_Visible,Calling_Order_By,Show_In_TMS,Group_Value)
+VALUES (1,'City','City','','0','Varchar',50,0,'Text Box',200,1,'','','False','False','False','False','False','1','False','False',N'','False','False','','False','','False','')
+INSERT INTO Process_Log(pid,Field_Description,Field_Name,Group_Name,Call_Status,Field_Type,Field_Length,Decimal_Length,Control_Type,Control_Width,Control_Lines,Combo_Value,Default_Value,Allow_Null,Agent_Editable,User_Editable,Show_In_CallTrail,Show_In_Disposition,Java_Script,Send_By_Email,Order_No,By_Other_DB,Remarks,Allow_Filter)
+VALUES (1,'Premium','premium','','','Decimal',10,2,'Text Box',200,1,'','','False','False','False','False','False','','False','1','False',N'','False')
+CREATE TABLE [Process_1_Master] (Master_Id Int IDENTITY(1,1),Phone_No Varchar(16) NOT NULL PRIMARY KEY,SAN_Caller_Name Varchar(30),Branch_Id Int NOT NULL Default 0,SAN_InsertDate DateTime,SAN_FileName Varchar(70),IsDNC Bit,SANClose_Date Datetime,SAN_DNC Bit,SAN_Unique_Id Varchar(50),[City] varchar(50))
+CREATE TABLE [Process_1_Log] (Log_Id Int IDENTITY(1,1) NOT NULL PRIMARY KEY,Master_Id Int,SrNo Int,Phone_No Varchar(16),Extention_No Varchar(10),Agent_Name Varchar(30),Team_Leader_Id Int,Start_Time DateTime Null,Pick_Time DateTime Null,End_Time DateTime Null,Duration Decimal(10,2),CallType Char(20),CallStatus Varchar(50),Campaign_Id Int,Unique_Id varchar(30),Call_Connected Bit,Call_Count Int,isAlternateNo Bit,CallBack_Dialed_PhoneNo Varchar(16),CallBack_Dial_Time Datetime,HangupCause_Code Int,Callback_Type Varchar(30),Call_Log_Attempt Int,DID_No Varchar(16),Callback_Set_Time Datetime,LastIVRDigits Varchar(15),[premium] decimal(10,2))
+CREATE TABLE [Process_1_Log_Sub_Table] (Auto_SrNo Int IDENTITY(1,1) NOT NULL PRIMARY KEY,Log_Id Int,Master_Id Int,SrNo Int,Phone_No Varchar(16),[premium] decimal(10,2))
+CREATE TABLE Campaign_1_Mapping (SrNo Int IDENTITY(1,1) NOT NULL PRIMARY KEY,Campaign_Id Int,Customer_Id Int,File_Id Int,Agent_Id Varchar(30),Dialed Bit,No_Of_Attempts Int,Do_Not_Call Bit,DNC_Reason Varchar(100),Stop_Calling Bit,Call_Again_Time DateTime,Call_Again_PhoneNo Varchar(16),Call_Again_Type Varchar(30),Last_Call_Time DateTime,Disposition Varchar(50),Hangup_Cause Int,Call_Connected Bit,Unique_Id Varchar(30),Last_Log_Id Int)
+INSERT INTO Campaign_Master (Campaign_Name, Process_Id, Status) VALUES ('Sales Calls', 1, 1)
+INSERT INTO Admin_Agent_Master (Agent_Name, Agent_Password, Disable, Pid) VALUES ('agent', 'D4F0BC5A29D', 0, 1)
+INSERT INTO Admin_Extention_Master (Extention_No, State) VALUES ('101', 'IDLE')

@@ -4,31 +4,29 @@ using Xunit;
 
 public class AgentTests
 {
-    // Call Waiting reads the agents' premium from process 1's log: the process, made as Process Creation makes it.
-    static void EnsureProcessOne()
-    {
-        if ((long)Browser.Scalar("SELECT count(*) FROM information_schema.tables WHERE table_name = 'process_1_log'") > 0) return;
-        Browser.Sql("INSERT INTO process(pid, process_name, isclosed) VALUES (1, 'Process One', false) ON CONFLICT DO NOTHING");
-        var browser = Browser.SignIn();
-        browser.Get("/cp/ProcessCreation.aspx");
-        browser.Post("btnSave", new()
-        {
-            ["txtPid"] = "1", ["gvLog$ctl02$Field_Description"] = "Premium", ["gvLog$ctl02$Field_Name"] = "premium", ["gvLog$ctl02$Field_Type"] = "Decimal",
-            ["gvLog$ctl02$Field_Length"] = "10", ["gvLog$ctl02$Decimal_Length"] = "2", ["gvLog$ctl02$Control_Type"] = "Text Box",
-        });
-    }
-
-    // An agent signed in to a new process, with a record in its campaign and a callback due now.
+    // A new agent signed in to the seeded process 1, with a record in its campaign and a callback due now.
     static (Browser browser, (string agent, string extension, int pid, int campaign) a, string phone, int srno) SignInWithCallback()
     {
-        EnsureProcessOne();
-        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Agent"));
+        var (pid, campaign) = Browser.MakeProcess(1, "Sales");
         var a = Browser.MakeAgent("Agent", pid, campaign);
         var phone = "98" + Random.Shared.Next(10000000, 99999999);
         var master = Browser.Scalar($"INSERT INTO process_{pid}_master(phone_no) VALUES (@p) RETURNING master_id", ("p", phone));
         var srno = Convert.ToInt32(Browser.Scalar($"INSERT INTO campaign_{pid}_mapping(campaign_id, customer_id, file_id, agent_id, dialed, call_again_time, disposition) VALUES (@c, @m, 0, @a, false, now() - interval '5 minutes', 'Callback') RETURNING srno",
             ("c", campaign), ("m", master), ("a", a.agent)));
         return (Browser.SignInAgent(a), a, phone, srno);
+    }
+
+    // The README's sign-in on a fresh database: the seeded agent, extension, process and campaign.
+    [Fact]
+    public void TheSeededAgentSignsInAndCallWaitingOpens()
+    {
+        var campaign = Convert.ToInt32(Browser.Scalar("SELECT campaign_id FROM campaign_master WHERE campaign_name = 'Sales Calls' AND process_id = 1"));
+        var browser = Browser.SignInAgent(("agent", "101", 1, campaign), "agent");
+        Assert.EndsWith("/AgentConsole.aspx", browser.Url);
+        Assert.Equal("agent", browser.Text("lblLoinId"));
+        browser.Get("/CallWaiting.aspx");
+        Assert.Equal("", browser.Text("ErrorMessage"));
+        Assert.Equal("0", browser.Text("lblTargetAchived"));
     }
 
     [Fact]
@@ -38,7 +36,7 @@ public class AgentTests
         Assert.EndsWith("/AgentConsole.aspx", browser.Url);
         Assert.Equal(a.agent, browser.Text("lblLoinId"));
         Assert.Equal(a.extension, browser.Text("lblExtentionNo"));
-        Assert.Equal("Campaign Agent", browser.Text("lblCampaign")[..14]);
+        Assert.Equal("Sales Calls", browser.Text("lblCampaign"));
         Browser.Sql("UPDATE admin_extention_master SET last_time = now() - interval '1 hour' WHERE extention_no = @e", ("e", a.extension));
         browser.Post("Timer1", isButton: false);
         Assert.True((bool)Browser.Scalar("SELECT last_time > now() - interval '1 minute' FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));

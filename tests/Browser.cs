@@ -82,14 +82,14 @@ public class Browser
         return (name, extension, pid, campaign);
     }
 
-    public static Browser SignInAgent((string agent, string extension, int pid, int campaign) a)
+    public static Browser SignInAgent((string agent, string extension, int pid, int campaign) a, string password = "secret")
     {
         var browser = new Browser();
         browser.Get("/Login.aspx");
         browser.Post("ddlProcess", new() { ["ddlProcess"] = a.pid.ToString() }, isButton: false);
         browser.Post("btnAgentLogin", new()
         {
-            ["txtAgentName"] = a.agent, ["txtAgentPassword"] = "secret", ["ddlExtention"] = a.extension,
+            ["txtAgentName"] = a.agent, ["txtAgentPassword"] = password, ["ddlExtention"] = a.extension,
             ["ddlProcess"] = a.pid.ToString(), ["ddlCampaign"] = a.campaign.ToString()
         });
         return browser;
