@@ -47,21 +47,20 @@ public class MyDataPage : System.Web.UI.Page
 
     /// <summary>
     /// The page's own work for a command, after MyButtonClick's; the base deletes the record
-    /// rowId names and shows the record now at the position.
+    /// rowId names.
     /// </summary>
     public virtual void MyRefresh(string command)
     {
         if (command == "Delete")
         {
             FunctionClassObj.ExecuteCommand("DELETE FROM " + TableName + " WHERE Row_Id = " + rowId);
-            GetData();
-            DisplayData();
         }
     }
 
     /// <summary>
     /// First, Previous, Next and Last move to and show that record; Add clears the form; Cancel
-    /// shows the current record again. Then the page's MyRefresh does its part.
+    /// shows the current record again. Then the page's MyRefresh does its part; after a delete,
+    /// the record now at the position is shown.
     /// </summary>
     public void MyButtonClick(string command)
     {
@@ -80,6 +79,11 @@ public class MyDataPage : System.Web.UI.Page
             DisplayData();
         }
         MyRefresh(command);
+        if (command == "Delete")
+        {
+            GetData();
+            DisplayData();
+        }
     }
 
     public void cancel()
@@ -180,7 +184,7 @@ public class MyDataPage : System.Web.UI.Page
 
     /// <summary>
     /// Records the agent's new state: the open AMS_Log row of the agent ends, a row for the
-    /// state begins, and the extension row shows it.
+    /// state begins, and the extension row shows it. A session with no agent records nothing.
     /// </summary>
     public void UpdateCRMState(string p_strState)
     {
@@ -205,6 +209,7 @@ public class MyDataPage : System.Web.UI.Page
     {
         string sAgentName = Convert.ToString(CurrentSession["Agent_Name"]);
         string sExtentionNo = Convert.ToString(CurrentSession["Extention_No"]);
+        if (sAgentName == "") return;
         FunctionClassObj.ExecuteCommand("UPDATE AMS_Log SET End_Time = GETDATE() WHERE End_Time IS NULL AND Agent_Name = @p0", sAgentName);
         FunctionClassObj.ExecuteCommand("INSERT INTO AMS_Log(Log_Date,Extention_No,Agent_Name,State,Called_No,Pid,Campaign_Id,Break_Id) VALUES(GETDATE(),@p0,@p1,@p2,@p3,@p4,@p5,@p6)",
             sExtentionNo, sAgentName, p_strState, p_strCalledNo, FunctionClassObj.StringToInt(Convert.ToString(CurrentSession["Pid"])), p_iCampaignId, p_iBreakId > 0 ? (object)p_iBreakId : null);

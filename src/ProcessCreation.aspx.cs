@@ -75,6 +75,11 @@ public partial class cp_ProcessCreation
             DisplayMessage("Process Id Required.");
             return;
         }
+        if (FunctionClassObj.IsTableExist("Process_" + iPid + "_Master"))
+        {
+            DisplayMessage("Process " + iPid + " already exists.");
+            return;
+        }
         DataTable dtMaster = ReadRows(gvMaster);
         DataTable dtLog = ReadRows(gvLog);
         if (!IsValid(dtMaster, " Master Table Fields ") || !IsValid(dtLog, " Log Table Fields "))

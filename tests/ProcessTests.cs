@@ -30,6 +30,10 @@ public class ProcessTests
         Assert.True(TableExists($"campaign_{pid}_mapping"));
         Assert.Equal(2L, Browser.Scalar("SELECT count(*) FROM process_master WHERE pid = @p", ("p", pid)));
         Assert.Equal("Feedback", Browser.Scalar("SELECT field_name::text FROM process_log WHERE pid = @p", ("p", pid)));
+
+        browser.Post("btnSave", new() { ["gvMaster$ctl04$Field_Description"] = "City", ["gvMaster$ctl04$Field_Name"] = "City", ["gvMaster$ctl04$Field_Type"] = "Varchar", ["gvMaster$ctl04$Field_Length"] = "50", ["gvMaster$ctl04$Control_Type"] = "Text Box" });
+        Assert.Equal($"Process {pid} already exists.", browser.Text("lblMessage"));
+        Assert.Equal(2L, Browser.Scalar("SELECT count(*) FROM process_master WHERE pid = @p", ("p", pid)));
     }
 
     [Theory]

@@ -58,6 +58,8 @@ public class RecordMasterTests
         browser.Post("imgBtnDelete");
         Assert.Equal("Record deleted successfully!!", browser.Text("lblMessage"));
         Assert.Equal(0L, Browser.Scalar("SELECT count(*) FROM item_master WHERE item_code = @c", ("c", "I" + key + "B")));
+        Assert.Equal(1L, Browser.Scalar("SELECT count(*) FROM user_log WHERE log_text = @t", ("t", "Item : I" + key + "B Deleted.")));
+        Assert.Equal(Browser.Scalar("SELECT coalesce(min(item_code) FILTER (WHERE item_code > @c), max(item_code)) FROM item_master", ("c", "I" + key + "B")), browser.Value("Item_Code"));
     }
 
     [Fact]
@@ -89,6 +91,15 @@ public class RecordMasterTests
         browser.Post("printWord");
         Assert.Equal("application/msword", browser.ContentType);
         Assert.Contains("S1" + key, browser.Html);
+
+        browser.Get("/Admin/ItemMaster.aspx");
+        browser.Post("TabContainer1", isButton: false, argument: "1");
+        browser.Post("BtnSearch", new() { ["ddSearch"] = "sItem_Code", ["Search_Opr1"] = "=", ["txtSearch"] = "S2" + key });
+        browser.Post("printButton");
+        Assert.Contains("PrintOpen()", browser.Html);
+        browser.Get("/Admin/Print.aspx");
+        Assert.Contains("<td>S2" + key + "</td>", browser.Html);
+        Assert.Contains("window.print()", browser.Html);
     }
 
     [Fact]
@@ -124,6 +135,12 @@ public class RecordMasterTests
         browser.Post("TabContainer1", isButton: false, argument: "1");
         browser.Post("BtnSearch", new() { ["ddSearch"] = "sPhone_No", ["Search_Opr1"] = "Like", ["txtSearch"] = key });
         Assert.Contains("Police " + key, browser.Html);
+        browser.Post("printButton");
+        browser.Get("/Admin/Print.aspx");
+        Assert.Contains("<td>Police " + key + "</td>", browser.Html);
+        browser.Get("/Admin/AgentBreakMaster.aspx");
+        browser.Post("TabContainer1", isButton: false, argument: "1");
+        browser.Post("BtnSearch", new() { ["ddSearch"] = "sPhone_No", ["Search_Opr1"] = "Like", ["txtSearch"] = key });
         browser.PostRow("Police " + key);
         Assert.Equal("Police " + key, browser.Value("Emergency_Name"));
         browser.Post("imgBtnDelete");

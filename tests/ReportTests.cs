@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Xunit;
@@ -113,16 +116,39 @@ public class ReportTests
         Assert.Contains($" AND Campaign_Master.Campaign_Id IN ({campaign}) AND File_Master.IsActive = 1", Preview(browser));
     }
 
-    [Fact]
-    public void ImportLogReportKeepsTheImportLogQuery()
+    // The rows that the query kept in the session gives, run through the SQL Server stand-in: the values of each row.
+    static List<string[]> SessionQueryRows(Browser browser)
     {
-        var (pid, _) = Browser.MakeProcess(Browser.Unique("Import"));
+        var file = Path.GetTempFileName();
+        File.WriteAllText(file, string.Join("\n", Preview(browser).Split('\n').Skip(3)));
+        var standIn = Path.Combine(AppContext.BaseDirectory, "../../../../site/bin/SqlServerStandIn.exe");
+        var run = Process.Start(new ProcessStartInfo("mono", new[] { standIn, "Host=127.0.0.1;Port=5433;Database=callcentre;Username=callcentre;Password=callcentre", file }) { RedirectStandardOutput = true });
+        var rows = run.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(line => line.TrimEnd('\r').Split('\t')).ToList();
+        run.WaitForExit();
+        Assert.Equal(0, run.ExitCode);
+        return rows;
+    }
+
+    [Fact]
+    public void ImportLogReportKeepsTheQueryOfTheChosenFile()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Import"));
+        var (file, other) = (Browser.Unique("import"), Browser.Unique("other"));
+        var fileId = Browser.Scalar("INSERT INTO file_master(file_id, file_name, isactive, mark_for_deletion) VALUES (@i, @n, true, false) RETURNING file_id", ("i", Random.Shared.Next(100000, 999999)), ("n", file));
+        Browser.Sql($"INSERT INTO campaign_{pid}_mapping(campaign_id, customer_id, file_id, dialed) VALUES (@c, 1, @f, false)", ("c", campaign), ("f", fileId));
+        var branch = Browser.Scalar("INSERT INTO branch_master(branch_name) VALUES ('Import branch') RETURNING branch_id");
+        Browser.Sql("INSERT INTO import_log(log_date, file_name, user_id, campaign_id, branch_id, record_updated, duplicate_record) VALUES (now(), @f, 1, @c, @b, 7, 0), (now(), @o, 1, @c, @b, 3, 0)",
+            ("f", file), ("o", other), ("c", campaign), ("b", branch));
         var browser = Browser.SignIn();
         browser.Get("/Admin/ImportLogReport.aspx");
         browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
-        browser.Post("btnSubmit", new() { ["FromDate"] = "01/02/2026" });
+        browser.Post("Campaign_Name", new() { ["Campaign_Name"] = campaign.ToString() }, isButton: false);
+        browser.Post("btnSubmit", new() { ["FromDate"] = "01/02/2026", ["File_Name"] = fileId.ToString() });
         Assert.Contains("window.open('PreviewReport.aspx?recordPerPageQ=0')", browser.Html);
         Assert.Contains("AND Log_Date >= '02/01/2026 00:00'", Preview(browser));
+        var row = Assert.Single(SessionQueryRows(browser));
+        Assert.Equal(file, row[2]);
+        Assert.Equal("7", row[6]);
     }
 
     [Fact]

@@ -13,6 +13,11 @@ public class SignInTests
         Assert.Matches(@"<title>\s*Version [\d.]+ : Customer Support System : By Example Softwares\s*</title>", browser.Html);
         browser.Get("/Admin/Default.aspx?PageName=AboutUs.aspx");
         Assert.Contains("src=\"AboutUs.aspx\"", browser.Html);
+
+        var rows = Browser.Scalar("SELECT count(*) FROM ams_log");
+        browser.Get("/Admin/LogOut.aspx");
+        Assert.EndsWith("/Login.aspx?Status=Logout", browser.Url);
+        Assert.Equal(rows, Browser.Scalar("SELECT count(*) FROM ams_log"));
     }
 
     [Fact]

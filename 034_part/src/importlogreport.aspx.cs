@@ -113,7 +113,7 @@ public class ImportLogReport : MyDataPage, System.Web.SessionState.IRequiresSess
 		if(Branch_Name.SelectedValue != "--Select--") strSQL = strSQL + "AND Import_Log.Branch_Id = '"+ SqlText(Branch_Name.SelectedValue) +"'";
 		if(User_Name.SelectedValue != "--Select--") strSQL = strSQL + "AND Import_Log.User_Id = '"+ SqlText(User_Name.SelectedValue) +"'";
 		if(Campaign_Name.SelectedValue != "--Select--") strSQL = strSQL + "AND Import_Log.Campaign_Id = '"+ SqlText(Campaign_Name.SelectedValue) +"'";
-		if(File_Name.SelectedValue != "--Select--") strSQL = strSQL + "AND File_Name = '"+ SqlText(File_Name.SelectedValue) +"'";
+		if(File_Name.SelectedValue != "--Select--") strSQL = strSQL + "AND File_Name = '"+ SqlText(File_Name.SelectedItem.Text) +"'";
 
              // The branch restriction is appended last, after every user filter, so it always
              // applies.

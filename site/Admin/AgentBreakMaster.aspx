@@ -66,6 +66,7 @@
                 <asp:Button ID="BtnSearch" runat="server" Text="Search" OnClick="BtnSearch_Click" />
                 <asp:ImageButton ID="printExcel" runat="server" AlternateText="Excel" OnClick="printExcel_Click" />
                 <asp:ImageButton ID="printWord" runat="server" AlternateText="Word" OnClick="printWord_Click" />
+                <asp:ImageButton ID="printButton" runat="server" AlternateText="Print" OnClick="printButton_Click" />
                 <asp:DataGrid ID="dgvSearchGrid" runat="server" OnItemCommand="dgvSearchGrid_ItemCommand">
                     <Columns><asp:ButtonColumn CommandName="Edit" Text="Open" /></Columns>
                 </asp:DataGrid>

@@ -1,7 +1,8 @@
 // Stand-in for SQL Server, which cannot be had here: an ADO.NET provider (factory, connection,
 // command, parameter, data adapter) that takes the program's T-SQL, rewrites it for PostgreSQL
 // (Translator.cs, Batch.cs) and runs it there through Npgsql. PostgreSQL does the storing and
-// querying. Run as a program it loads T-SQL script files: SqlServerStandIn.exe "<connection string>" file.sql ...
+// querying. Run as a program it runs T-SQL script files and prints the rows that they select, a line
+// a row with tabs between the values: SqlServerStandIn.exe "<connection string>" file.sql ...
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -107,7 +108,11 @@ namespace SqlServerStandIn
                     using (var cmd = connection.CreateCommand())
                     {
                         cmd.CommandText = File.ReadAllText(file);
-                        cmd.ExecuteNonQuery();
+                        using (var reader = cmd.ExecuteReader())
+                            do
+                                while (reader.Read())
+                                    Console.WriteLine(string.Join("\t", Enumerable.Range(0, reader.FieldCount).Select(i => reader[i])));
+                            while (reader.NextResult());
                     }
             }
             return 0;
