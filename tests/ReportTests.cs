@@ -151,6 +151,34 @@ public class ReportTests
         Assert.Equal("7", row[6]);
     }
 
+    // Admin Report's Call Log: two records, three calls on two days by two agents in two statuses.
+    [Fact]
+    public void AdminReportCallLogKeepsTheCallsThatItsFiltersSelect()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Call log"), ("City", "Varchar"));
+        Browser.Sql("INSERT INTO callstatus(pid, call_status) VALUES (@p, 'Sale'), (@p, 'No Answer')", ("p", pid));
+        var key = Random.Shared.Next(1000000, 9999999).ToString();
+        foreach (var phone in new[] { "71" + key, "72" + key })
+            Browser.Sql($"WITH m AS (INSERT INTO process_{pid}_master(phone_no) VALUES (@p) RETURNING master_id) INSERT INTO campaign_{pid}_mapping(campaign_id, customer_id, file_id, dialed) SELECT @c, master_id, 0, true FROM m", ("p", phone), ("c", campaign));
+        foreach (var (phone, agent, status, days) in new[] { ("71" + key, "agent one", "No Answer", 3), ("71" + key, "agent two", "Sale", 0), ("72" + key, "agent one", "No Answer", 0) })
+            Browser.Sql($"WITH l AS (INSERT INTO process_{pid}_log(master_id, srno, phone_no, agent_name, callstatus, start_time) SELECT customer_id, srno, @p, @a, @s, now() - make_interval(days => @d) FROM campaign_{pid}_mapping JOIN process_{pid}_master ON master_id = customer_id WHERE phone_no = @p RETURNING log_id, srno) " +
+                $"UPDATE campaign_{pid}_mapping SET last_log_id = l.log_id FROM l WHERE campaign_{pid}_mapping.srno = l.srno", ("p", phone), ("a", agent), ("s", status), ("d", days));
+
+        var browser = Browser.SignIn();
+        browser.Get("/cp/AdminReport.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        var fields = new Dictionary<string, string> { ["rdoReportFields$1"] = "[Phone_No]", ["rdoReportFields$13"] = "[Agent_Name]", ["rdoReportFields$19"] = "[CallStatus]" };
+        browser.Post("imgBtnSearch", new(fields) { ["Call_Status"] = "No Answer" });
+        Assert.Equal(new[] { "72" + key, "agent one", "No Answer" }, Assert.Single(SessionQueryRows(browser)));
+
+        browser.Get("/cp/AdminReport.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        browser.Post("imgBtnSearch", new() { ["Start_Time"] = "01/01/2020", ["rdoReportOption"] = "Last Call" });
+        var rows = SessionQueryRows(browser);
+        Assert.Equal(2, rows.Count);
+        Assert.Contains(rows, row => row.Contains("71" + key) && row.Contains("agent two") && row.Contains("Sale"));
+    }
+
     [Fact]
     public void AcdGraphChecksItsFiltersAndOpensTheGraphOrExcel()
     {

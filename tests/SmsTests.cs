@@ -84,7 +84,7 @@ public class SmsTests
         browser.Post("imgBtnSearch", new() { ["City"] = "Mum", ["Phone_No"] = "983" + key, ["ReportTo"] = "Excel" });
         Assert.Contains("window.open('../Admin/PreviewReportExcel.aspx')", browser.Html);
         browser.Get("/Admin/PreviewReportExcel.aspx");
-        Assert.Contains($"SELECT * FROM Process_{pid}_Master WHERE 1 = 1 AND [Phone_No] = '983{key}' AND [City] LIKE '%Mum%'", browser.Html);
+        Assert.Contains($" AND Process_{pid}_Master.[Phone_No] = '983{key}' AND Process_{pid}_Master.[City] LIKE '%Mum%'", browser.Html);
     }
 
     [Fact]
