@@ -48,16 +48,10 @@ public partial class cp_AdminReport
     string CallLogQuery()
     {
         string fields = "";
+        bool all = rdoReportFields.SelectedIndex < 0;
         foreach (ListItem item in rdoReportFields.Items)
         {
-            fields += item.Selected ? "," + item.Value : "";
-        }
-        if (fields == "")
-        {
-            foreach (ListItem item in rdoReportFields.Items)
-            {
-                fields += "," + item.Value;
-            }
+            fields += item.Selected || all ? "," + item.Value : "";
         }
         // A Field that more than one of the tables holds is taken from one of them.
         foreach (string name in new string[] { "Master_Id", "Phone_No" })

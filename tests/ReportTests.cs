@@ -125,6 +125,7 @@ public class ReportTests
         var run = Process.Start(new ProcessStartInfo("mono", new[] { standIn, "Host=127.0.0.1;Port=5433;Database=callcentre;Username=callcentre;Password=callcentre", file }) { RedirectStandardOutput = true });
         var rows = run.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(line => line.TrimEnd('\r').Split('\t')).ToList();
         run.WaitForExit();
+        File.Delete(file);
         Assert.Equal(0, run.ExitCode);
         return rows;
     }
