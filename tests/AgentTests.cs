@@ -68,6 +68,20 @@ public class AgentTests
         browser.Post("btnSubmit", new() { ["Callback_Date"] = "01/01/2001", ["Callback_DateFrom"] = "01/01/2001" });
         Assert.DoesNotContain(phone, browser.Html);
         browser.Post("btnSubmit", new() { ["Callback_Date"] = "", ["Callback_DateFrom"] = "" });
+        var later = "97" + Random.Shared.Next(10000000, 99999999);
+        var master = Browser.Scalar($"INSERT INTO process_{a.pid}_master(phone_no) VALUES (@p) RETURNING master_id", ("p", later));
+        Browser.Sql($"INSERT INTO campaign_{a.pid}_mapping(campaign_id, customer_id, file_id, agent_id, dialed, call_again_time) VALUES (@c, @m, 0, @a, false, now() + interval '1 day')", ("c", a.campaign), ("m", master), ("a", a.agent));
+        Browser.Sql("UPDATE process SET allow_set_dnc = true WHERE pid = @p", ("p", a.pid));
+        try
+        {
+            browser.Post("btnSubmit", new() { ["Callback_Date"] = "", ["Callback_DateFrom"] = "" });
+            Assert.Contains(phone, browser.Html);
+            Assert.DoesNotContain(later, browser.Html);
+        }
+        finally
+        {
+            Browser.Sql("UPDATE process SET allow_set_dnc = false WHERE pid = @p", ("p", a.pid));
+        }
         browser.Post("DialPhone_No");
         browser.Get("/CallWaiting.aspx");
         Assert.Contains($"/CallTransfer.aspx?callmode=callbackdialing&Caller_Id={Encrypt(phone)}&SrNo={srno}", browser.Url);
@@ -100,6 +114,8 @@ public class AgentTests
 
         browser.Post("btnManualDialOn");
         Assert.Equal(true, Browser.Scalar("SELECT manual_on FROM admin_extention_master WHERE extention_no = @e", ("e", a.extension)));
+        browser.Post("btnDial", new() { ["txtCaller_Id"] = "" });
+        Assert.Contains("\"enabled\":true", browser.Html);
         browser.Post("btnDial", new() { ["txtCaller_Id"] = phone });
         Assert.Contains($"/CallTransfer.aspx?callmode=manualdialing&Caller_Id={Encrypt(phone)}", browser.Url);
 
@@ -199,8 +215,9 @@ public class AgentTests
         browser.Get("/Admin/TrunkMonitoring.aspx");
         Assert.Contains($">{group}</option>", browser.Html);
         browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
-        browser.Post("btnSubmit", new() { ["Campaign_Name"] = campaign.ToString(), ["Trunk_Group"] = group, ["PRI_No_From"] = "1" });
+        browser.Post("btnSubmit", new() { ["Campaign_Name"] = campaign.ToString(), ["Trunk_Group"] = group, ["PRI_No_From"] = "1", ["Caller_Id"] = "+91 98450" });
         Assert.Contains("window.open('TrunkStatus.aspx?PRINo=1&PRINoTo=&ExtentionNo=&ExtentionNoTo=&Status=&TrunkGroup=" + group, browser.Html);
+        Assert.Contains("&CallerID=%2b91+98450'", browser.Html);
         browser.Post("btnCancel", new() { ["PRI_No_From"] = "5" });
         Assert.Equal("", browser.Value("PRI_No_From"));
     }

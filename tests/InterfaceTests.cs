@@ -25,6 +25,8 @@ public class InterfaceTests
         Assert.Equal(1L, Browser.Scalar($"SELECT count(*) FROM campaign_{pid}_mapping WHERE call_again_time IS NOT NULL AND call_again_phoneno = @p", ("p", phone)));
         Assert.Equal("Failed", Call($"Process={process}&Campaign={campaignName}&PhoneNo={phone}&City=Delhi&UpdateMaster=0"));
         Assert.Equal("Mumbai", Browser.Scalar($"SELECT city::text FROM process_{pid}_master WHERE phone_no = @p", ("p", phone)));
+        Assert.Equal("Success", Call($"Process={process}&Campaign={campaignName}&PhoneNo={phone}&City={Uri.EscapeDataString("Mumbai & Thane")}"));
+        Assert.Equal("Mumbai & Thane", Browser.Scalar($"SELECT city::text FROM process_{pid}_master WHERE phone_no = @p", ("p", phone)));
 
         Assert.Equal("Success", Call($"Process={process}&Campaign={campaignName}&PhoneNo=9{phone}&IsFileWise=1"));
         Assert.Equal(2L, Browser.Scalar($"SELECT count(*) FROM process_{pid}_master"));

@@ -114,6 +114,20 @@ public class RecordMasterTests
         Assert.Equal("Access Denied.", browser.Text("ErrorMessage"));
         browser.Get("/Admin/AgentBreakMaster.aspx");
         Assert.EndsWith("/Admin/unauthorize.aspx", browser.Url);
+
+        // With the add right alone a new record is saved, and no edit of it.
+        Browser.Sql("UPDATE rights_master SET form_add = true, form_edit = false WHERE user_id = (SELECT user_id FROM user_master WHERE user_name = @u)", ("u", user));
+        Browser.Sql("INSERT INTO rights_master(user_id, form_id, form_open, form_add, form_edit, form_delete) SELECT u.user_id, m.form_id, true, true, false, false FROM user_master u, menu_master m WHERE u.user_name = @u AND m.form_url = 'AgentBreakMaster.aspx'", ("u", user));
+        var key = Guid.NewGuid().ToString("N")[..8];
+        browser.Get("/Admin/ItemMaster.aspx");
+        AddItem(browser, "R" + key, "1");
+        Assert.Equal("Record saved sucessfully!!", browser.Text("lblMessage"));
+        browser.Post("imgBtnSave", new() { ["Item_Rate"] = "2" });
+        Assert.Equal("Access Denied.", browser.Text("ErrorMessage"));
+        browser.Get("/Admin/AgentBreakMaster.aspx");
+        browser.Post("imgBtnAdd");
+        browser.Post("imgBtnSave", new() { ["Emergency_Name"] = "Rescue " + key, ["Phone_No"] = key });
+        Assert.Equal("Record saved sucessfully!!", browser.Text("lblMessage"));
     }
 
     [Fact]

@@ -34,6 +34,8 @@ public class ReportTests
         browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Group Abandon", ["Duration"] = "30" });
         Assert.Contains("window.open('Report.aspx?ReportName=Group Abandon Time Wise&ReportTo=Screen", browser.Html);
         Assert.Contains("&Duration=30'", browser.Html);
+        browser.Post("imgBtnSearch", new() { ["FromDate"] = Today + "'" });
+        Assert.Contains($"&StartTime={Today}\\u0027 00:00&EndTime=", browser.Html);
 
         browser.Post("imgBtnSearch", new() { ["txtMinDuration"] = "ten", ["rbReportType"] = "Date Wise CDR" });
         Assert.Equal("Invalid minimum duration", browser.Text("lblMessage"));
@@ -71,6 +73,18 @@ public class ReportTests
         Assert.Contains("Extention_No ='201'", browser.Text("lblMessage") + Preview(browser));
     }
 
+    [Fact]
+    public void AmsLogReportQuotesAgentNamesAndEndsTheHoursOnTheToDate()
+    {
+        var agent = Browser.Unique("O'Neil");
+        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, 'x', false, 0)", ("n", agent));
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/AMSLogReport.aspx");
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Log", ["ddlProcess"] = null, ["ddlAgentName"] = agent, ["FromDate"] = "01/12/2026", ["ToDate"] = "03/12/2026", ["ddlToHr"] = "18", ["ddlToMin"] = "30" });
+        Assert.Contains("( Ams_Log.Agent_Name ='" + agent.Replace("'", "''") + "')", browser.Text("lblMessage"));
+        Assert.Contains("Ams_Log.Log_Date <='12/03/2026 18:30'", browser.Text("lblMessage"));
+    }
+
     // The query that the report pages keep in Session["searchQuery"], as Preview Report Excel writes it out.
     static string Preview(Browser browser)
     {
@@ -100,6 +114,22 @@ public class ReportTests
         browser.Post("btnSubmit", new() { ["Campaign_Name"] = campaign.ToString(), ["From_Date"] = Today, ["rdoReportType"] = type });
         Assert.Contains("window.open('" + window + "')", browser.Html);
         if (query != "") Assert.Contains(query + (query.Contains("Campaign_Id") ? campaign + ")" : DateTime.Now.ToString("MM/dd/yyyy")), Preview(browser));
+    }
+
+    [Fact]
+    public void CampaignReportForgetsTheFilesOfTheProcessLeft()
+    {
+        var (pid, campaign) = Browser.MakeProcess(Browser.Unique("Files left"));
+        var (other, _) = Browser.MakeProcess(Browser.Unique("Files kept"));
+        var file = Browser.Scalar("INSERT INTO file_master(file_id, file_name, isactive, mark_for_deletion) VALUES (@i, @n, true, false) RETURNING file_id", ("i", Random.Shared.Next(100000, 999999)), ("n", Browser.Unique("left")));
+        Browser.Sql($"INSERT INTO campaign_{pid}_mapping(campaign_id, customer_id, file_id, dialed) VALUES (@c, 1, @f, false)", ("c", campaign), ("f", file));
+        var browser = Browser.SignIn();
+        browser.Get("/Admin/CampaignReport.aspx");
+        browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
+        browser.Post("Campaign_Name", new() { ["Campaign_Name"] = campaign.ToString() }, isButton: false);
+        browser.Post("Process_Name", new() { ["Process_Name"] = other.ToString(), ["File_Name"] = file.ToString() }, isButton: false);
+        browser.Post("btnSubmit", new() { ["Campaign_Name"] = null, ["rdoReportType"] = "Agent" });
+        Assert.DoesNotContain("File_Id IN(", Preview(browser));
     }
 
     [Fact]
@@ -199,6 +229,19 @@ public class ReportTests
     }
 
     [Fact]
+    public void AcdGraphQuotesTheAgentAndKeepsAUserToItsExtensions()
+    {
+        var (user, agent) = (Browser.Unique("graph user"), Browser.Unique("D'Souza"));
+        Browser.Sql("INSERT INTO user_master(user_name, user_pwd, issuperadmin, extention_from, extention_to) VALUES (@u, '8C6976E5B54', false, '200', '299')", ("u", user));
+        Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, 'x', false, 0)", ("n", agent));
+        var browser = Browser.SignIn(user);
+        browser.Get("/Admin/ACDGraph.aspx");
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Agent Wise", ["ddlProcess"] = null, ["ddlAgentName"] = agent });
+        Assert.Contains("CDR.Agent_Name = ''" + agent.Replace("'", "''''") + "''", browser.Text("lblMessage"));
+        Assert.Contains("CDR.Phone_No >= ''200'' AND CDR.Phone_No <= ''299''", browser.Text("lblMessage"));
+    }
+
+    [Fact]
     public void PreviewReportExcelWritesTheQueryFileOrSaysThereIsNone()
     {
         var browser = Browser.SignIn();
@@ -207,8 +250,9 @@ public class ReportTests
         browser.Get("/Admin/ImportLogReport.aspx");
         browser.Post("btnSubmit");
         browser.Get("/Admin/PreviewReportExcel.aspx");
-        Assert.Matches(@"/ExcelTemp/+CRMReportQuery\d+\.dqy$", browser.Url);
+        Assert.Equal("application/octet-stream", browser.ContentType);
         Assert.StartsWith("XLODBC", browser.Html);
+        Assert.Empty(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../site/ExcelTemp"), "*.dqy"));
         Assert.Contains("SELECT Row_Number() OVER (ORDER BY Log_Date) SrNo", browser.Html);
     }
 

@@ -9,11 +9,12 @@ public class SmsTests
 
     static string GatewayMessages() => new HttpClient().GetStringAsync("http://127.0.0.1:8089/messages").Result;
 
-    // A process with a City field, three records (two in Pune) in its campaign, and an SMS template.
+    // A process with a City field, laid out four fields across (more than it has), three records
+    // (two in Pune) in its campaign, and an SMS template.
     static (int pid, int campaign, string template, string key) MakeRecords(string auth)
     {
         var (pid, campaign) = Browser.MakeProcess(Browser.Unique("SMS"), ("City", "Varchar"));
-        Browser.Sql("UPDATE process SET authentication_string = @a, no_of_master_column = 2, no_of_log_column = 2 WHERE pid = @p", ("a", auth), ("p", pid));
+        Browser.Sql("UPDATE process SET authentication_string = @a, no_of_master_column = 4, no_of_log_column = 2 WHERE pid = @p", ("a", auth), ("p", pid));
         var key = Random.Shared.Next(1000000, 9999999).ToString();
         foreach (var (phone, city) in new[] { ("981" + key, "Pune"), ("982" + key, "Pune"), ("983" + key, "Mumbai") })
         {
@@ -98,6 +99,10 @@ public class SmsTests
             browser.Post("rdoReportType", new() { ["rdoReportType"] = "PBX Call Log" }, isButton: false);
             Assert.Contains("value=\"Call Log\" checked=\"checked\"", browser.Html);
             Assert.StartsWith("SAN IP PBX Not Found !!", browser.Text("lblMessage"));
+            Browser.Sql("UPDATE company_setup SET ip_address = 'pbx.invalid'");
+            browser.Post("rdoReportType", new() { ["rdoReportType"] = "PBX Call Log" }, isButton: false);
+            Assert.Contains("value=\"Call Log\" checked=\"checked\"", browser.Html);
+            Assert.Equal("Not Able to Communicate to the SAN IP PBX at pbx.invalid.", browser.Text("lblMessage"));
         }
         finally
         {
@@ -116,6 +121,8 @@ public class SmsTests
         var today = DateTime.Now.ToString("dd/MM/yyyy");
         var browser = Browser.SignIn();
         browser.Get("/Admin/SMSReport.aspx?Active=1");
+        browser.Post("btnSubmitAllSMS", new() { ["FromDateAllSMS"] = "", ["Phone_NoAllSMS"] = phone });
+        Assert.Contains("Invalid authentication string.", browser.Html);
         browser.Post("btnSubmitAllSMS", new() { ["FromDateAllSMS"] = today, ["Phone_NoAllSMS"] = phone });
         Assert.Contains("SMS has been sent successfully.", browser.Html);
         Assert.Contains("Invalid authentication string.", browser.Html);
@@ -134,6 +141,8 @@ public class SmsTests
 
         browser.Post("TabContainer1", isButton: false, argument: "0");
         browser.Post("btnSubmit", new() { ["FromDate"] = today, ["rdoReportType"] = "Delivery Status" });
+        Assert.Equal("Please select the process.", browser.Text("ErrorMessage"));
+        browser.Post("btnSubmit", new() { ["Process_Name"] = pid.ToString() });
         Assert.Contains("window.open('PreviewReport.aspx?recordPerPageQ=0')", browser.Html);
         browser.Get("/Admin/PreviewReportExcel.aspx");
         Assert.Contains("Delivery_Status [Delivery Status],Count(*) SMS FROM SMS_Log", browser.Html);

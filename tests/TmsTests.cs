@@ -34,8 +34,12 @@ public class TmsTests
         browser.Get("/TMS/TMSLogin.aspx?Action=logout");
         browser.Get("/Admin/TMSSearchTickets.aspx");
         Assert.EndsWith("/TMS/TMSLogin.aspx", browser.Url);
+        browser.Get("/Admin/TMSSearchTickets.aspx?CustomerId=5");
+        Assert.EndsWith("/TMS/TMSLogin.aspx", browser.Url);
 
         browser.Get($"/TMS/TMSLogin.aspx?Action=login&LoginId={Uri.EscapeDataString(name)}&Password={Browser.Hash("pw")}");
+        Assert.Contains("/TMS/TMSLogin.aspx?Action=login", browser.Url);
+        browser.Get($"/TMS/TMSLogin.aspx?Action=login&LoginId={Uri.EscapeDataString(name)}&Password=pw");
         Assert.EndsWith("/TMS/Default.aspx", browser.Url);
         browser.Get("/Admin/TMSSearchTickets.aspx");
         Assert.Contains("btnSearch", browser.Html);

@@ -320,13 +320,13 @@ public partial class Admin_ACDReports : MyDataPage
 				"&ReportTo=",
 				ReportTo.SelectedValue,
 				"&StartTime=",
-				FromDate.Text.Trim(),
+				HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()),
 				" ",
 				FromHour.SelectedValue,
 				":",
 				FromMinut.SelectedValue,
 				"&EndTime=",
-				ToDate.Text.Trim(),
+				HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()),
 				" ",
 				ToHour.SelectedValue,
 				":",
@@ -349,13 +349,13 @@ public partial class Admin_ACDReports : MyDataPage
 				"&ReportTo=",
 				ReportTo.SelectedValue,
 				"&StartTime=",
-				FromDate.Text.Trim(),
+				HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()),
 				" ",
 				FromHour.SelectedValue,
 				":",
 				FromMinut.SelectedValue,
 				"&EndTime=",
-				ToDate.Text.Trim(),
+				HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()),
 				" ",
 				ToHour.SelectedValue,
 				":",
@@ -430,7 +430,7 @@ public partial class Admin_ACDReports : MyDataPage
 
             if (strArr.Length > 0)
             {
-                Did_From.Text = strArr[1].Trim();
+                Did_From.Text = strArr[strArr.Length - 1].Trim();
             }
         }
 
@@ -467,7 +467,7 @@ public partial class Admin_ACDReports : MyDataPage
 
             if (strArr.Length > 0)
             {
-                Did_To.Text = strArr[1].Trim();
+                Did_To.Text = strArr[strArr.Length - 1].Trim();
             }
         }
     }

@@ -50,6 +50,11 @@ public partial class cp_AdminReport : MyDataPage
                 to = to - 2;
                 r++;
             }
+            // A first row wider than the fields there are ends at the last field.
+            if (to > paraDt.Rows.Count)
+            {
+                to = paraDt.Rows.Count;
+            }
 
             for (int tr = 0; tr < r; tr++)
             {

@@ -26,7 +26,8 @@ public partial class cp_AdminReport : MyDataPage
             //below code is for check the ping to change the selectvalue as "Call Log" if San server is not working
             System.Net.NetworkInformation.Ping p1 = new System.Net.NetworkInformation.Ping();
             string Ip_Address = FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Ip_Address FROM Company_Setup");
-            // With no PBX address, or no ping reply below, the selection falls back to "Call Log".
+            // With no PBX address, or no ping reply below (an address that does not resolve gives
+            // none), the selection falls back to "Call Log".
             if (string.IsNullOrEmpty(Ip_Address))
             {
                 rdoReportType.SelectedValue = "Call Log";
@@ -34,14 +35,22 @@ public partial class cp_AdminReport : MyDataPage
             }
             else
             {
-                System.Net.NetworkInformation.PingReply f1 = p1.Send(Ip_Address);
+                System.Net.NetworkInformation.PingReply f1 = null;
+                try
+                {
+                    f1 = p1.Send(Ip_Address);
+                }
+                catch (Exception)
+                {
+                }
 
-                if (f1.Status != System.Net.NetworkInformation.IPStatus.Success)
+                if (f1 == null || f1.Status != System.Net.NetworkInformation.IPStatus.Success)
                 {
                     rdoReportType.SelectedValue = "Call Log";
                     DisplayMessage("Not Able to Communicate to the SAN IP PBX at " + Ip_Address + ".");
                 }
             }
+            p1.Dispose();
         }
 
         // Checked after the PBX fallback above, so a switch to "Call Log" also disables the

@@ -291,7 +291,7 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
         }
         else
         {
-            FunciotnClassObj.generateSMSLog(FunciotnClassObj.StringToDecimal(phoneNo).ToString(), sSMSMessage.Trim().Replace("'", ""), "Error sending SMS : no account is configured to send SMS from this processs.", Convert.ToString(Session["Agent_Name"]), Convert.ToString(Session["pid"]), FunciotnClassObj.StringToInt(Convert.ToString(Session["CampaignId"])));
+            FunciotnClassObj.generateSMSLog(FunciotnClassObj.StringToDecimal(phoneNo).ToString(), sSMSMessage.Trim().Replace("'", ""), "Error sending SMS : no account is configured to send SMS from this processs.", Convert.ToString(Session["Agent_Name"]), Pid, FunciotnClassObj.StringToInt(Convert.ToString(Session["CampaignId"])));
             Response.Write("<br>Invalid Setting");
         }
     }

@@ -82,6 +82,7 @@ public partial class AgentConsole : MyDataPage
         dtTemp = (DataTable)Session["Callback"];
         FunctionClassObj.ExecuteCommand("UPDATE Campaign_" + Session["Pid"].ToString() + "_Mapping SET Dialed = 'True', Call_Again_Time = NULL " +
             "WHERE Customer_Id = " + dtTemp.Rows[e.RowIndex]["Master_Id"].ToString() + " AND Campaign_Id =" + Session["CampaignId"].ToString());
+        btnSubmit_Click(sender, e);
         Timer1.Enabled = true;
     }
     #endregion
@@ -225,7 +226,7 @@ public partial class AgentConsole : MyDataPage
         }
         if (FunctionClassObj.ExecuteScalar("SELECT 1 FROM Process WHERE Allow_Set_DNC = 1 AND pid = " + FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"]))) == 1)
         {
-            SQLCondition = SQLCondition + " AND (IsDNC IS NULL OR IsDNC = 0) ";
+            SQLCondition = (String.IsNullOrEmpty(SQLCondition) ? " AND Call_Again_Time <= GETDATE()" : SQLCondition) + " AND (IsDNC IS NULL OR IsDNC = 0) ";
         }
 
         if (String.IsNullOrEmpty(SQLCondition))

@@ -54,7 +54,7 @@ public partial class Admin_AMSLogReport : MyDataPage
         string End = "";
         if(Convert.ToString(Session["IsTeamLeader"]) == "True")
         {
-            End = FunctionClassObj.ExecuteScalarString("SELECT SUBSTRING((SELECT ',''' +  Agent_Name + '''' FROM Admin_Agent_Master WHERE Team_Leader_Id = " + Convert.ToString(Session["UserId"]) + " FOR XML PATH('')),2,200000) AS CSV");
+            End = FunctionClassObj.ExecuteScalarString("SELECT SUBSTRING((SELECT ',''' +  REPLACE(Agent_Name, '''', '''''') + '''' FROM Admin_Agent_Master WHERE Team_Leader_Id = " + Convert.ToString(Session["UserId"]) + " FOR XML PATH('')),2,200000) AS CSV");
             if (!string.IsNullOrEmpty(End))
             {
                 Search2 = Search2 + " AND AMS_Log.Agent_Name IN(" + End + ")";
@@ -133,9 +133,9 @@ public partial class Admin_AMSLogReport : MyDataPage
             if (ddlAgentName.Items[i].Selected && ddlAgentName.Items[i].Text != "--Select--")
             {
                 if (Like == "")
-                    Like = Like + "( Ams_Log.Agent_Name ='" + ddlAgentName.Items[i].Text + "'";
+                    Like = Like + "( Ams_Log.Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
                 else
-                    Like = Like + " OR Ams_Log.Agent_Name ='" + ddlAgentName.Items[i].Text + "'";
+                    Like = Like + " OR Ams_Log.Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
             }
         }
         if (Like != "")
@@ -212,7 +212,7 @@ public partial class Admin_AMSLogReport : MyDataPage
         }
         if (ddlToHr.SelectedIndex != 0 || ddlToMin.SelectedIndex != 0)
         {
-            Search2 = Search2 + " AND Ams_Log.Log_Date <='" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + ddlToHr.SelectedValue + ":" + ddlToMin.SelectedValue + "'";
+            Search2 = Search2 + " AND Ams_Log.Log_Date <='" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ddlToHr.SelectedValue + ":" + ddlToMin.SelectedValue + "'";
         }
         #endregion
 
@@ -254,44 +254,44 @@ public partial class Admin_AMSLogReport : MyDataPage
 
         if (rbReportType.SelectedValue == "Agent Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummary&ReportTo="+ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummary&ReportTo="+ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Agent Campaign Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummaryCampaignWise&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummaryCampaignWise&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Agent Summary CDR")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummaryCDR&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentSummaryCDR&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Agent Date Wise Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentDateWiseSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentDateWiseSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Agent TimeWise Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentTimeWiseSummary&Duration=" + Duration.SelectedValue + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentTimeWiseSummary&Duration=" + Duration.SelectedValue + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         } 
         else if (rbReportType.SelectedValue == "Campaign Date Wise Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignDateWiseSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignDateWiseSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Campaign Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Campaign Wise Agent Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignWiseAgentSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=CampaignWiseAgentSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Date Wise Summary")
         {
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=DateWiseSummary&Duration=" + Duration.SelectedValue + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=DateWiseSummary&Duration=" + Duration.SelectedValue + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else if (rbReportType.SelectedValue == "Agent Login/Logout Summary")
         {
             Session["searchQuery"] = lblMessage.Text = Search = "SELECT Agent_Name,State,Convert(Varchar,Log_date,103)+ ' ' +Convert(Varchar,Log_date,108) Log_Date FROM AMS_Log WHERE (State = 'Login' OR State = 'Logout') " + Search2 + " ORDER BY Log_Date ";
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentLoginLogoutSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentLoginLogoutSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else
         {
@@ -302,7 +302,7 @@ public partial class Admin_AMSLogReport : MyDataPage
             Search = Search + " WHERE 1 = 1 " + Search2;
             Session["searchQuery"] = lblMessage.Text = Search;
 
-            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=" + ReportType + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + FromDate.Text.Trim() + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + ToDate.Text.Trim() + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=" + ReportType + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
     }
 }

@@ -49,11 +49,11 @@ public class CallBackManagement : MyDataPage
 
     protected void gvCallBack_RowDeleting(object sender, GridViewDeleteEventArgs e)
     {
-        // Row indices are assumed to match the DataTable held in Session["Callback"]; this page
-        // never stores that table itself, so the index only lines up if the grid and that table
-        // share the same row order.
+        // Row indices match the DataTable that getCallBack keeps in Session["Callback"] with the
+        // rows of the grid; the grid is bound again once the row is marked dialled.
         dtTemp = (DataTable)Session["Callback"];
         FunctionClassObj.ExecuteCommand("UPDATE Campaign_" + Session["Pid"].ToString() + "_Mapping SET Dialed = 'True',Call_Again_Time = NULL WHERE Customer_Id = " + dtTemp.Rows[e.RowIndex]["Master_Id"].ToString() + " AND Campaign_Id =" + Convert.ToString(Session["CampaignId"]));
+        getCallBack();
     }
 
     public void getCallBack()

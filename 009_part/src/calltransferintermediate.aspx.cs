@@ -24,12 +24,12 @@ public partial class CallTransferIntermediate : MyDataPage
             if (!IsPostBack)
                 {
                 if (Request.QueryString["Caller_Id"] != null)
-                    lblPhoneNo.Text = FunctionClassObj.EncryptString(Request.QueryString["Caller_Id"].ToString());
+                    lblPhoneNo.Text = HttpUtility.HtmlEncode(FunctionClassObj.EncryptString(Request.QueryString["Caller_Id"].ToString()));
                 else
                     Response.Redirect("CallWaiting.aspx");
 
                 if (Request.QueryString["callmode"] != null)
-                    lblcallmode.Text = Request.QueryString["callmode"].ToString();
+                    lblcallmode.Text = HttpUtility.HtmlEncode(Request.QueryString["callmode"].ToString());
 
                 string str = @"SELECT SUBSTRING((SELECT ',' + Field_Name FROM Process_Master WHERE Allow_Filter = 1 AND Pid = " + Session["pid"].ToString() + " ORDER BY Order_No FOR XML PATH('')),1,200000)";
 

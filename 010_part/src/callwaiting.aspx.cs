@@ -47,6 +47,7 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
                     lblPhoneNo.Visible = txtCaller_Id.Visible = btnDial.Visible = false;
                     lblSelectDisposition.Visible = ddlDisposition.Visible = false;
                     Label1.Text = "State : On Break";
+                    lblBreakTime.Text = FunctionClassObj.ExecuteScalarString("SELECT Break_Time * 60 FROM Agent_Break_Master JOIN Admin_Extention_Master ON Agent_Break_Master.Break_Name = Admin_Extention_Master.Break_Name WHERE Extention_No = @p0", Convert.ToString(Session["Extention_No"]));
                     btnManualDialOn.Visible = false;
                 }
                 else
@@ -227,9 +228,9 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
 
                                 if (string.IsNullOrEmpty(dtTemp.Rows[0]["Client_Id"].ToString()))
                                 {
-                                    if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()) == 0 && FunctionClassObj.ExecuteScalar("SELECT COUNT(Master_Id) FROM Process_" + Session["pid"].ToString() + "_Master WHERE Phone_No = '" + StringToPhoneNo(txtCaller_Id.Text) + "'") > 1)
+                                    if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()) == 0 && FunctionClassObj.ExecuteScalar("SELECT COUNT(Master_Id) FROM Process_" + Session["pid"].ToString() + "_Master WHERE Phone_No = '" + StringToPhoneNo(lblCaller_Id.Text) + "'") > 1)
                                     {
-                                        Response.Redirect("CallTransferIntermediate.aspx?callmode=manualdialing&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(txtCaller_Id.Text.Trim())));
+                                        Response.Redirect("CallTransferIntermediate.aspx?callmode=manualdialing&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(lblCaller_Id.Text)));
                                     }
                                     else
                                         Response.Redirect("CallTransfer.aspx?callmode=incomingcall&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(lblCaller_Id.Text)) + "&Campaign_Id=" + campaignId + "&SrNo=" + FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()));
@@ -331,9 +332,9 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
             dtTemp = FunctionClassObj.GetData("SELECT Caller_Id,State,SrNo,ISNULL(Client_Id,'') Client_Id,ACD_Code_Ext FROM Admin_Extention_Master WHERE Extention_No = '" + Session["Extention_No"].ToString() + "'");
             if (string.IsNullOrEmpty(dtTemp.Rows[0]["Client_Id"].ToString()))
             {
-                if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()) == 0 && FunctionClassObj.ExecuteScalar("SELECT COUNT(Master_Id) FROM Process_" + Session["pid"].ToString() + "_Master WHERE Phone_No = '" + StringToPhoneNo(txtCaller_Id.Text) + "'") > 1)
+                if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()) == 0 && FunctionClassObj.ExecuteScalar("SELECT COUNT(Master_Id) FROM Process_" + Session["pid"].ToString() + "_Master WHERE Phone_No = '" + StringToPhoneNo(lblCaller_Id.Text) + "'") > 1)
                 {
-                    Response.Redirect("CallTransferIntermediate.aspx?callmode=manualdialing&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(txtCaller_Id.Text.Trim())));
+                    Response.Redirect("CallTransferIntermediate.aspx?callmode=manualdialing&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(lblCaller_Id.Text)));
                 }
                 else
                     Response.Redirect("CallTransfer.aspx?callmode=incomingcall&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(lblCaller_Id.Text)) + "&Campaign_Id=" + getCampaignId(ACD_Code.Text) + "&SrNo=" + FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()));
@@ -370,6 +371,10 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
                             Master_Id.Text = FunctionClassObj.GetMasterId(Session["pid"].ToString(), StringToPhoneNo(txtCaller_Id.Text));
                             Response.Redirect("CallTransfer.aspx?callmode=manualdialing&Caller_Id=" + FunctionClassObj.EncryptString(StringToPhoneNo(txtCaller_Id.Text.Trim())));
                         }
+                    }
+                    else
+                    {
+                        Timer1.Enabled = true;
                     }
             }
             else

@@ -221,6 +221,8 @@ public partial class CreateArchive : MyDataPage, System.Web.SessionState.IRequir
             catch (Exception ex)
             {
                 Master.DisplayError("Error : " + ex.Message);
+                // The caller counts the file as archived only when this returns.
+                throw;
             }
         }
     }

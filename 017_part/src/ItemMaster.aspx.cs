@@ -82,7 +82,7 @@ public partial class ItemMaster : MyDataPage
                 }
                 break;
             case "Save":
-                if (lblEditRight.Text == "False") { DisplayError("Access Denied."); return; }
+                if ((lblMode.Text == "Add" ? lblAddRight.Text : lblEditRight.Text) == "False") { DisplayError("Access Denied."); return; }
                 if (lblMode.Text == "")
                 { return; }
                 if (SaveCheck() == false)
@@ -291,7 +291,7 @@ public partial class ItemMaster : MyDataPage
                             currentPosition = Convert.ToInt32(lblCurrentPosition.Text);
                             GetData();
                             DisplayData();
-                            txtSearch.Focus();
+                            txtSearch1.Focus();
                             return;
                         }
                     }

@@ -52,8 +52,8 @@ public partial class Administrator_MasterPage : System.Web.UI.MasterPage
         lblPageName.Text = functionClassObj.ExecuteScalarString("SELECT Menu_Name FROM Menu_Master WHERE Form_Url = '" + System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath).Replace("'", "''") + "'");
 
         DataTable fetchedDs = functionClassObj.GetData("SELECT Form_Url,Menu_Name,Left_Icon_Url From Menu_Master JOIN User_favorite_Menu ON User_favorite_Menu.Form_Id = Menu_Master.Form_Id Where isFavorite = 1 AND RegisteredModule = 1 and User_Id = '" + Convert.ToString(Session["UserId"]).Replace("'", "''") + "' ORDER BY User_favorite_Menu.ORDER_No");
-        // With no favourite rows the list is left unbound and keeps whatever it held before.
-        if (fetchedDs.Rows.Count > 0)
+        // With no favourite rows the list is bound only when it still shows some, to clear them.
+        if (fetchedDs.Rows.Count > 0 || dlFavorite.Items.Count > 0)
         {
             dlFavorite.DataSource = fetchedDs;
             dlFavorite.DataBind();

@@ -17,7 +17,7 @@ public partial class PreviewReportExcel : System.Web.UI.Page
         {
             if (Request.QueryString["Report_Id"] == null)
             {
-                if (!IsPostBack && Session["searchQuery"] == null && Session["reportHeading"] == null)
+                if (Session["searchQuery"] == null || Session["reportHeading"] == null)
                 {
                     lblMessage.Text = "Search Query Not Found!!";
                 }
@@ -25,12 +25,12 @@ public partial class PreviewReportExcel : System.Web.UI.Page
                 {
                     string strSqlQry = Session["searchQuery"].ToString();
                     string strReportName = Session["reportHeading"].ToString();
-                    string strDateTime = System.DateTime.Now.ToString("ddmmyyyhhmmssff");
+                    string strDateTime = System.DateTime.Now.ToString("ddMMyyyHHmmssff");
                     string DesirableFilePath = @Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
                     string strText = FunciotnClassObj.ExecuteScalarString("SELECT PreviewReportExcel_Text FROM Company_Setup").Replace("##SQL_Query##", strSqlQry);
                     string[] lines = { strText };
                     System.IO.File.WriteAllLines(DesirableFilePath, lines);
-                    Response.Redirect("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
+                    SendQueryFile(DesirableFilePath, "CRMReportQuery" + strDateTime + ".dqy");
                 }
             }
             else
@@ -39,17 +39,28 @@ public partial class PreviewReportExcel : System.Web.UI.Page
                 strSqlQry = strSqlQry.Replace("1=1", " 1=1 " + Session["Custom_Report_Condition"].ToString());
                 strSqlQry = strSqlQry.Replace("$$SESSION_USER_NAME$$", Convert.ToString(Session["UserName"]));
                 string strReportName = FunciotnClassObj.ExecuteScalarString("SELECT Report_Name FROM Custom_Report_Master WHERE Report_ID ='" + Request.QueryString["Report_Id"].ToString().Replace("'", "''") + "'");
-                string strDateTime = System.DateTime.Now.ToString("ddmmyyyhhmmssff");
+                string strDateTime = System.DateTime.Now.ToString("ddMMyyyHHmmssff");
                 string DesirableFilePath = @Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
                 string strText = FunciotnClassObj.ExecuteScalarString("SELECT PreviewReportExcel_Text FROM Company_Setup").Replace("##SQL_Query##", strSqlQry);
                 string[] lines = { strText };
                 System.IO.File.WriteAllLines(DesirableFilePath, lines);
-                Response.Redirect("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
+                SendQueryFile(DesirableFilePath, "CRMReportQuery" + strDateTime + ".dqy");
             }
         }
         catch (Exception ex)
         {
             lblMessage.Text = lblMessage.Text + ex.Message;
         }
+    }
+
+    // The query file is sent as a download and removed, so it never stays in the web folder.
+    void SendQueryFile(string p_strPath, string p_strFileName)
+    {
+        Response.Clear();
+        Response.ContentType = "application/octet-stream";
+        Response.AddHeader("Content-Disposition", "attachment; filename=" + p_strFileName);
+        Response.WriteFile(p_strPath, true);
+        File.Delete(p_strPath);
+        Response.End();
     }
 }

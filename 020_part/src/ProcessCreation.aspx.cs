@@ -144,16 +144,16 @@ public partial class cp_ProcessCreation : MyDataPage
                     return;
                 }
             }
-            // Decimal_Length must pass this numeric test before the Convert.ToInt16 comparison
-            // below uses it.
-            if (!FunctionClassObj.IsDecimal(paraDtTemp.Rows[i]["Decimal_Length"].ToString()))
+            // Decimal_Length must pass this whole-number test before the Convert.ToInt16
+            // comparison below uses it.
+            if (!short.TryParse(paraDtTemp.Rows[i]["Decimal_Length"].ToString(), out _))
             {
                 DisplayMessage(gvName + "Row no. " + RowCount + "  Decimal Length Should be Numeric");
                 return;
             }
             // For Decimal the scale must be strictly below the precision. Length 10 with decimals
             // 2 passes, but 10 with 10 fails.
-            if (Convert.ToInt16(paraDtTemp.Rows[i]["Decimal_Length"].ToString()) >= Convert.ToInt16(paraDtTemp.Rows[i]["Field_Length"].ToString()) && paraDtTemp.Rows[i]["Field_Type"].ToString() == "Decimal")
+            if (paraDtTemp.Rows[i]["Field_Type"].ToString() == "Decimal" && Convert.ToInt16(paraDtTemp.Rows[i]["Decimal_Length"].ToString()) >= Convert.ToInt16(paraDtTemp.Rows[i]["Field_Length"].ToString()))
             {
                 DisplayMessage(gvName + "Row no. " + RowCount + "  Decimal Length Should be Less than total Field Length");
                 return;
@@ -405,7 +405,7 @@ public partial class cp_ProcessCreation : MyDataPage
             {
                 query += "[" + SqlName(myRow["Field_Name"]) + "] varchar(16)";
             }
-            else if (myRow["Field_Type"].ToString() == "EMail")
+            else if (myRow["Field_Type"].ToString() == "Email")
             {
                 query += "[" + SqlName(myRow["Field_Name"]) + "] varchar(200)";
             }

@@ -88,10 +88,10 @@ public partial class SQLServer : System.Web.UI.Page
 
         
 
-        string QS = Server.UrlDecode(Request.Url.Query);
+        string QS = Request.Url.Query;
         String[] QSArray = QS.Substring(1).Split('&');
         
-        string FS = Server.UrlDecode(Request.Form.ToString());
+        string FS = Request.Form.ToString();
         String[] FSArray = FS.Split('&');
 
         String[] BothArray = new String[QSArray.Length + FSArray.Length];
@@ -127,7 +127,7 @@ public partial class SQLServer : System.Web.UI.Page
 
         foreach (String BothStr in BothArray)
         {
-            String[] array = BothStr.Split('=');
+            String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
             
 
@@ -153,7 +153,7 @@ public partial class SQLServer : System.Web.UI.Page
 
             foreach (String BothStr in BothArray)
             {
-                String[] array = BothStr.Split('=');
+                String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
                 if (array.Length > 1)
                 {
@@ -169,7 +169,7 @@ public partial class SQLServer : System.Web.UI.Page
             SQL = SQL + " SELECT @Master_Id = Master_Id FROM Process_" + strProcessId + "_Master WHERE Phone_No = '" + strPhoneNo + "'; END";
         }
 
-        SQL = SQL + " IF NOT EXISTS(SELECT Customer_Id FROM Campaign_" + strProcessId + "_Mapping WHERE Customer_Id = @Master_Id AND Campaign_Id = " + strCampaignId + " AND File_Id = " + FunciotnClassObj.StringToInt(strFileId) + ")"+
+        SQL = SQL + " IF @Master_Id IS NOT NULL AND NOT EXISTS(SELECT Customer_Id FROM Campaign_" + strProcessId + "_Mapping WHERE Customer_Id = @Master_Id AND Campaign_Id = " + strCampaignId + " AND File_Id = " + FunciotnClassObj.StringToInt(strFileId) + ")"+
         " INSERT INTO Campaign_" + strProcessId + "_Mapping (Campaign_Id,Customer_Id,Dialed,No_Of_Attempts,Do_Not_Call,Stop_Calling,File_Id) "+
         " Values(" + strCampaignId + ",@Master_Id,0,0,0,0,"+FunciotnClassObj.StringToInt(strFileId)+") ELSE " +
         " UPDATE Campaign_" + strProcessId + "_Mapping SET Dialed = 0,Call_Again_Time = NULL,Last_Call_Time = NULL,Disposition = NULL,No_Of_Attempts = 0,Do_Not_Call = NULL, Call_Connected = NULL, Unique_Id = NULL WHERE Campaign_Id = " + strCampaignId + " AND Customer_Id = @Master_Id AND File_Id = " + FunciotnClassObj.StringToInt(strFileId) + ";";
@@ -208,7 +208,7 @@ public partial class SQLServer : System.Web.UI.Page
 
                     foreach (String BothStr in BothArray)
                     {
-                        String[] array = BothStr.Split('=');
+                        String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
                         if (array.Length > 1)
                         {

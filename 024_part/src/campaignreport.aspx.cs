@@ -58,6 +58,8 @@ public class CampaignReport : MyDataPage, IRequiresSessionState
         {
             FunctionClassObj.BindListBox(ref Campaign_Name, "SELECT Campaign_Id,Campaign_Name FROM Campaign_Master WHERE Status ='True' AND Process_Id = " + NumericId(Process_Name.SelectedValue) + " ORDER BY Campaign_Name");
             FunctionClassObj.BindDropDown(ref Branch_Name, "SELECT Branch_Id,Branch_Name FROM Branch_Master WHERE 1 = 1 " + BranchCondition() + " ORDER BY Branch_Name");
+            // No campaign of the new process is picked yet, so the files of the old one go.
+            Campaign_Name_SelectedIndexChanged(sender, e);
         }
     }
 

@@ -40,7 +40,7 @@ public partial class TMS_TMSLogin : System.Web.UI.Page
                 }
                 if (sAction.ToLower() == "login")
                 {
-                    DataTable dt_loginvalid = FunciotnClassObj.GetData("SELECT Login_Id,Manager_Id,Email_Id,Login_Name,Records_Per_Page,Refresh_Interval FROM TMS_Login_Master WHERE isActive = 1 AND Login_Name = '" + SqlEscape(sLoginId) + "' AND Login_Password = '" + SqlEscape(sPassword) + "'");
+                    DataTable dt_loginvalid = FunciotnClassObj.GetData("SELECT Login_Id,Manager_Id,Email_Id,Login_Name,Records_Per_Page,Refresh_Interval FROM TMS_Login_Master WHERE isActive = 1 AND Login_Name = '" + SqlEscape(sLoginId) + "' AND Login_Password = '" + SqlEscape(FunciotnClassObj.GetHash(sPassword)) + "'");
                     if (dt_loginvalid.Rows.Count > 0)
                     {
                         Session["iLoginId"] = dt_loginvalid.Rows[0]["Login_Id"].ToString();

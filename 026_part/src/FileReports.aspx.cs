@@ -42,6 +42,7 @@ public class Admin_FileReports : MyDataPage
       }
       catch(Exception Ex)
       {
+         DisplayError(Ex.Message);
       }
    }
 

@@ -34,6 +34,11 @@ public partial class SearchPhoneNo : MyDataPage
     {
         if (ddlProcessName.SelectedIndex > 0)
         {
+            // A grid that this search leaves unfilled shows nothing of an earlier number.
+            dgvMasterTable.DataSource = dgvCampaignMaster.DataSource = dgvLogMaster.DataSource = null;
+            dgvMasterTable.DataBind();
+            dgvCampaignMaster.DataBind();
+            dgvLogMaster.DataBind();
             DataTable dtData = new DataTable();
             if ((dtData = FunctionClassObj.GetData("SELECT * FROM Process_" + ddlProcessName.SelectedValue + "_Master WHERE Phone_No = '" + txtPhoneNo.Text.Replace("'", "''") + "' ORDER BY Master_Id")).Rows.Count > 0)
             {

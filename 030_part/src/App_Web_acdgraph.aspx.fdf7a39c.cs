@@ -250,7 +250,7 @@ public class Admin_ACDGraph : MyDataPage, System.Web.SessionState.IRequiresSessi
                 {
                     text3 += " OR ";
                 }
-                text3 = text3 + " CDR.Agent_Name = ''" + ddlAgentName.Items[i].Text + "''";
+                text3 = text3 + " CDR.Agent_Name = ''" + ddlAgentName.Items[i].Text.Replace("'", "''''") + "''";
             }
         }
         if (text3 != "")
@@ -409,15 +409,15 @@ public class Admin_ACDGraph : MyDataPage, System.Web.SessionState.IRequiresSessi
             dtTemp = FunctionClassObj.GetData("SELECT Group_Id,Extention_From,Extention_To FROM User_Master WHERE User_Name = '" + Convert.ToString(base.Session["UserName"]).Replace("'", "''") + "'");
             if (!string.IsNullOrEmpty(dtTemp.Rows[0]["Extention_From"].ToString()) && !string.IsNullOrEmpty(dtTemp.Rows[0]["Extention_To"].ToString()))
             {
-                text = text + " AND CDR.Phone_No >= '" + dtTemp.Rows[0]["Extention_From"].ToString() + "' AND CDR.Phone_No <= '" + dtTemp.Rows[0]["Extention_To"].ToString() + "'";
+                text = text + " AND CDR.Phone_No >= ''" + dtTemp.Rows[0]["Extention_From"].ToString().Replace("'", "''''") + "'' AND CDR.Phone_No <= ''" + dtTemp.Rows[0]["Extention_To"].ToString().Replace("'", "''''") + "''";
             }
             else if (!string.IsNullOrEmpty(dtTemp.Rows[0]["Extention_From"].ToString()))
             {
-                text = text + " AND CDR.Phone_No = '" + dtTemp.Rows[0]["Extention_From"].ToString() + "'";
+                text = text + " AND CDR.Phone_No = ''" + dtTemp.Rows[0]["Extention_From"].ToString().Replace("'", "''''") + "''";
             }
             else if (!string.IsNullOrEmpty(dtTemp.Rows[0]["Extention_To"].ToString()))
             {
-                text = text + " AND CDR.Phone_No = '" + dtTemp.Rows[0]["Extention_To"].ToString() + "'";
+                text = text + " AND CDR.Phone_No = ''" + dtTemp.Rows[0]["Extention_To"].ToString().Replace("'", "''''") + "''";
             }
             if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["Group_Id"].ToString()) > 0)
             {

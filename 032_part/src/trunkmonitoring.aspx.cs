@@ -65,9 +65,10 @@ public partial class TrunkMonitoring : MyDataPage
             }
         }
 
-        // Quotes are stripped because the values sit inside a single-quoted JavaScript string; the
-        // trunk group placeholder becomes empty so no group filter is sent.
-        ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Script10", "window.open('TrunkStatus.aspx?PRINo=" + PRI_No_From.Text.Replace("'", "") + "&PRINoTo=" + PRI_No_To.Text.Replace("'", "") + "&ExtentionNo=" + Extention_No_From.Text.Replace("'", "") + "&ExtentionNoTo=" + Extention_No_To.Text.Replace("'", "") + "&Status=" + Call_Status.SelectedValue + "&TrunkGroup=" + Trunk_Group.SelectedValue.Replace("--Select--", "") + "&DIDNo=" + DID_No.Text.Replace("'", "") + "&CallerID=" + Caller_Id.Text.Replace("'", "") + "','TrunkStatus','height=400,width=600,resizable=yes,scrollbars=yes')", true);
+        // Quotes are stripped and the typed values URL-encoded because they sit inside a
+        // single-quoted JavaScript string and a query string; the trunk group placeholder becomes
+        // empty so no group filter is sent.
+        ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Script10", "window.open('TrunkStatus.aspx?PRINo=" + HttpUtility.UrlEncode(PRI_No_From.Text.Replace("'", "")) + "&PRINoTo=" + HttpUtility.UrlEncode(PRI_No_To.Text.Replace("'", "")) + "&ExtentionNo=" + HttpUtility.UrlEncode(Extention_No_From.Text.Replace("'", "")) + "&ExtentionNoTo=" + HttpUtility.UrlEncode(Extention_No_To.Text.Replace("'", "")) + "&Status=" + Call_Status.SelectedValue + "&TrunkGroup=" + Trunk_Group.SelectedValue.Replace("--Select--", "") + "&DIDNo=" + HttpUtility.UrlEncode(DID_No.Text.Replace("'", "")) + "&CallerID=" + HttpUtility.UrlEncode(Caller_Id.Text.Replace("'", "")) + "','TrunkStatus','height=400,width=600,resizable=yes,scrollbars=yes')", true);
     }
     
     protected void btnCancel_Click(object sender, EventArgs e)
@@ -81,6 +82,7 @@ public partial class TrunkMonitoring : MyDataPage
         // Emptying the campaigns before resetting the process selection keeps the two lists in
         // step.
         Campaign_Name.SelectedIndex = Process_Name.SelectedIndex = 0;
-        PRI_No_From.Text = PRI_No_To.Text = Extention_No_From.Text = Extention_No_To.Text = string.Empty;
+        PRI_No_From.Text = PRI_No_To.Text = Extention_No_From.Text = Extention_No_To.Text = DID_No.Text = Caller_Id.Text = string.Empty;
+        Call_Status.SelectedIndex = Trunk_Group.SelectedIndex = 0;
     }
 }

@@ -95,7 +95,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
 
                 break;
             case "Save":
-                if (lblEditRight.Text == "False")
+                if ((lblMode.Text == "Add" ? lblAddRight.Text : lblEditRight.Text) == "False")
                 {
                     DisplayError("Access Denied.");
                     return;
@@ -116,7 +116,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                     base.AddUserLog("Predefined Name : " + Emergency_Name.Text + " Edited.");
                 }
                 DisplayMessage("Record saved sucessfully!!");
-                currentPosition = FunctionClassObj.ExecuteScalar("SELECT row_no FROM (SELECT *,row_number() Over (Order By " + TableOrderBy + ") AS row_no FROM " + TableName + ") AS " + TableName + " WHERE " + TableOrderBy + " = '" + Emergency_Name.Text.Trim().Replace("'", "''") + "'");
+                currentPosition = FunctionClassObj.ExecuteScalar("SELECT row_no FROM (SELECT *,row_number() Over (Order By " + TableOrderBy + ") AS row_no FROM " + TableName + ") AS " + TableName + " WHERE Predefined_Id = " + FunctionClassObj.StringToInt(lblBreakId.Text));
                 lblCurrentPosition.Text = Convert.ToString(currentPosition);
                 lblMode.Text = "Edit";  
                 base.GetData();
@@ -289,7 +289,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                             currentPosition = Convert.ToInt32(lblCurrentPosition.Text);
                             GetData();
                             DisplayData();
-                            txtSearch.Focus();
+                            txtSearch1.Focus();
                             return;
                         }
                     if (Search_Opr2.SelectedValue == "Start With")

@@ -98,6 +98,10 @@ public class TMSSearchTickets : System.Web.UI.Page
                                                                                     + "FROM DTE ORDER BY Login_Id  FOR XML PATH('')),1,200000) AS CSV ");
 
             }
+            else
+            {
+                Response.Redirect("~/TMS/TMSLogin.aspx");
+            }
             
             #endregion
         }

@@ -24,9 +24,6 @@ public partial class LogOut : System.Web.UI.Page
                     // The row is matched on the client's remote address and the session's
                     // extension, so it must run before the session is abandoned.
                     objFun.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = NULL,Campaign_Id = NULL,Caller_Id = NULL,Called_No = NULL,Log_In_Time = NULL,Break_Name = NULL WHERE Computer_Name = '" + Request.ServerVariables["remote_addr"].ToString().Replace("'", "''") + "' AND Extention_No ='" + Convert.ToString(Session["Extention_No"]).Replace("'", "''") + "'");
-                    FormsAuthentication.SignOut();
-                    Session.Abandon();
-                    Session.RemoveAll();
                 }
                 catch
                 {
@@ -34,8 +31,12 @@ public partial class LogOut : System.Web.UI.Page
             }
             finally
             {
-                // Redirecting in the finally block sends the browser to the login page even when a
-                // logout step throws, because the inner catch swallows every exception.
+                // Signing out and redirecting in the finally block ends the session and sends the
+                // browser to the login page even when a logout step throws, because the inner catch
+                // swallows every exception.
+                FormsAuthentication.SignOut();
+                Session.Abandon();
+                Session.RemoveAll();
                 Response.Redirect("~/Login.aspx?Status=Logout");
             }
         }

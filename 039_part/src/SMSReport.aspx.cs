@@ -115,6 +115,11 @@ public partial class SMSReport : MyDataPage
     {
         string searchQuery = "";
         string sqlString = "";
+        if (Process_Name.SelectedIndex <= 0)
+        {
+            DisplayError("Please select the process.");
+            return;
+        }
         
         if (FunctionClassObj.IsDate(FromDate.Text.Trim()))
         {
@@ -234,10 +239,10 @@ public partial class SMSReport : MyDataPage
     }
     protected void btnSubmitAllSMS_Click(object sender, EventArgs e)
     {
-        sqlString = "SELECT Log_Id,convert(varchar,Log_Date,113) as Log_Date,Phone_No,Delivery_Status,SMS_Log.User_Name FROM SMS_Log WHERE";
+        sqlString = "SELECT Log_Id,convert(varchar,Log_Date,113) as Log_Date,Phone_No,Delivery_Status,SMS_Log.User_Name FROM SMS_Log WHERE 1 = 1";
         if (FunctionClassObj.IsDate(FromDateAllSMS.Text.Trim()))
         {
-            sqlString = sqlString + "  Log_Date >= '" + FunctionClassObj.ConvertMdy(FromDateAllSMS.Text.Trim()) + " " + FromhhAllSMS.SelectedValue + ":" + FrommmAllSMS.SelectedValue + "'";
+            sqlString = sqlString + " AND Log_Date >= '" + FunctionClassObj.ConvertMdy(FromDateAllSMS.Text.Trim()) + " " + FromhhAllSMS.SelectedValue + ":" + FrommmAllSMS.SelectedValue + "'";
         }
         if (FunctionClassObj.IsDate(ToDateAllSMS.Text.Trim()))
         {
