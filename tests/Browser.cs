@@ -154,7 +154,8 @@ public class Browser
         foreach (Match select in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
             var options = Regex.Matches(select.Groups[2].Value, "<option(\"[^\"]*\"|[^>\"])*>").Select(o => o.Value).ToList();
-            var chosen = options.FirstOrDefault(o => o.Contains("selected")) ?? options.FirstOrDefault();
+            // A list that takes several choices sends nothing when none is chosen; a drop-down sends its first.
+            var chosen = options.FirstOrDefault(o => o.Contains("selected")) ?? (select.Value.Contains("multiple=\"multiple\"") ? null : options.FirstOrDefault());
             if (chosen != null) fields[select.Groups[1].Value] = WebUtility.HtmlDecode(Attribute(chosen, "value"));
         }
         foreach (Match area in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))

@@ -80,7 +80,7 @@ public class ReportTests
         Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, 'x', false, 0)", ("n", agent));
         var browser = Browser.SignIn();
         browser.Get("/Admin/AMSLogReport.aspx");
-        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Log", ["ddlProcess"] = null, ["ddlAgentName"] = agent, ["FromDate"] = "01/12/2026", ["ToDate"] = "03/12/2026", ["ddlToHr"] = "18", ["ddlToMin"] = "30" });
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Log", ["ddlAgentName"] = agent, ["FromDate"] = "01/12/2026", ["ToDate"] = "03/12/2026", ["ddlToHr"] = "18", ["ddlToMin"] = "30" });
         Assert.Contains("( Ams_Log.Agent_Name ='" + agent.Replace("'", "''") + "')", browser.Text("lblMessage"));
         Assert.Contains("Ams_Log.Log_Date <='12/03/2026 18:30'", browser.Text("lblMessage"));
     }
@@ -128,7 +128,7 @@ public class ReportTests
         browser.Post("Process_Name", new() { ["Process_Name"] = pid.ToString() }, isButton: false);
         browser.Post("Campaign_Name", new() { ["Campaign_Name"] = campaign.ToString() }, isButton: false);
         browser.Post("Process_Name", new() { ["Process_Name"] = other.ToString(), ["File_Name"] = file.ToString() }, isButton: false);
-        browser.Post("btnSubmit", new() { ["Campaign_Name"] = null, ["rdoReportType"] = "Agent" });
+        browser.Post("btnSubmit", new() { ["rdoReportType"] = "Agent" });
         Assert.DoesNotContain("File_Id IN(", Preview(browser));
     }
 
@@ -236,7 +236,7 @@ public class ReportTests
         Browser.Sql("INSERT INTO admin_agent_master(agent_name, agent_password, disable, pid) VALUES (@n, 'x', false, 0)", ("n", agent));
         var browser = Browser.SignIn(user);
         browser.Get("/Admin/ACDGraph.aspx");
-        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Agent Wise", ["ddlProcess"] = null, ["ddlAgentName"] = agent });
+        browser.Post("imgBtnSearch", new() { ["rbReportType"] = "Agent Wise", ["ddlAgentName"] = agent });
         Assert.Contains("CDR.Agent_Name = ''" + agent.Replace("'", "''''") + "''", browser.Text("lblMessage"));
         Assert.Contains("CDR.Phone_No >= ''200'' AND CDR.Phone_No <= ''299''", browser.Text("lblMessage"));
     }
