@@ -21,7 +21,7 @@ public partial class Admin_ACDReports : MyDataPage
             FunctionClassObj.BindListBox(ref ddlAgentName, "SELECT Agent_Name,Agent_Name AgentName FROM Admin_Agent_Master WHERE Disable ='False' ORDER BY Agent_Name");
             FunctionClassObj.BindDropDown(ref Group_Id, "SELECT Group_Id,Group_Name FROM PBXGroup_Master ORDER BY Group_Name");
             FunctionClassObj.BindRadioButtonList(ref rbReportType, "SELECT Report_Name,Report_Name FROM Registered_Report_Master WHERE Report_Status = 1 AND Report_Type = 'ACD/CDR' ORDER BY Report_Type,Order_No");
-            FromDate.Text = (ToDate.Text = (DateTime.Now.ToString("dd/MM/yyyy")));
+            FromDate.Text = ToDate.Text = DateTime.Now.ToString("dd/MM/yyyy");
             ToHour.SelectedValue = "23";
             ToMinute.SelectedValue = "59";
         }
@@ -29,7 +29,7 @@ public partial class Admin_ACDReports : MyDataPage
     protected void imgBtnSearch_Click(object sender, ImageClickEventArgs e)
     {
         string SearchCondition = string.Empty;
-        string DurationSearchCondition = string.Empty;
+        string DIDSearchCondition = string.Empty;
         if (txtCalled.Text.Trim() != "")
         {
             SearchCondition = SearchCondition + " AND CDR.called_no " + ddlCalled.SelectedValue + " ''" + QuoteNestedLiteral(txtCalled.Text.Trim()) + "''";
@@ -234,7 +234,7 @@ public partial class Admin_ACDReports : MyDataPage
         Session["GroupSearchCondition"] = SearchCondition;
         if (rbReportType.SelectedValue == "Date Wise CDR DID Email")
         {
-            DurationSearchCondition = "";
+            DIDSearchCondition = "";
             if (string.IsNullOrEmpty(Did_From.Text.Replace("'", "").Trim()))
             {
                 lblMessage.Text = "DID number required for email report";
@@ -243,14 +243,14 @@ public partial class Admin_ACDReports : MyDataPage
             }
             if (Did_From.Text.Trim() != "")
             {
-                DurationSearchCondition = DurationSearchCondition + " AND DID_No " + ddlDidFrom.SelectedValue + " '" + Did_From.Text.Trim().Replace("'", "''") + "'";
+                DIDSearchCondition = DIDSearchCondition + " AND DID_No " + ddlDidFrom.SelectedValue + " '" + Did_From.Text.Trim().Replace("'", "''") + "'";
             }
             if (Did_To.Text.Trim() != "")
             {
-                DurationSearchCondition = DurationSearchCondition + " AND DID_No " + ddlDIDTo.SelectedValue + " '" + Did_To.Text.Trim().Replace("'", "''") + "'";
+                DIDSearchCondition = DIDSearchCondition + " AND DID_No " + ddlDIDTo.SelectedValue + " '" + Did_To.Text.Trim().Replace("'", "''") + "'";
             }
 
-            Session["sDIDCondition"] = DurationSearchCondition;
+            Session["sDIDCondition"] = DIDSearchCondition;
         }
         lblMessage.Text = SearchCondition;
         if (rbReportType.SelectedValue == "Datewise Performance Report Type 2")
@@ -309,10 +309,7 @@ public partial class Admin_ACDReports : MyDataPage
         }
         if (rbReportType.SelectedValue == "Group Abandon" || rbReportType.SelectedValue == "Group Answered" || rbReportType.SelectedValue == "Group Performance" || rbReportType.SelectedValue == "Group Performance Combined" || rbReportType.SelectedValue == "Service Response Performance" || rbReportType.SelectedValue == "Average Response Speed" || rbReportType.SelectedValue == "Group Queue")
         {
-            Page page = this;
-            Type type = base.GetType();
-            string key = "";
-            string[] item = new string[]
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", string.Concat(new string[]
 			{
 				"window.open('Report.aspx?ReportName=",
 				rbReportType.SelectedValue,
@@ -334,15 +331,11 @@ public partial class Admin_ACDReports : MyDataPage
 				"&Duration=",
 				Duration.SelectedValue,
 				"','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')"
-			};
-            ScriptManager.RegisterClientScriptBlock(page, type, key, string.Concat(item), true);
+			}), true);
         }
         else
         {
-            Page page2 = this;
-            Type type2 = base.GetType();
-            string key2 = "";
-            string[] item2 = new string[]
+            ScriptManager.RegisterClientScriptBlock(this, GetType(), "", string.Concat(new string[]
 			{
 				"window.open('Report.aspx?ReportName=",
 				rbReportType.SelectedValue,
@@ -363,8 +356,7 @@ public partial class Admin_ACDReports : MyDataPage
 				"&Duration=",
 				Duration.SelectedValue,
 				"','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')"
-			};
-            ScriptManager.RegisterClientScriptBlock(page2, type2, key2, string.Concat(item2), true);
+			}), true);
         }
     }
     protected void ddlProcess_SelectedIndexChanged(object sender, EventArgs e)
@@ -402,7 +394,6 @@ public partial class Admin_ACDReports : MyDataPage
     public static string[] GetCompletionList(string prefixText, int count, string contextKey)
     {
         FunciotnClass aObjFnClass = new FunciotnClass();
-        new MyDataPage();
         DataTable dt;
         string safePrefix = prefixText.Replace("'", "''");
         if (prefixText.Length < 4)
@@ -439,7 +430,6 @@ public partial class Admin_ACDReports : MyDataPage
     public static string[] GetCompletionList1(string prefixText, int count, string contextKey)
     {
         FunciotnClass aObjFnClass = new FunciotnClass();
-        new MyDataPage();
         DataTable dt;
         string safePrefix = prefixText.Replace("'", "''");
         if (prefixText.Length < 4)
