@@ -601,20 +601,20 @@ public partial class cp_AdminReport : MyDataPage
     {
         string campaignId = string.Empty;
 
-        foreach (ListItem items in Campaign_Name.Items)
+        foreach (ListItem item in Campaign_Name.Items)
         {
-            if (items.Selected && items.Value != "--Select--" && IsSqlNumber(items.Value))
+            if (item.Selected && item.Value != "--Select--" && IsSqlNumber(item.Value))
             {
                 if (string.IsNullOrEmpty(campaignId))
                 {
                     // For selected values 4 and 9 this builds " AND C1.Campaign_Id IN(4,9". The
                     // closing parenthesis is added in the query below, and non-numeric selections
                     // are skipped.
-                    campaignId = " AND C1.Campaign_Id IN(" + items.Value;
+                    campaignId = " AND C1.Campaign_Id IN(" + item.Value;
                 }
                 else
                 {
-                    campaignId += "," + items.Value;
+                    campaignId += "," + item.Value;
                 }
             }
         }

@@ -24,7 +24,7 @@ public partial class cp_AdminReport : MyDataPage
         if (rdoReportType.SelectedValue == "PBX Call Log")
         {
             //below code is for check the ping to change the selectvalue as "Call Log" if San server is not working
-            System.Net.NetworkInformation.Ping p1 = new System.Net.NetworkInformation.Ping();
+            System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
             string Ip_Address = FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Ip_Address FROM Company_Setup");
             // With no PBX address, or no ping reply below (an address that does not resolve gives
             // none), the selection falls back to "Call Log".
@@ -35,22 +35,22 @@ public partial class cp_AdminReport : MyDataPage
             }
             else
             {
-                System.Net.NetworkInformation.PingReply f1 = null;
+                System.Net.NetworkInformation.PingReply reply = null;
                 try
                 {
-                    f1 = p1.Send(Ip_Address);
+                    reply = ping.Send(Ip_Address);
                 }
                 catch (Exception)
                 {
                 }
 
-                if (f1 == null || f1.Status != System.Net.NetworkInformation.IPStatus.Success)
+                if (reply == null || reply.Status != System.Net.NetworkInformation.IPStatus.Success)
                 {
                     rdoReportType.SelectedValue = "Call Log";
                     DisplayMessage("Not Able to Communicate to the SAN IP PBX at " + Ip_Address + ".");
                 }
             }
-            p1.Dispose();
+            ping.Dispose();
         }
 
         // Checked after the PBX fallback above, so a switch to "Call Log" also disables the
@@ -93,7 +93,7 @@ public partial class cp_AdminReport : MyDataPage
                     string field = GetFieldsFromSMS();
                     // The template text is read from lblmsg, so a template must have been picked
                     // and shown first.
-                    string cTestSms = lblmsg.Text.Trim();
+                    string smsText = lblmsg.Text.Trim();
                     string mobileNo = "";
                     string[] fldsArray = field.Split(new char[] { ' ' });
 
@@ -106,18 +106,18 @@ public partial class cp_AdminReport : MyDataPage
                                 bool hasColumn = false;
                                 // Skips the empty entries that the leading space in the field list
                                 // produces.
-                                if (fldsArray[k].ToString().Trim() != "")
+                                if (fldsArray[k].Trim() != "")
                                 {
-                                    hasColumn = dtSMS.Columns.Contains(fldsArray[k].ToString());
+                                    hasColumn = dtSMS.Columns.Contains(fldsArray[k]);
                                     if (hasColumn)
                                     {
-                                        cTestSms = cTestSms.Replace(("<<" + fldsArray[k].ToString() + ">>"), dtSMS.Rows[j][fldsArray[k].ToString()].ToString());
+                                        smsText = smsText.Replace(("<<" + fldsArray[k] + ">>"), dtSMS.Rows[j][fldsArray[k]].ToString());
                                     }
                                     else
                                     {
                                         // A placeholder with no matching column is removed rather
                                         // than sent as written.
-                                        cTestSms = cTestSms.Replace(("<<" + fldsArray[k].ToString() + ">>"), "");
+                                        smsText = smsText.Replace(("<<" + fldsArray[k] + ">>"), "");
                                     }
                                 }
                             }
@@ -128,13 +128,13 @@ public partial class cp_AdminReport : MyDataPage
 
                         // A Max_Length of 0 means no limit; the cut is applied after placeholders
                         // are filled.
-                        if (max_length != 0 && cTestSms.Trim().Length > max_length)
+                        if (max_length != 0 && smsText.Trim().Length > max_length)
                         {
-                            cTestSms = cTestSms.Substring(0, max_length);
+                            smsText = smsText.Substring(0, max_length);
                         }
-                        string status = FunctionClassObj.SendSMS(authString, mobileNo, cTestSms);
+                        string status = FunctionClassObj.SendSMS(authString, mobileNo, smsText);
 
-                        FunctionClassObj.generateSMSLog(mobileNo, cTestSms, status, Session["UserName"].ToString(), Process_Name.SelectedValue);
+                        FunctionClassObj.generateSMSLog(mobileNo, smsText, status, Session["UserName"].ToString(), Process_Name.SelectedValue);
 
                         AddUserLog(" SMS Sent to " + mobileNo);
 
@@ -148,7 +148,7 @@ public partial class cp_AdminReport : MyDataPage
                         mobileNo = "";
                         // Restore the raw template so the next row fills placeholders from its own
                         // values, not this row's.
-                        cTestSms = lblmsg.Text.Trim();
+                        smsText = lblmsg.Text.Trim();
                     }
                 }
                 else

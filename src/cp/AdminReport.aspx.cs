@@ -209,10 +209,10 @@ public partial class cp_AdminReport : MyDataPage, IRequiresSessionState
 
         // A value of zero or less means no real process is selected, so no process tables or
         // custom filters are built.
-        if (FunctionClassObj.StringToInt(Process_Name.SelectedValue.ToString()) > 0)
+        if (FunctionClassObj.StringToInt(Process_Name.SelectedValue) > 0)
         {
             Session["Process_Name"] = Process_Name.SelectedItem.Text;
-            pid = FunctionClassObj.StringToInt(Process_Name.SelectedValue.ToString());
+            pid = FunctionClassObj.StringToInt(Process_Name.SelectedValue);
             // Each process has its own tables, named from its id. For example, pid 7 gives
             // Process_7_Master, Process_7_Log and Campaign_7_Mapping.
             tableMaster = "Process_" + pid + "_Master";
