@@ -19,11 +19,11 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
     {
         string Pid = "182";
 
-        if (Request.QueryString["Pid"] != null && FunciotnClassObj.StringToInt(Request.QueryString["Pid"].ToString()) > 0)
+        if (Request.QueryString["Pid"] != null && FunciotnClassObj.StringToInt(Request.QueryString["Pid"]) > 0)
         {           
             if (Request.QueryString["Pid"] != null)
             {
-                Pid = Request.QueryString["Pid"].ToString();
+                Pid = Request.QueryString["Pid"];
             }
             else
             {
@@ -33,18 +33,16 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
             string Master_Id;
             if (Request.QueryString["Master_Id"] != null)
             {
-                Master_Id = Request.QueryString["Master_Id"].ToString();
+                Master_Id = Request.QueryString["Master_Id"];
             }
             else
             {
                 Response.Write("Error : MasterId Required");
                 Master_Id = "0";
             }
-            DataTable dtMaster = new DataTable();
-            dtMaster = FunciotnClassObj.GetData("SELECT * FROM Process_" + FunciotnClassObj.StringToInt(Pid) + "_Master WHERE Master_Id = " + FunciotnClassObj.StringToInt(Master_Id));
+            DataTable dtMaster = FunciotnClassObj.GetData("SELECT * FROM Process_" + FunciotnClassObj.StringToInt(Pid) + "_Master WHERE Master_Id = " + FunciotnClassObj.StringToInt(Master_Id));
 
-            DataTable dtLog = new DataTable();
-            dtLog = FunciotnClassObj.GetData("SELECT TOP 1 * FROM Process_" + FunciotnClassObj.StringToInt(Pid) + "_Log WHERE Master_Id = " + FunciotnClassObj.StringToInt(Master_Id) + " ORDER BY Log_Id DESC");
+            DataTable dtLog = FunciotnClassObj.GetData("SELECT TOP 1 * FROM Process_" + FunciotnClassObj.StringToInt(Pid) + "_Log WHERE Master_Id = " + FunciotnClassObj.StringToInt(Master_Id) + " ORDER BY Log_Id DESC");
             string ProcessCallStatus = "";
             if (dtLog.Rows.Count > 0)
             {
@@ -60,10 +58,9 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
 
                 string carModelName = dtMaster.Rows[0]["Brand"].ToString();
                 
-                DataTable dtTemplate = new DataTable();
                 //---------Send Email to Cust
 
-                dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Lead' AND Email_To_Type = 'Customer'");
+                DataTable dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Lead' AND Email_To_Type = 'Customer'");
                 string Email_Content = String.Empty;
                 string Email_Subject = String.Empty;
                 if (dtTemplate.Rows.Count > 0)
@@ -136,10 +133,9 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
                 dealer_email2 = FunciotnClassObj.ExecuteScalarString("SELECT DALRETIX_Manager_Email_Id FROM Process_" + DealerSearchProcessId + "_Master WHERE Dealer_Code = '" + dtMaster.Rows[0]["Assign_Dealer_Code"].ToString().Replace("'", "''") + "' AND Dept = '" + sCustLoc.Replace("'", "''") + "'");
                 dealer_contactNo2 = FunciotnClassObj.ExecuteScalarString("SELECT DALRETIX_Manager_Mobile_No FROM Process_" + DealerSearchProcessId + "_Master WHERE Dealer_Code = '" + dtMaster.Rows[0]["Assign_Dealer_Code"].ToString().Replace("'", "''") + "' AND Dept = '" + sCustLoc.Replace("'", "''") + "'");
 
-                DataTable dtTemplate = new DataTable();
                 //---------Send Email to Cust
 
-                dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Complaint' AND Email_To_Type = 'Customer'");
+                DataTable dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Complaint' AND Email_To_Type = 'Customer'");
                 string Email_Content = string.Empty;
                 string Email_Subject = string.Empty;
                 if (dtTemplate.Rows.Count > 0)
@@ -200,7 +196,7 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
 
                 if (!string.IsNullOrEmpty(dealer_email))
                 {
-                    dtTemplate = dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Complaint' AND Email_To_Type = 'Dealer'");
+                    dtTemplate = FunciotnClassObj.GetData("SELECT Email_Subject,Email_Content FROM Email_Template JOIN Drabetix_Email_Template_Master ON Drabetix_Email_Template_Master.EMail_Template_Id = Email_Template.Email_Template_Id WHERE Main_Type = 'Complaint' AND Email_To_Type = 'Dealer'");
 
                     if (dtTemplate.Rows.Count > 0)
                     {
@@ -262,9 +258,7 @@ public partial class AfterSaveURlDrabetixSendEmail : System.Web.UI.Page
 
     public void SendEmail(string Pid, string emailID, string emailCc, string Email_Subject, string emailTemplate, string sAgentName)
     {
-        DataTable dtProcessAccounts = new DataTable();
-
-        dtProcessAccounts=FunciotnClassObj.GetData("SELECT account_Id,Email_Id,User_Name,Password,SMTP_Server,SMTP_IsSSl,SMTP_Port FROM Email_Accounts WHERE (Process_Id = '182' OR Process_Id = '184') AND isDefault = 1");
+        DataTable dtProcessAccounts = FunciotnClassObj.GetData("SELECT account_Id,Email_Id,User_Name,Password,SMTP_Server,SMTP_IsSSl,SMTP_Port FROM Email_Accounts WHERE (Process_Id = '182' OR Process_Id = '184') AND isDefault = 1");
         if (dtProcessAccounts.Rows.Count > 0)
         {
             string strRet = FunciotnClassObj.SendMail(emailID, emailCc, "", dtProcessAccounts.Rows[0]["Email_Id"].ToString(), Email_Subject, emailTemplate, dtProcessAccounts.Rows[0]["SMTP_Server"].ToString(), dtProcessAccounts.Rows[0]["User_Name"].ToString(), dtProcessAccounts.Rows[0]["Password"].ToString(), dtProcessAccounts.Rows[0]["SMTP_Port"].ToString(), Convert.ToBoolean(dtProcessAccounts.Rows[0]["SMTP_isSSL"].ToString()));
