@@ -103,7 +103,7 @@ public partial class AgentConsole : MyDataPage
     {
         UpdateCRMState("Logout");
         Session["Agent_Name"] = null;
-        FunctionClassObj.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = NULL,Campaign_Id = NULL,Caller_Id = NULL,Called_No = NULL,Log_In_Time = NULL,Break_Name = NULL WHERE Computer_Name = '" + Request.ServerVariables["remote_addr"].ToString() + "' AND Extention_No ='" + Convert.ToString(Session["Extention_No"]) + "'");
+        FunctionClassObj.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = NULL,Campaign_Id = NULL,Caller_Id = NULL,Called_No = NULL,Log_In_Time = NULL,Break_Name = NULL WHERE Computer_Name = '" + Request.ServerVariables["remote_addr"] + "' AND Extention_No ='" + Convert.ToString(Session["Extention_No"]) + "'");
     }
     #endregion
 
@@ -111,8 +111,7 @@ public partial class AgentConsole : MyDataPage
     protected void TabContainer1_ActiveTabChanged(object sender, EventArgs e)
     {
         Timer1.Enabled = false;
-        int dashBoardId = TabContainer1.ActiveTabIndex;
-        DisplayDashBoard(dashBoardId);
+        DisplayDashBoard(TabContainer1.ActiveTabIndex);
         UpdatePanel2.Update();
         Timer1.Enabled = true;
     }
@@ -240,13 +239,13 @@ public partial class AgentConsole : MyDataPage
         Button btn = (Button)sender;
         if (btn != null)
         {
-            dtTemp = FunctionClassObj.GetData("SELECT Phone_No,Call_Again_Time,Call_Again_Type,CASE WHEN Campaign_Mapping.Call_Again_PhoneNo IS NULL THEN Phone_No ELSE Campaign_Mapping.Call_Again_PhoneNo END Call_Again_PhoneNo FROM Process_" + Session["Pid"].ToString() + "_Master t1 JOIN Campaign_" + Session["Pid"].ToString() + "_Mapping Campaign_Mapping ON T1.Master_Id = Campaign_Mapping.Customer_Id WHERE SrNo =" + FunctionClassObj.StringToInt(Convert.ToString(btn.CommandArgument)));
+            dtTemp = FunctionClassObj.GetData("SELECT Phone_No,Call_Again_Time,Call_Again_Type,CASE WHEN Campaign_Mapping.Call_Again_PhoneNo IS NULL THEN Phone_No ELSE Campaign_Mapping.Call_Again_PhoneNo END Call_Again_PhoneNo FROM Process_" + Session["Pid"].ToString() + "_Master t1 JOIN Campaign_" + Session["Pid"].ToString() + "_Mapping Campaign_Mapping ON T1.Master_Id = Campaign_Mapping.Customer_Id WHERE SrNo =" + FunctionClassObj.StringToInt(btn.CommandArgument));
             if (dtTemp.Rows.Count > 0)
             {
                 Session["CallBackPhoneNo"] = dtTemp.Rows[0]["Call_Again_PhoneNo"].ToString();
                 Session["CallBackTime"] = dtTemp.Rows[0]["Call_Again_Time"].ToString();
                 Session["Phone_No"] = dtTemp.Rows[0]["Phone_No"].ToString();
-                Session["SrNo"] = btn.CommandArgument.ToString();
+                Session["SrNo"] = btn.CommandArgument;
                 Session["CallAgainType"] = dtTemp.Rows[0]["Call_Again_Type"].ToString();
                 string SQLCondition = "";
                 if (!String.IsNullOrEmpty(Callback_Date.Text) && !String.IsNullOrEmpty(Callback_DateFrom.Text))
@@ -267,8 +266,7 @@ public partial class AgentConsole : MyDataPage
 
     public void getCallBack(string SQLCondition)
     {
-        string callBackQuery;
-        callBackQuery = "SELECT row_number() over (Order By Call_Again_Time) SrNo,p1.Master_ID,p1.Phone_No PhoneNo,Campaign_Mapping.Agent_Id AgentName,Campaign_Master.Campaign_Name [CampaignName],CASE WHEN Campaign_Mapping.Call_Again_PhoneNo IS NULL THEN p1.Phone_No ELSE Campaign_Mapping.Call_Again_PhoneNo END [CallBackPhoneNo],Convert(Varchar,Call_Again_Time) [ScheduledCallBackTime],Campaign_Mapping.SrNo SrNo1 " +
+        string callBackQuery = "SELECT row_number() over (Order By Call_Again_Time) SrNo,p1.Master_ID,p1.Phone_No PhoneNo,Campaign_Mapping.Agent_Id AgentName,Campaign_Master.Campaign_Name [CampaignName],CASE WHEN Campaign_Mapping.Call_Again_PhoneNo IS NULL THEN p1.Phone_No ELSE Campaign_Mapping.Call_Again_PhoneNo END [CallBackPhoneNo],Convert(Varchar,Call_Again_Time) [ScheduledCallBackTime],Campaign_Mapping.SrNo SrNo1 " +
         " FROM Process_" + Session["Pid"].ToString() + "_Master p1 " +
         " LEFT JOIN Branch_Master ON Branch_Master.Branch_Id = p1.Branch_Id " +
         " LEFT JOIN  (SELECT Master_Id,MAX(Log_Id) Max_Log_Id FROM Process_" + Session["Pid"].ToString() + "_Log GROUP BY Master_Id) Max_Process_Log " +
