@@ -49,45 +49,45 @@ public partial class Admin_AMSLogReport : MyDataPage
     {
         string ReportType = "";
         FunctionClassObj.ExecuteCommand("UPDATE Ams_Log SET Pid = Process_Id FROM Campaign_Master WHERE Pid = 0 AND Campaign_Master.Campaign_Id = Ams_Log.Campaign_Id");
-        string Search = string.Empty, Search1 = string.Empty, Search2 = string.Empty;
+        string Search = string.Empty, CDRSearch = string.Empty, AMSSearch = string.Empty;
 
-        string End = "";
+        string TeamAgents = "";
         if(Convert.ToString(Session["IsTeamLeader"]) == "True")
         {
-            End = FunctionClassObj.ExecuteScalarString("SELECT SUBSTRING((SELECT ',''' +  REPLACE(Agent_Name, '''', '''''') + '''' FROM Admin_Agent_Master WHERE Team_Leader_Id = " + Convert.ToString(Session["UserId"]) + " FOR XML PATH('')),2,200000) AS CSV");
-            if (!string.IsNullOrEmpty(End))
+            TeamAgents = FunctionClassObj.ExecuteScalarString("SELECT SUBSTRING((SELECT ',''' +  REPLACE(Agent_Name, '''', '''''') + '''' FROM Admin_Agent_Master WHERE Team_Leader_Id = " + Convert.ToString(Session["UserId"]) + " FOR XML PATH('')),2,200000) AS CSV");
+            if (!string.IsNullOrEmpty(TeamAgents))
             {
-                Search2 = Search2 + " AND AMS_Log.Agent_Name IN(" + End + ")";
+                AMSSearch = AMSSearch + " AND AMS_Log.Agent_Name IN(" + TeamAgents + ")";
             }
             else
             {
-                Search2 = Search2 + " AND AMS_Log.Agent_Name IS NULL";
+                AMSSearch = AMSSearch + " AND AMS_Log.Agent_Name IS NULL";
             }
         }
         #region Compire Conditions
         if (txtCaller.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Caller_Id " + ddlCaller.SelectedValue + "'" + txtCaller.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Caller_Id " + ddlCaller.SelectedValue + "'" + txtCaller.Text.Trim().Replace("'", "''") + "'";
         }
         if (txtToCaller.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Caller_Id " + ddlToCaller.SelectedValue + "'" + txtToCaller.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Caller_Id " + ddlToCaller.SelectedValue + "'" + txtToCaller.Text.Trim().Replace("'", "''") + "'";
         }
         if (txtCalled.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Called_No " + ddlCalled.SelectedValue + "'" + txtCalled.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Called_No " + ddlCalled.SelectedValue + "'" + txtCalled.Text.Trim().Replace("'", "''") + "'";
         }
         if (txtToCalled.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Called_No " + ddlToCalled.SelectedValue + "'" + txtToCalled.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Called_No " + ddlToCalled.SelectedValue + "'" + txtToCalled.Text.Trim().Replace("'", "''") + "'";
         }
         if (txtExtentionNo.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Extention_No " + ddlExtFrom.SelectedValue + "'" + txtExtentionNo.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Extention_No " + ddlExtFrom.SelectedValue + "'" + txtExtentionNo.Text.Trim().Replace("'", "''") + "'";
         }
         if (txtToExtentionNo.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Extention_No " + ddlExtTo.SelectedValue + "'" + txtToExtentionNo.Text.Trim().Replace("'", "''") + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Extention_No " + ddlExtTo.SelectedValue + "'" + txtToExtentionNo.Text.Trim().Replace("'", "''") + "'";
         }
         #endregion
         #region Like Conditions
@@ -105,8 +105,8 @@ public partial class Admin_AMSLogReport : MyDataPage
         if (Like != "")
         {
             Like = Like + ")";
-            Search2 = Search2 + " AND " + Like;
-            Search1 = Search1 + " AND " + Like.Replace("Ams_Log", "Campaign_Master").Replace("Pid","Process_Id");
+            AMSSearch = AMSSearch + " AND " + Like;
+            CDRSearch = CDRSearch + " AND " + Like.Replace("Ams_Log", "Campaign_Master").Replace("Pid","Process_Id");
         }
 
         Like = "";
@@ -123,8 +123,8 @@ public partial class Admin_AMSLogReport : MyDataPage
         if (Like != "")
         {
             Like = Like + ")";
-            Search2 = Search2 + " AND " + Like;
-            Search1 = Search1 + " AND " + Like.Replace("Ams_Log", "Campaign_Master");
+            AMSSearch = AMSSearch + " AND " + Like;
+            CDRSearch = CDRSearch + " AND " + Like.Replace("Ams_Log", "Campaign_Master");
         }
 
         Like = "";
@@ -141,8 +141,8 @@ public partial class Admin_AMSLogReport : MyDataPage
         if (Like != "")
         {
             Like = Like + ")";
-            Search2 = Search2 + " AND " + Like;
-            Search1 = Search1 + " AND " + Like.Replace("Ams_Log", "CDR");
+            AMSSearch = AMSSearch + " AND " + Like;
+            CDRSearch = CDRSearch + " AND " + Like.Replace("Ams_Log", "CDR");
         }
 
         Like = "";
@@ -159,7 +159,7 @@ public partial class Admin_AMSLogReport : MyDataPage
         if (Like != "")
         {
             Like = Like + ")";
-            Search2 = Search2 + " AND " + Like;
+            AMSSearch = AMSSearch + " AND " + Like;
         }
 
         Like = "";
@@ -176,43 +176,43 @@ public partial class Admin_AMSLogReport : MyDataPage
         if (Like != "")
         {
             Like = Like + ")";
-            Search2 = Search2 + " AND " + Like;
+            AMSSearch = AMSSearch + " AND " + Like;
         }
         if (rbBreakTime.SelectedValue == "Before Time")
         {
-            Search2 = Search2 + " AND  datediff(second,log_Date,End_Time) < Break_Time*60";
+            AMSSearch = AMSSearch + " AND  datediff(second,log_Date,End_Time) < Break_Time*60";
         }
         if (rbBreakTime.SelectedValue == "After Time")
         {
-            Search2 = Search2 + " AND datediff(second,log_Date,End_Time) > Break_Time*60";
+            AMSSearch = AMSSearch + " AND datediff(second,log_Date,End_Time) > Break_Time*60";
         }
         #endregion
         #region date time conditions
         if (FromDate.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Log_Date " + ddlfromCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "'";
-            Search1 = Search1 + " AND CDR.Start_Time " + ddlfromCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Log_Date " + ddlfromCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "'";
+            CDRSearch = CDRSearch + " AND CDR.Start_Time " + ddlfromCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "'";
         }
         if (ToDate.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND Ams_Log.Log_Date " + ddlToCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "'";
-            Search1 = Search1 + " AND CDR.Start_Time " + ddlToCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Log_Date " + ddlToCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "'";
+            CDRSearch = CDRSearch + " AND CDR.Start_Time " + ddlToCompare.SelectedValue + "'" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "'";
         }
         if (txtMinDuration.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND datediff(second,log_Date,End_Time) >=" + (FunctionClassObj.StringToDecimal(txtMinDuration.Text.Trim())*60);
+            AMSSearch = AMSSearch + " AND datediff(second,log_Date,End_Time) >=" + (FunctionClassObj.StringToDecimal(txtMinDuration.Text.Trim())*60);
         }
         if (txtMaxDuration.Text.Trim() != "")
         {
-            Search2 = Search2 + " AND datediff(second,log_Date,End_Time) <=" + (FunctionClassObj.StringToDecimal(txtMaxDuration.Text.Trim()) * 60);
+            AMSSearch = AMSSearch + " AND datediff(second,log_Date,End_Time) <=" + (FunctionClassObj.StringToDecimal(txtMaxDuration.Text.Trim()) * 60);
         }
         if (ddlFromHr.SelectedIndex != 0 || ddlFromMin.SelectedIndex != 0)
         {
-            Search2 = Search2 + " AND Ams_Log.Log_Date >='" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + ddlFromHr.SelectedValue + ":" + ddlFromMin.SelectedValue + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Log_Date >='" + FunctionClassObj.ConvertMdy(FromDate.Text.Trim().Replace("'", "''")) + " " + ddlFromHr.SelectedValue + ":" + ddlFromMin.SelectedValue + "'";
         }
         if (ddlToHr.SelectedIndex != 0 || ddlToMin.SelectedIndex != 0)
         {
-            Search2 = Search2 + " AND Ams_Log.Log_Date <='" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ddlToHr.SelectedValue + ":" + ddlToMin.SelectedValue + "'";
+            AMSSearch = AMSSearch + " AND Ams_Log.Log_Date <='" + FunctionClassObj.ConvertMdy(ToDate.Text.Trim().Replace("'", "''")) + " " + ddlToHr.SelectedValue + ":" + ddlToMin.SelectedValue + "'";
         }
         #endregion
 
@@ -248,9 +248,9 @@ public partial class Admin_AMSLogReport : MyDataPage
         {
             ReportType = "AgentBreakWise";
         }
-        Session["searchQuery"] = Search2;
-        Session["searchQuery2"] = Search1;
-        lblMessage.Text = Search2 + Search1;
+        Session["searchQuery"] = AMSSearch;
+        Session["searchQuery2"] = CDRSearch;
+        lblMessage.Text = AMSSearch + CDRSearch;
 
         if (rbReportType.SelectedValue == "Agent Summary")
         {
@@ -290,7 +290,7 @@ public partial class Admin_AMSLogReport : MyDataPage
         }
         else if (rbReportType.SelectedValue == "Agent Login/Logout Summary")
         {
-            Session["searchQuery"] = lblMessage.Text = Search = "SELECT Agent_Name,State,Convert(Varchar,Log_date,103)+ ' ' +Convert(Varchar,Log_date,108) Log_Date FROM AMS_Log WHERE (State = 'Login' OR State = 'Logout') " + Search2 + " ORDER BY Log_Date ";
+            Session["searchQuery"] = lblMessage.Text = Search = "SELECT Agent_Name,State,Convert(Varchar,Log_date,103)+ ' ' +Convert(Varchar,Log_date,108) Log_Date FROM AMS_Log WHERE (State = 'Login' OR State = 'Logout') " + AMSSearch + " ORDER BY Log_Date ";
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=AgentLoginLogoutSummary&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);
         }
         else
@@ -299,7 +299,7 @@ public partial class Admin_AMSLogReport : MyDataPage
             Search = Search + " LEFT JOIN Agent_Break_Master ON Ams_Log.Break_Id = Agent_Break_Master.Break_Id";
             Search = Search + " LEFT JOIN Process ON Ams_Log.pid = Process.pid";
             Search = Search + " LEFT JOIN Campaign_Master ON Ams_Log.Campaign_Id = Campaign_Master.Campaign_Id";
-            Search = Search + " WHERE 1 = 1 " + Search2;
+            Search = Search + " WHERE 1 = 1 " + AMSSearch;
             Session["searchQuery"] = lblMessage.Text = Search;
 
             ScriptManager.RegisterClientScriptBlock(this, GetType(), "", "window.open('Report.aspx?ReportType=" + ReportType + "&ReportTo=" + ReportTo.SelectedValue + "&StartTime=" + HttpUtility.JavaScriptStringEncode(FromDate.Text.Trim()) + " " + FromHour.SelectedValue + ":" + FromMinut.SelectedValue + "&EndTime=" + HttpUtility.JavaScriptStringEncode(ToDate.Text.Trim()) + " " + ToHour.SelectedValue + ":" + ToMinute.SelectedValue + "','Report','channelmode=yes,resizable=yes,titlebar=no,scrollbars=yes')", true);

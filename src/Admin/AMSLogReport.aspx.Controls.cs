@@ -76,7 +76,7 @@ public partial class Admin_AMSLogReport : MyDataPage, System.Web.SessionState.IR
     {
         get
         {
-            return ((DefaultProfile)(this.Context.Profile));
+            return (DefaultProfile)Context.Profile;
         }
     }
     
@@ -84,7 +84,7 @@ public partial class Admin_AMSLogReport : MyDataPage, System.Web.SessionState.IR
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return (ASP.global_asax)Context.ApplicationInstance;
         }
     }
 }
