@@ -80,11 +80,11 @@ public class CallBackManagement : MyDataPage
         var selectedButton = (Button)sender;
         if (selectedButton != null)
         {
-            var srNo = FunctionClassObj.StringToInt(selectedButton.CommandArgument.ToString());
+            var srNo = FunctionClassObj.StringToInt(selectedButton.CommandArgument);
             var pid = FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"]));
             // The button's ToolTip carries the callback number and CommandArgument the mapping
             // SrNo, so the template must set both.
-            Session["CallBackPhoneNo"] = selectedButton.ToolTip.ToString();
+            Session["CallBackPhoneNo"] = selectedButton.ToolTip;
             Session["CallBackTime"] = FunctionClassObj.ExecuteScalarString("SELECT Call_Again_Time FROM Campaign_" + pid + "_Mapping WHERE SrNo = " + srNo);
             Session["CallAgainType"] = FunctionClassObj.ExecuteScalarString("SELECT Call_Again_Type FROM Campaign_" + pid + "_Mapping WHERE SrNo = " + srNo);
             Session["Phone_No"] = FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Phone_No FROM Process_" + pid + "_Master t1 JOIN Campaign_" + pid + "_Mapping Campaign_Mapping ON T1.Master_Id = Campaign_Mapping.Customer_Id WHERE SrNo =" + srNo);
@@ -98,14 +98,14 @@ public class CallBackManagement : MyDataPage
     {
         get
         {
-            return ((DefaultProfile)(this.Context.Profile));
+            return (DefaultProfile)Context.Profile;
         }
     }
     protected ASP.global_asax ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return (ASP.global_asax)Context.ApplicationInstance;
         }
     }
 }

@@ -24,16 +24,16 @@ public partial class CallTransferIntermediate : MyDataPage
             if (!IsPostBack)
                 {
                 if (Request.QueryString["Caller_Id"] != null)
-                    lblPhoneNo.Text = HttpUtility.HtmlEncode(FunctionClassObj.EncryptString(Request.QueryString["Caller_Id"].ToString()));
+                    lblPhoneNo.Text = HttpUtility.HtmlEncode(FunctionClassObj.EncryptString(Request.QueryString["Caller_Id"]));
                 else
                     Response.Redirect("CallWaiting.aspx");
 
                 if (Request.QueryString["callmode"] != null)
-                    lblcallmode.Text = HttpUtility.HtmlEncode(Request.QueryString["callmode"].ToString());
+                    lblcallmode.Text = HttpUtility.HtmlEncode(Request.QueryString["callmode"]);
 
-                string str = @"SELECT SUBSTRING((SELECT ',' + Field_Name FROM Process_Master WHERE Allow_Filter = 1 AND Pid = " + Session["pid"].ToString() + " ORDER BY Order_No FOR XML PATH('')),1,200000)";
+                string strFilterFields = @"SELECT SUBSTRING((SELECT ',' + Field_Name FROM Process_Master WHERE Allow_Filter = 1 AND Pid = " + Session["pid"].ToString() + " ORDER BY Order_No FOR XML PATH('')),1,200000)";
 
-                String strFilter = "SELECT ROW_NUMBER() OVER (ORDER BY SrNo) SN,SrNo,Phone_No,Campaign_Name,[File_Name]" + FunctionClassObj.ExecuteScalarString(str) + @" FROM Process_" + Session["pid"] + "_Master " +
+                String strFilter = "SELECT ROW_NUMBER() OVER (ORDER BY SrNo) SN,SrNo,Phone_No,Campaign_Name,[File_Name]" + FunctionClassObj.ExecuteScalarString(strFilterFields) + @" FROM Process_" + Session["pid"] + "_Master " +
                                     " LEFT JOIN Campaign_" + Session["pid"] + "_Mapping ON Process_" + Session["pid"] + @"_Master.Master_Id = Campaign_" + Session["pid"] + @"_Mapping.Customer_Id " +
                                     " LEFT JOIN Campaign_Master ON Campaign_" + Session["pid"] + @"_Mapping.Campaign_Id = Campaign_master.Campaign_Id " +
                                     " LEFT JOIN File_Master ON Campaign_" + Session["pid"] + @"_Mapping.File_Id = file_master.File_Id " +
@@ -68,12 +68,10 @@ public partial class CallTransferIntermediate : MyDataPage
         public String StringToPhoneNo(String Value)
         {
         String Phoneno = string.Empty;
-        Char c;
 
-        foreach (char i in Value)
+        foreach (char c in Value)
             {
-            c = i;
-            if (((int)c >= 48 && (int)c <= 57))
+            if (c >= '0' && c <= '9')
                 Phoneno += c;
             }
 
