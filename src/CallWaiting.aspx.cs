@@ -33,9 +33,9 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
                 }
                 else
                 {
-                    ViewState["SoftwareBackColor"] = SoftwareBackColor.BgColor = "#" + FunctionClassObj.ExecuteScalarString("SELECT Software_BackColor FROM Process WHERE Pid = " + Convert.ToString(FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"]))));
+                    ViewState["SoftwareBackColor"] = SoftwareBackColor.BgColor = "#" + FunctionClassObj.ExecuteScalarString("SELECT Software_BackColor FROM Process WHERE Pid = " + FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"])));
                 }
-                CallbackPopupTime = FunctionClassObj.ExecuteScalar("SELECT TOP 1 Callback_Popup_Time FROM Process WHERE Pid = " + Convert.ToString(FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"]))));
+                CallbackPopupTime = FunctionClassObj.ExecuteScalar("SELECT TOP 1 Callback_Popup_Time FROM Process WHERE Pid = " + FunctionClassObj.StringToInt(Convert.ToString(Session["Pid"])));
                 if (FunctionClassObj.ExecuteScalar("SELECT Count(Extention_No) FROM Admin_Extention_Master WHERE Manual_On = 1 AND Extention_No = '" + Convert.ToString(Session["Extention_No"]) + "'") > 0)
                 {
                     btnManualDialOn.Text = "Manual Dial Off";
@@ -70,11 +70,11 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
 
                 //for agent target
                 lblTargetCommitted.Text = FunctionClassObj.ExecuteScalarString("SELECT Target_Amount FROM Agent_Target_Master WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND CONVERT(Varchar,Target_Date,103) =  CONVERT(Varchar,GETDATE(),103)");
-                string tempDailyAchTarget = FunctionClassObj.ExecuteScalarString("SELECT SUM(premium) FROM Process_1_Log WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND CONVERT(Varchar,Start_Time,103) =  CONVERT(Varchar,GETDATE(),103) AND CallStatus = 'Sale Closed'");
-                lblTargetAchived.Text = FunctionClassObj.StringToDecimal(tempDailyAchTarget).ToString();
+                string tempAchievedTarget = FunctionClassObj.ExecuteScalarString("SELECT SUM(premium) FROM Process_1_Log WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND CONVERT(Varchar,Start_Time,103) =  CONVERT(Varchar,GETDATE(),103) AND CallStatus = 'Sale Closed'");
+                lblTargetAchived.Text = FunctionClassObj.StringToDecimal(tempAchievedTarget).ToString();
                 lblTargetCommitted0.Text = FunctionClassObj.ExecuteScalarString("SELECT SUM(Target_Amount) FROM Agent_Target_Master WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND MONTH(Target_Date) = MONTH(GETDATE()) AND YEAR(Target_Date) = YEAR(GETDATE())");
-                tempDailyAchTarget = FunctionClassObj.ExecuteScalarString("SELECT SUM(premium) FROM Process_1_Log WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND MONTH(Start_Time) = MONTH(GETDATE()) AND YEAR(Start_Time) = YEAR(GETDATE()) AND CallStatus = 'Sale Closed'");
-                lblTargetAchived0.Text = FunctionClassObj.StringToDecimal(tempDailyAchTarget).ToString();
+                tempAchievedTarget = FunctionClassObj.ExecuteScalarString("SELECT SUM(premium) FROM Process_1_Log WHERE Agent_Name = '" + Session["Agent_Name"].ToString() + "' AND MONTH(Start_Time) = MONTH(GETDATE()) AND YEAR(Start_Time) = YEAR(GETDATE()) AND CallStatus = 'Sale Closed'");
+                lblTargetAchived0.Text = FunctionClassObj.StringToDecimal(tempAchievedTarget).ToString();
                 //End
             }
 
@@ -150,9 +150,7 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
         try
         {
             btnTime.Text = DateTime.Now.ToString("dd MMMM , yyyy hh : mm : ss tt");
-            string tempState;
-
-            tempState = FunctionClassObj.ExecuteScalarString("SELECT CRM_State FROM Admin_Extention_Master WHERE Extention_No = '" + Session["Extention_No"].ToString() + "'");
+            string tempState = FunctionClassObj.ExecuteScalarString("SELECT CRM_State FROM Admin_Extention_Master WHERE Extention_No = '" + Session["Extention_No"].ToString() + "'");
 
             if (tempState == "Break")
             {
@@ -194,17 +192,15 @@ public partial class _CallWaiting : MyDataPage, System.Web.SessionState.IRequire
                             State = dtTemp.Rows[0]["State"].ToString().Trim();
 
                             btnAgentState.Visible = true;
-                            if ((State == "WRAP") || (State) == "IDLE")
+                            if (State == "WRAP" || State == "IDLE")
                             {
                                 string tempSrNo = "0";
                                 string tempMasterId = FunctionClassObj.GetMasterId(Session["pid"].ToString(), Caller_Id);
-                                int tempSerialNo;
                                 if (FunctionClassObj.StringToInt(dtTemp.Rows[0]["SrNo"].ToString()) > 0)
                                     tempSrNo = dtTemp.Rows[0]["SrNo"].ToString();
                                 else
                                 {
-                                    tempSerialNo = FunctionClassObj.getCampaignSrNo(FunctionClassObj.StringToInt(tempMasterId), FunctionClassObj.StringToInt(Session["pid"].ToString()), FunctionClassObj.StringToInt(campaignId), 1);
-                                    tempSrNo = tempSerialNo.ToString();
+                                    tempSrNo = FunctionClassObj.getCampaignSrNo(FunctionClassObj.StringToInt(tempMasterId), FunctionClassObj.StringToInt(Session["pid"].ToString()), FunctionClassObj.StringToInt(campaignId), 1).ToString();
                                 }
 
                                 FunctionClassObj.ExecuteCommand("INSERT INTO Process_" + Session["pid"].ToString() + "_Log (Master_Id,Phone_No,Extention_No,Agent_Name,Start_Time,End_Time,Duration,CallType,CallStatus,Campaign_Id,SrNo,isAlternateNo) " +
