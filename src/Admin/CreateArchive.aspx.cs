@@ -113,7 +113,7 @@ public partial class CreateArchive : MyDataPage, System.Web.SessionState.IRequir
                     }
                     if(isArchive.Checked)
                     {
-                        sFileId = isArchive.ToolTip.ToString();
+                        sFileId = isArchive.ToolTip;
                         ArchiveMasterTable(DateTime.Now.ToString("ddMMyyyy"), sFileId);
                         iTotalArchived = iTotalArchived + 1;
                     }
