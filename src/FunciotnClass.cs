@@ -25,7 +25,7 @@ public class FunciotnClass
     /// </summary>
     public DataTable GetData(string p_strSQL, params object[] p_Values)
     {
-        return ( (new Database()).ProcessQuery(p_strSQL, p_Values));
+        return new Database().ProcessQuery(p_strSQL, p_Values);
     }
     /// <summary>
     /// Version of the running program, as its assembly carries it.
@@ -39,19 +39,19 @@ public class FunciotnClass
     /// </summary>
     public string ExecuteScalarString(string p_strSQL, params object[] p_Values)
     {
-        return Convert.ToString((new Database()).ExecuteScalar(p_strSQL, p_Values));
+        return Convert.ToString(new Database().ExecuteScalar(p_strSQL, p_Values));
     }
     /// <summary>
     /// First column of the first row as a number (a bit as 1 or 0); 0 when it gives none.
     /// </summary>
     public int ExecuteScalar(string p_strSQL, params object[] p_Values)
     {
-        object value = (new Database()).ExecuteScalar(p_strSQL, p_Values);
+        object value = new Database().ExecuteScalar(p_strSQL, p_Values);
         return value is string || value == null || value == DBNull.Value ? StringToInt(Convert.ToString(value)) : Convert.ToInt32(value);
     }
     public void ExecuteCommand(string p_strSQL, params object[] p_Values)
     {
-        (new Database()).ExecuteCommand(p_strSQL, p_Values);
+        new Database().ExecuteCommand(p_strSQL, p_Values);
     }
     /// <summary>
     /// The whole number that the text holds, else 0.
