@@ -70,8 +70,8 @@ public class FileMaster : MyDataPage, IRequiresSessionState
     {
         for (int i = 0; i < gvFileName.Rows.Count; i++)
         {
-            CheckBox chkSelectAll = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("isActive"));
-            chkSelectAll.Checked = ((CheckBox)sender).Checked;
+            CheckBox chkIsActive = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("isActive"));
+            chkIsActive.Checked = ((CheckBox)sender).Checked;
         }
     }
 
@@ -99,16 +99,16 @@ public class FileMaster : MyDataPage, IRequiresSessionState
         {
             for (int i = 0; i < gvFileName.Rows.Count; i++)
             {
-                CheckBox chkSelectAll = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("isActive"));
+                CheckBox chkIsActive = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("isActive"));
                 CheckBox Mark_For_Deletion = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("Mark_For_Deletion"));
                 TextBox File_Priority = (TextBox)(gvFileName.Rows[i].Cells[0].FindControl("File_Priority"));
-                if (Convert.ToBoolean(Mark_For_Deletion.Checked))
+                if (Mark_For_Deletion.Checked)
                 {
-                    chkSelectAll.Checked = false;
+                    chkIsActive.Checked = false;
                 }
 
-                FunctionClassObj.ExecuteCommand("UPDATE File_Master SET isActive = '" + chkSelectAll.Checked + "',Mark_For_Deletion = '" + Mark_For_Deletion.Checked + "',File_Priority = " + FunctionClassObj.StringToInt(File_Priority.Text) + " WHERE File_Name ='" + chkSelectAll.ToolTip.Replace("'", "''") + "'");
-                AddUserLog("File Status Changed File " + chkSelectAll.ToolTip + " isActive " + chkSelectAll.Checked + " Mark_For_Deletion " + Mark_For_Deletion.Checked);
+                FunctionClassObj.ExecuteCommand("UPDATE File_Master SET isActive = '" + chkIsActive.Checked + "',Mark_For_Deletion = '" + Mark_For_Deletion.Checked + "',File_Priority = " + FunctionClassObj.StringToInt(File_Priority.Text) + " WHERE File_Name ='" + chkIsActive.ToolTip.Replace("'", "''") + "'");
+                AddUserLog("File Status Changed File " + chkIsActive.ToolTip + " isActive " + chkIsActive.Checked + " Mark_For_Deletion " + Mark_For_Deletion.Checked);
             }
             BindGrid();
             Master.DisplayMessage("Record Saved.");
@@ -132,8 +132,8 @@ public class FileMaster : MyDataPage, IRequiresSessionState
     {
         for (int i = 0; i < gvFileName.Rows.Count; i++)
         {
-            CheckBox chkSelectAllForDelete = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("Mark_For_Deletion"));
-            chkSelectAllForDelete.Checked = ((CheckBox)sender).Checked;
+            CheckBox chkMarkForDeletion = (CheckBox)(gvFileName.Rows[i].Cells[0].FindControl("Mark_For_Deletion"));
+            chkMarkForDeletion.Checked = ((CheckBox)sender).Checked;
         }
     }
 
@@ -142,19 +142,19 @@ public class FileMaster : MyDataPage, IRequiresSessionState
         string Sql;
         if (MultiView1.ActiveViewIndex == 0)
         {
-            Sql = "SELECT File_Master.File_Id,IsActive,File_Name,File_Priority,COUNT(SrNo) Total, SUM(CASE WHEN (Dialed = 1 OR (Dialed = 0 AND Call_Again_Time IS NOT NULL)) THEN 1 ELSE 0 END) DialedNumber,SUM(CASE WHEN Do_Not_Call = 1 THEN 1 ELSE 0 END) DND, SUM(CASE WHEN (Dialed = 1 AND Disposition IS NOT NULL) THEN 1 ELSE 0 END) AgentDisposed, SUM(CASE WHEN (Dialed = 1 AND Disposition IS NULL ) THEN 1 ELSE 0 END) SystemDisposed, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL) THEN 1 ELSE 0 END) NotDialed, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND Disposition is  NULL AND Hangup_Cause IS NULL) THEN 1 ELSE 0 END) FreshNumber, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NOT NULL AND Last_Call_Time IS NOT NULL) THEN 1 ELSE 0 END) Resheduled, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND (Disposition is NOT NULL OR Hangup_Cause IS NOT NULL)) THEN 1 ELSE 0 END) CallAgain FROM File_Master JOIN Campaign_" + FunctionClassObj.StringToInt(Process_Name.SelectedValue) + "_Mapping C1 ON C1.File_id = File_Master.File_Id  WHERE File_Name != 'Incoming Call' AND Mark_For_Deletion = 0 AND C1.Campaign_Id =" + FunctionClassObj.StringToInt(sCampaign_Name.SelectedValue) + "";
+            Sql = "SELECT File_Master.File_Id,IsActive,File_Name,File_Priority,COUNT(SrNo) Total, SUM(CASE WHEN (Dialed = 1 OR (Dialed = 0 AND Call_Again_Time IS NOT NULL)) THEN 1 ELSE 0 END) DialedNumber,SUM(CASE WHEN Do_Not_Call = 1 THEN 1 ELSE 0 END) DND, SUM(CASE WHEN (Dialed = 1 AND Disposition IS NOT NULL) THEN 1 ELSE 0 END) AgentDisposed, SUM(CASE WHEN (Dialed = 1 AND Disposition IS NULL ) THEN 1 ELSE 0 END) SystemDisposed, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL) THEN 1 ELSE 0 END) NotDialed, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND Disposition is  NULL AND Hangup_Cause IS NULL) THEN 1 ELSE 0 END) FreshNumber, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NOT NULL AND Last_Call_Time IS NOT NULL) THEN 1 ELSE 0 END) Resheduled, SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND (Disposition is NOT NULL OR Hangup_Cause IS NOT NULL)) THEN 1 ELSE 0 END) CallAgain FROM File_Master JOIN Campaign_" + FunctionClassObj.StringToInt(Process_Name.SelectedValue) + "_Mapping C1 ON C1.File_id = File_Master.File_Id  WHERE File_Name != 'Incoming Call' AND Mark_For_Deletion = 0 AND C1.Campaign_Id =" + FunctionClassObj.StringToInt(sCampaign_Name.SelectedValue);
             if (FunctionClassObj.StringToInt(File_Id.Text) > 0 && FunctionClassObj.StringToInt(File_Id_To.Text) > 0)
             {
-                Sql += " AND File_Master.File_Id >= " + FunctionClassObj.StringToInt(File_Id.Text) + "";
+                Sql += " AND File_Master.File_Id >= " + FunctionClassObj.StringToInt(File_Id.Text);
             }
             else if (FunctionClassObj.StringToInt(File_Id.Text) > 0)
             {
-                Sql += " AND File_Master.File_Id = " + FunctionClassObj.StringToInt(File_Id.Text) + "";
+                Sql += " AND File_Master.File_Id = " + FunctionClassObj.StringToInt(File_Id.Text);
             }
 
             if (FunctionClassObj.StringToInt(File_Id_To.Text) > 0)
             {
-                Sql += " AND File_Master.File_Id <= " + FunctionClassObj.StringToInt(File_Id_To.Text) + "";
+                Sql += " AND File_Master.File_Id <= " + FunctionClassObj.StringToInt(File_Id_To.Text);
             }
 
             if (File_Status.SelectedIndex == 1)
