@@ -73,69 +73,69 @@ public partial class Admin_IPPhoneLogReport : MyDataPage
             Condition = Condition + " AND XLite_Status ='Logout'";
         }
 
-        string ConditionType = "";
+        string ProcessCondition = "";
         for (int i = 0; i < ddlProcess.Items.Count; i++)
         {
             string processIdValue = ToIdLiteral(ddlProcess.Items[i].Value);
             if (ddlProcess.Items[i].Selected && ddlProcess.Items[i].Text != "--Select--" && processIdValue != null)
             {
-                if (ConditionType == "")
+                if (ProcessCondition == "")
                 {
-                    ConditionType = ConditionType + "( Process_id =" + processIdValue;
+                    ProcessCondition = ProcessCondition + "( Process_id =" + processIdValue;
                 }
                 else
                 {
-                    ConditionType = ConditionType + " OR Process_id =" + processIdValue;
+                    ProcessCondition = ProcessCondition + " OR Process_id =" + processIdValue;
                 }
             }
         }
-        if (ConditionType != "")
+        if (ProcessCondition != "")
         {
-            ConditionType = ConditionType + ")";
-            Condition = Condition + " AND " + ConditionType;
+            ProcessCondition = ProcessCondition + ")";
+            Condition = Condition + " AND " + ProcessCondition;
         }
 
-        string ConditionType1 = "";
+        string CampaignCondition = "";
         for (int i = 0; i < ddlCAmpaign.Items.Count; i++)
         {
             string campaignIdValue = ToIdLiteral(ddlCAmpaign.Items[i].Value);
             if (ddlCAmpaign.Items[i].Selected && ddlCAmpaign.Items[i].Text != "--Select--" && campaignIdValue != null)
             {
-                if (ConditionType1 == "")
+                if (CampaignCondition == "")
                 {
-                    ConditionType1 = ConditionType1 + "( Campaign_Id =" + campaignIdValue;
+                    CampaignCondition = CampaignCondition + "( Campaign_Id =" + campaignIdValue;
                 }
                 else
                 {
-                    ConditionType1 = ConditionType1 + " OR Campaign_Id =" + campaignIdValue;
+                    CampaignCondition = CampaignCondition + " OR Campaign_Id =" + campaignIdValue;
                 }
             }
         }
-        if (ConditionType1 != "")
+        if (CampaignCondition != "")
         {
-            ConditionType1 = ConditionType1 + ")";
-            Condition = Condition + " AND " + ConditionType1;
+            CampaignCondition = CampaignCondition + ")";
+            Condition = Condition + " AND " + CampaignCondition;
         }
 
-        string ConditionType2 = "";
+        string AgentCondition = "";
         for (int i = 0; i < ddlAgentName.Items.Count; i++)
         {
             if (ddlAgentName.Items[i].Selected && ddlAgentName.Items[i].Text != "--Select--")
             {
-                if (ConditionType2 == "")
+                if (AgentCondition == "")
                 {
-                    ConditionType2 = ConditionType2 + "( Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
+                    AgentCondition = AgentCondition + "( Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
                 }
                 else
                 {
-                    ConditionType2 = ConditionType2 + " OR Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
+                    AgentCondition = AgentCondition + " OR Agent_Name ='" + ddlAgentName.Items[i].Text.Replace("'", "''") + "'";
                 }
             }
         }
-        if (ConditionType2 != "")
+        if (AgentCondition != "")
         {
-            ConditionType2 = ConditionType2 + ")";
-            Condition = Condition + " AND " + ConditionType2;
+            AgentCondition = AgentCondition + ")";
+            Condition = Condition + " AND " + AgentCondition;
         }
 
         Session["IPPhoneSearchCondition"] = Condition;
