@@ -94,7 +94,7 @@ public partial class ItemMaster : MyDataPage
                 }
                 else
                 {
-                    FunctionClassObj.ExecuteCommand("UPDATE " + TableName + " SET Item_Code = '" + Item_Code.Text.Trim().Replace("'", "''") + "',Item_Rate = '" + FunctionClassObj.StringToDecimal(Item_Rate.Text.Trim().Replace("'", "''")) + "',Item_Category='" + Item_Category.SelectedValue + "' Where Item_ID = " + lblPBXId.Text + "");
+                    FunctionClassObj.ExecuteCommand("UPDATE " + TableName + " SET Item_Code = '" + Item_Code.Text.Trim().Replace("'", "''") + "',Item_Rate = '" + FunctionClassObj.StringToDecimal(Item_Rate.Text.Trim().Replace("'", "''")) + "',Item_Category='" + Item_Category.SelectedValue + "' Where Item_ID = " + lblPBXId.Text);
                     AddUserLog("PBX IP : " + Item_Code.Text + " Edited.");
                 }
 
@@ -238,7 +238,6 @@ public partial class ItemMaster : MyDataPage
         try
         {
             string strfilter = string.Empty;
-            int j = 0;
 
             for (int i = 0; i < ddSearch.Items.Count; i++)
             {
@@ -248,11 +247,10 @@ public partial class ItemMaster : MyDataPage
                     { strfilter = ddSearch.Items[i].Value.Substring(1); }
                     else
                     { strfilter = strfilter + ", " + ddSearch.Items[i].Value.Substring(1); }
-                    j = j + 1;
                 }
             }
 
-            string mQry = "SELECT * FROM (SELECT row_number() OVER (ORDER BY " + TableOrderBy + ") SrNo, " + strfilter + " FROM " + TableName + ") " + TableName + "";
+            string mQry = "SELECT * FROM (SELECT row_number() OVER (ORDER BY " + TableOrderBy + ") SrNo, " + strfilter + " FROM " + TableName + ") " + TableName;
 
             if (txtSearch.Text != string.Empty && ddSearch.SelectedValue != "--Select--")
             {
@@ -280,7 +278,7 @@ public partial class ItemMaster : MyDataPage
                 else
                 { mQry = mQry + " " + Search_Opr1.SelectedValue + " '" + txtSearch.Text.Trim().Replace("'", "") + "' "; }
 
-                if (ddSearch1.SelectedValue.ToString() != "--Select--")
+                if (ddSearch1.SelectedValue != "--Select--")
                 {
                     mQry = mQry + RadioButtonList1.SelectedValue + " " + ddSearch1.SelectedValue.Substring(1);
                     if (ddSearch1.SelectedValue.Substring(0, 1) == "n")
