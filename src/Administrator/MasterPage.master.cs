@@ -43,7 +43,7 @@ public partial class Administrator_MasterPage : System.Web.UI.MasterPage
         if (!IsPostBack)
         {
             Company_Logo.ImageUrl = functionClassObj.ExecuteScalarString("SELECT TOP 1 Company_Logo FROM Company_Setup");
-            functionClassObj.getTopMenuElements(ref Menu1, Convert.ToString(Session["UserId"]), Convert.ToString(Session["isSuperAdmin"]) == "True" ? true : false);
+            functionClassObj.getTopMenuElements(ref Menu1, Convert.ToString(Session["UserId"]), Convert.ToString(Session["isSuperAdmin"]) == "True");
             
         }
         // The title is looked up from the file name alone, so two forms with the same file name in
@@ -51,11 +51,11 @@ public partial class Administrator_MasterPage : System.Web.UI.MasterPage
         // literal.
         lblPageName.Text = functionClassObj.ExecuteScalarString("SELECT Menu_Name FROM Menu_Master WHERE Form_Url = '" + System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath).Replace("'", "''") + "'");
 
-        DataTable fetchedDs = functionClassObj.GetData("SELECT Form_Url,Menu_Name,Left_Icon_Url From Menu_Master JOIN User_favorite_Menu ON User_favorite_Menu.Form_Id = Menu_Master.Form_Id Where isFavorite = 1 AND RegisteredModule = 1 and User_Id = '" + Convert.ToString(Session["UserId"]).Replace("'", "''") + "' ORDER BY User_favorite_Menu.ORDER_No");
+        DataTable dtFavorite = functionClassObj.GetData("SELECT Form_Url,Menu_Name,Left_Icon_Url From Menu_Master JOIN User_favorite_Menu ON User_favorite_Menu.Form_Id = Menu_Master.Form_Id Where isFavorite = 1 AND RegisteredModule = 1 and User_Id = '" + Convert.ToString(Session["UserId"]).Replace("'", "''") + "' ORDER BY User_favorite_Menu.ORDER_No");
         // With no favourite rows the list is bound only when it still shows some, to clear them.
-        if (fetchedDs.Rows.Count > 0 || dlFavorite.Items.Count > 0)
+        if (dtFavorite.Rows.Count > 0 || dlFavorite.Items.Count > 0)
         {
-            dlFavorite.DataSource = fetchedDs;
+            dlFavorite.DataSource = dtFavorite;
             dlFavorite.DataBind();
         }
 
@@ -95,12 +95,12 @@ public partial class Administrator_MasterPage : System.Web.UI.MasterPage
 
     protected void BindMenu()
     {
-        DataTable fetchedDs = new DataTable();
+        DataTable dtMenu;
         // Only user id "1" gets every registered menu entry; every other user gets just the forms
         // opened in Rights_Master.
         if (Convert.ToString(Session["UserId"]) == "1")
         {
-            fetchedDs = functionClassObj.GetData("SELECT  Left_Icon_Url,Menu_Type,ISNULL(Convert(Varchar,Sub_Menu_Name),Menu_Name) Sub_Menu_Type,CASE WHEN Sub_Menu_Name IS NULL THEN NULL ELSE Menu_Name END Menu_Name,'../Admin/'+Form_Url Form_Url  FROM Menu_Master WHERE RegisteredModule = 1 AND Menu_Type IS NOT NULL "
+            dtMenu = functionClassObj.GetData("SELECT  Left_Icon_Url,Menu_Type,ISNULL(Convert(Varchar,Sub_Menu_Name),Menu_Name) Sub_Menu_Type,CASE WHEN Sub_Menu_Name IS NULL THEN NULL ELSE Menu_Name END Menu_Name,'../Admin/'+Form_Url Form_Url  FROM Menu_Master WHERE RegisteredModule = 1 AND Menu_Type IS NOT NULL "
                + "ORDER BY CASE WHEN Menu_Type = 'MASTER' THEN 1 WHEN Menu_Type = 'Transaction' THEN 2 "
                  + "WHEN Menu_Type = 'TMSMaster' THEN 3 WHEN Menu_Type = 'CMSMaster' THEN 4 WHEN Menu_Type = 'CaseAssignment' THEN 5"
                  + " WHEN Menu_Type = 'Attendance' THEN 6 WHEN Menu_Type = 'Report' THEN 7 ELSE" +
@@ -108,16 +108,16 @@ public partial class Administrator_MasterPage : System.Web.UI.MasterPage
         }
         else
         {
-            fetchedDs = functionClassObj.GetData("SELECT Left_Icon_Url,Menu_Type,Sub_Menu_Type,Menu_Name ,'../Admin/'+Form_Url Form_Url  FROM Rights_Master JOIN Menu_Master ON Rights_Master.Form_Id = Menu_Master.Form_Id"
+            dtMenu = functionClassObj.GetData("SELECT Left_Icon_Url,Menu_Type,Sub_Menu_Type,Menu_Name ,'../Admin/'+Form_Url Form_Url  FROM Rights_Master JOIN Menu_Master ON Rights_Master.Form_Id = Menu_Master.Form_Id"
                      + " WHERE Form_Open = 1 AND User_Id = '" + Convert.ToString(Session["UserId"]).Replace("'", "''") + "' ORDER BY Sub_Menu_Type,Order_No");
         }
         // The Home row is inserted at index 0, so it comes first in the menu whatever the sort
         // order of the query.
-        DataRow emptyRow = fetchedDs.NewRow();
-        emptyRow["Menu_Type"] = "Home";
-        emptyRow["Form_Url"] = "../Admin/Home.aspx";
-        fetchedDs.Rows.InsertAt(emptyRow, 0);
-        Menu1.DataSource = fetchedDs;
+        DataRow homeRow = dtMenu.NewRow();
+        homeRow["Menu_Type"] = "Home";
+        homeRow["Form_Url"] = "../Admin/Home.aspx";
+        dtMenu.Rows.InsertAt(homeRow, 0);
+        Menu1.DataSource = dtMenu;
         Menu1.DataFields = "Menu_Type|Sub_Menu_Type|Menu_Name";
         EO.Web.DataBinding dataBinding = new EO.Web.DataBinding();
         EO.Web.DataBinding iconBinding = new EO.Web.DataBinding();
