@@ -9,7 +9,6 @@ using System.IO;
 public partial class PreviewReportExcel : System.Web.UI.Page
 {
     public FunciotnClass FunciotnClassObj = new FunciotnClass();
-    MyDataPage mydatapageobj = new MyDataPage();
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -26,25 +25,25 @@ public partial class PreviewReportExcel : System.Web.UI.Page
                     string strSqlQry = Session["searchQuery"].ToString();
                     string strReportName = Session["reportHeading"].ToString();
                     string strDateTime = System.DateTime.Now.ToString("ddMMyyyHHmmssff");
-                    string DesirableFilePath = @Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
+                    string QueryFilePath = Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
                     string strText = FunciotnClassObj.ExecuteScalarString("SELECT PreviewReportExcel_Text FROM Company_Setup").Replace("##SQL_Query##", strSqlQry);
                     string[] lines = { strText };
-                    System.IO.File.WriteAllLines(DesirableFilePath, lines);
-                    SendQueryFile(DesirableFilePath, "CRMReportQuery" + strDateTime + ".dqy");
+                    System.IO.File.WriteAllLines(QueryFilePath, lines);
+                    SendQueryFile(QueryFilePath, "CRMReportQuery" + strDateTime + ".dqy");
                 }
             }
             else
             {
-                string strSqlQry = FunciotnClassObj.ExecuteScalarString("SELECT Report_Query FROM Custom_Report_Master WHERE Report_ID ='" + Request.QueryString["Report_Id"].ToString().Replace("'", "''") + "'");
+                string strSqlQry = FunciotnClassObj.ExecuteScalarString("SELECT Report_Query FROM Custom_Report_Master WHERE Report_ID ='" + Request.QueryString["Report_Id"].Replace("'", "''") + "'");
                 strSqlQry = strSqlQry.Replace("1=1", " 1=1 " + Session["Custom_Report_Condition"].ToString());
                 strSqlQry = strSqlQry.Replace("$$SESSION_USER_NAME$$", Convert.ToString(Session["UserName"]));
-                string strReportName = FunciotnClassObj.ExecuteScalarString("SELECT Report_Name FROM Custom_Report_Master WHERE Report_ID ='" + Request.QueryString["Report_Id"].ToString().Replace("'", "''") + "'");
+                string strReportName = FunciotnClassObj.ExecuteScalarString("SELECT Report_Name FROM Custom_Report_Master WHERE Report_ID ='" + Request.QueryString["Report_Id"].Replace("'", "''") + "'");
                 string strDateTime = System.DateTime.Now.ToString("ddMMyyyHHmmssff");
-                string DesirableFilePath = @Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
+                string QueryFilePath = Server.MapPath("~//ExcelTemp//CRMReportQuery" + strDateTime + ".dqy");
                 string strText = FunciotnClassObj.ExecuteScalarString("SELECT PreviewReportExcel_Text FROM Company_Setup").Replace("##SQL_Query##", strSqlQry);
                 string[] lines = { strText };
-                System.IO.File.WriteAllLines(DesirableFilePath, lines);
-                SendQueryFile(DesirableFilePath, "CRMReportQuery" + strDateTime + ".dqy");
+                System.IO.File.WriteAllLines(QueryFilePath, lines);
+                SendQueryFile(QueryFilePath, "CRMReportQuery" + strDateTime + ".dqy");
             }
         }
         catch (Exception ex)
