@@ -293,9 +293,9 @@ public partial class cp_ProcessCreation : MyDataPage
             // table, so that table must already exist.
             if (gvName == " Master Table Fields " && paraDtTemp.Rows[i]["Unique_Field"].ToString() == "True")
             {
-                DataTable Mytbl = FunctionClassObj.GetData("SELECT [" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "],Count([" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "]) FROM [Process_" + SqlName(txtPid.Text) +
+                DataTable dtDuplicates = FunctionClassObj.GetData("SELECT [" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "],Count([" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "]) FROM [Process_" + SqlName(txtPid.Text) +
                     "_Master] GROUP BY [" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "] HAVING Count([" + SqlName(paraDtTemp.Rows[i]["Field_Name"]) + "]) > 1");
-                if (Mytbl.Rows.Count > 0)
+                if (dtDuplicates.Rows.Count > 0)
                 {
                     DisplayMessage(paraDtTemp.Rows[i]["Field_Name"].ToString() + " already contains duplicate values.It can not be unique field.");
                     return;
