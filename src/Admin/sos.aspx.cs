@@ -95,27 +95,27 @@ public class SOS : System.Web.UI.Page
     public static string GetExtensionDetail(string ExtentionNo)
     {
         FunciotnClass fnc = new FunciotnClass();
-        DataTable dtgrph =
+        DataTable dtExtensions =
             fnc.GetData("SELECT CASE WHEN CallerId=Extention_NO THEN 'yellow.png' WHEN CallerId =Alt_No THEN 'blue.png' WHEN COMPUTER_NAME IS NULL OR COMPUTER_NAME='' THEN 'gray.png' WHEN STATE IN('IDLE','WRAPUP') OR COMPUTER_NAME!='' THEN 'black.png'  END Image_Src,CallerId,COMPUTER_NAME,STATE,Extention_No,Called_No,Crm_State,PBX_Command, ISNULL(From_Top,0) From_Top,ISNULL(From_Left,0) From_Left,ALT_NO FROM ADMIN_EXTENTION_MASTER  LEFT JOIN (SELECT CALLER_ID CallerId FROM ADMIN_EXTENTION_MASTER WHERE NO_CRM=0) AS NEWADMIN  ON (NEWADMIN.CallerId = ADMIN_EXTENTION_MASTER.Extention_No OR NEWADMIN.CallerId = ADMIN_EXTENTION_MASTER.Alt_No) WHERE NO_CRM=1 AND " +
             (ExtentionNo == "" ? "1=1" : "Extention_No='" + (ExtentionNo ?? "").Replace("'", "''") + "'"));
-        if (dtgrph.Rows.Count > 0)
+        if (dtExtensions.Rows.Count > 0)
         {
-            MessageFromat[] obj = new MessageFromat[dtgrph.Rows.Count];
-            for (int i = 0; i < dtgrph.Rows.Count; i++)
+            MessageFromat[] messages = new MessageFromat[dtExtensions.Rows.Count];
+            for (int i = 0; i < dtExtensions.Rows.Count; i++)
             {
-                obj[i] = new MessageFromat();
-                obj[i].Called_No = dtgrph.Rows[i]["ALT_NO"].ToString();
-                obj[i].Crm_State = dtgrph.Rows[i]["COMPUTER_NAME"].ToString();
-                obj[i].PBX_Command = dtgrph.Rows[i]["STATE"].ToString();
-                obj[i].ExtentionNo = dtgrph.Rows[i]["Extention_No"].ToString();
-                obj[i].ImageSrc = dtgrph.Rows[i]["Image_Src"].ToString();
-                obj[i].FromTop = dtgrph.Rows[i]["From_Top"].ToString();
-                obj[i].FromLeft = dtgrph.Rows[i]["From_Left"].ToString();
-                obj[i].CallerId = dtgrph.Rows[i]["CallerId"].ToString();
+                messages[i] = new MessageFromat();
+                messages[i].Called_No = dtExtensions.Rows[i]["ALT_NO"].ToString();
+                messages[i].Crm_State = dtExtensions.Rows[i]["COMPUTER_NAME"].ToString();
+                messages[i].PBX_Command = dtExtensions.Rows[i]["STATE"].ToString();
+                messages[i].ExtentionNo = dtExtensions.Rows[i]["Extention_No"].ToString();
+                messages[i].ImageSrc = dtExtensions.Rows[i]["Image_Src"].ToString();
+                messages[i].FromTop = dtExtensions.Rows[i]["From_Top"].ToString();
+                messages[i].FromLeft = dtExtensions.Rows[i]["From_Left"].ToString();
+                messages[i].CallerId = dtExtensions.Rows[i]["CallerId"].ToString();
 
             }
 
-            return new JavaScriptSerializer().Serialize(obj);
+            return new JavaScriptSerializer().Serialize(messages);
         }
         else
         {
@@ -133,7 +133,7 @@ public class SOS : System.Web.UI.Page
     {
         if (Request.QueryString["CallerId"] != null)
         {
-            CallerId.Value = Request.QueryString["CallerId"].ToString();
+            CallerId.Value = Request.QueryString["CallerId"];
         }
     }
 
