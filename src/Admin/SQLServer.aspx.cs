@@ -46,18 +46,18 @@ public partial class SQLServer : System.Web.UI.Page
             bool UpdateMaster = true;
             if (Request.QueryString["UpdateMaster"] != null)
             {
-                if (Request.QueryString["UpdateMaster"].ToString() == "0" || Request.QueryString["UpdateMaster"].ToString().ToLower() == "false")
+                if (Request.QueryString["UpdateMaster"] == "0" || Request.QueryString["UpdateMaster"].ToLower() == "false")
                 {
                     UpdateMaster = false;
                 }
             }
 
-            if (Request.QueryString["SANFileName"] != null && !string.IsNullOrEmpty(Request.QueryString["SANFileName"].ToString()))
+            if (Request.QueryString["SANFileName"] != null && !string.IsNullOrEmpty(Request.QueryString["SANFileName"]))
             {
-                strFileName = Request.QueryString["SANFileName"].ToString().Replace("'", "''");
+                strFileName = Request.QueryString["SANFileName"].Replace("'", "''");
             }
 
-            if (Request.QueryString["IsFileWise"] != null && FunciotnClassObj.StringToInt(Request.QueryString["IsFileWise"].ToString()) == 1)
+            if (Request.QueryString["IsFileWise"] != null && FunciotnClassObj.StringToInt(Request.QueryString["IsFileWise"]) == 1)
             {
                 string strSQL2 = " IF((SELECT Count(File_Id) FROM File_Master WHERE File_Name = '" + "EI" + System.Convert.ToString(Request.QueryString["Campaign"]).Replace("%20", " ").Replace('+', ' ').Replace("'", "''") + DateTime.Now.ToString("ddMMMMyyyy") + ".ei" + "') > 0) " +
                               "BEGIN " +
@@ -127,16 +127,16 @@ public partial class SQLServer : System.Web.UI.Page
 
         foreach (String BothStr in BothArray)
         {
-            String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
+            String[] keyValue = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
             
 
-            if (array.Length > 1)
+            if (keyValue.Length > 1)
             {
-                if (array[0].ToString().ToUpper() != "MODULE" && array[0].ToString().ToUpper() != "ACTION" && array[0].ToString().ToUpper() != "USERNAME" && array[0].ToString().ToUpper() != "PASSWORD" && array[0].ToString().ToUpper() != "PHONENO" && array[0].ToString().ToUpper() != "CAMPAIGN" && array[0].ToString().ToUpper() != "PROCESS" && array[0].ToString().ToUpper() != "SETCALLBACK" && array[0].ToString().ToUpper() != "SENDAUTOSMS" && array[0].ToString().ToUpper() != "SMSTEMPLATEID" && array[0].ToString().ToUpper() != "ISFILEWISE" && array[0].ToString().ToUpper() != "UPDATEMASTER" && array[0].ToString().ToUpper() != "SANFILENAME")
+                if (keyValue[0].ToUpper() != "MODULE" && keyValue[0].ToUpper() != "ACTION" && keyValue[0].ToUpper() != "USERNAME" && keyValue[0].ToUpper() != "PASSWORD" && keyValue[0].ToUpper() != "PHONENO" && keyValue[0].ToUpper() != "CAMPAIGN" && keyValue[0].ToUpper() != "PROCESS" && keyValue[0].ToUpper() != "SETCALLBACK" && keyValue[0].ToUpper() != "SENDAUTOSMS" && keyValue[0].ToUpper() != "SMSTEMPLATEID" && keyValue[0].ToUpper() != "ISFILEWISE" && keyValue[0].ToUpper() != "UPDATEMASTER" && keyValue[0].ToUpper() != "SANFILENAME")
                 {
-                    SQL = SQL + ",[" + array[0].ToString().Replace(";", "").Replace("'", "").Replace("]", "]]") + "]";
-                    SQLV = SQLV + ",'" + array[1].ToString().Replace(";", "").Replace("'", "") + "'";
+                    SQL = SQL + ",[" + keyValue[0].Replace(";", "").Replace("'", "").Replace("]", "]]") + "]";
+                    SQLV = SQLV + ",'" + keyValue[1].Replace(";", "").Replace("'", "") + "'";
                 }
             }
 
@@ -153,13 +153,13 @@ public partial class SQLServer : System.Web.UI.Page
 
             foreach (String BothStr in BothArray)
             {
-                String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
+                String[] keyValue = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
-                if (array.Length > 1)
+                if (keyValue.Length > 1)
                 {
-                    if (array[0].ToString().ToUpper() != "MODULE" && array[0].ToString().ToUpper() != "ACTION" && array[0].ToString().ToUpper() != "USERNAME" && array[0].ToString().ToUpper() != "PASSWORD" && array[0].ToString().ToUpper() != "PHONENO" && array[0].ToString().ToUpper() != "CAMPAIGN" && array[0].ToString().ToUpper() != "PROCESS" && array[0].ToString().ToUpper() != "SETCALLBACK" && array[0].ToString().ToUpper() != "SENDAUTOSMS" && array[0].ToString().ToUpper() != "SMSTEMPLATEID" && array[0].ToString().ToUpper() != "ISFILEWISE" && array[0].ToString().ToUpper() != "UPDATEMASTER" && array[0].ToString().ToUpper() != "SANFILENAME")
+                    if (keyValue[0].ToUpper() != "MODULE" && keyValue[0].ToUpper() != "ACTION" && keyValue[0].ToUpper() != "USERNAME" && keyValue[0].ToUpper() != "PASSWORD" && keyValue[0].ToUpper() != "PHONENO" && keyValue[0].ToUpper() != "CAMPAIGN" && keyValue[0].ToUpper() != "PROCESS" && keyValue[0].ToUpper() != "SETCALLBACK" && keyValue[0].ToUpper() != "SENDAUTOSMS" && keyValue[0].ToUpper() != "SMSTEMPLATEID" && keyValue[0].ToUpper() != "ISFILEWISE" && keyValue[0].ToUpper() != "UPDATEMASTER" && keyValue[0].ToUpper() != "SANFILENAME")
                     {
-                        SQL = SQL + ",[" + array[0].ToString().Replace(";", "").Replace("'", "").Replace("]", "]]") + "] = '" + array[1].ToString().Replace(";", "").Replace("'", "") + "'";
+                        SQL = SQL + ",[" + keyValue[0].Replace(";", "").Replace("'", "").Replace("]", "]]") + "] = '" + keyValue[1].Replace(";", "").Replace("'", "") + "'";
                     }
                 }
             }
@@ -180,22 +180,22 @@ public partial class SQLServer : System.Web.UI.Page
 
 
 
-        int IsSuccessfull = FunciotnClassObj.ExecuteScalar(SQL + "SELECT @Master_Id");
+        int MasterId = FunciotnClassObj.ExecuteScalar(SQL + "SELECT @Master_Id");
 
 
-        if (IsSuccessfull >= 1)
+        if (MasterId >= 1)
         {
             #region Send Auto SMS
             string SMSTemplateId = "", strSMSMessage = "";
 
             if (Request.QueryString["SendAutoSMS"] != null && Request.QueryString["SMSTemplateId"] != null)
             {
-                SMSTemplateId = Request.QueryString["SMSTemplateId"].ToString().Replace("'", "''");
+                SMSTemplateId = Request.QueryString["SMSTemplateId"].Replace("'", "''");
                 strSMSMessage = FunciotnClassObj.ExecuteScalarString("SELECT Template_Text FROM Template_Master WHERE Template_Id = '" + SMSTemplateId + "'");
 
                 if (!string.IsNullOrEmpty(strSMSMessage))
                 {
-                    DataTable dt = FunciotnClassObj.GetData("SELECT [Branch_Name],[Contact_Person],[Branch_Address],[Branch_PhoneNo],[Branch_EmailId] FROM Branch_Master JOIN Process_" + strProcessId + "_Master ON Process_" + strProcessId + "_Master.Branch_Id = Branch_Master.Branch_Id WHERE Master_Id = '" + IsSuccessfull + "'");
+                    DataTable dt = FunciotnClassObj.GetData("SELECT [Branch_Name],[Contact_Person],[Branch_Address],[Branch_PhoneNo],[Branch_EmailId] FROM Branch_Master JOIN Process_" + strProcessId + "_Master ON Process_" + strProcessId + "_Master.Branch_Id = Branch_Master.Branch_Id WHERE Master_Id = '" + MasterId + "'");
 
                     if (dt.Rows.Count > 0)
                     {
@@ -208,13 +208,13 @@ public partial class SQLServer : System.Web.UI.Page
 
                     foreach (String BothStr in BothArray)
                     {
-                        String[] array = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
+                        String[] keyValue = Array.ConvertAll(BothStr.Split(new char[] { '=' }, 2), Server.UrlDecode);
 
-                        if (array.Length > 1)
+                        if (keyValue.Length > 1)
                         {
-                            if (array[0].ToString().ToUpper() != "MODULE" && array[0].ToString().ToUpper() != "ACTION" && array[0].ToString().ToUpper() != "USERNAME" && array[0].ToString().ToUpper() != "PASSWORD" && array[0].ToString().ToUpper() != "PHONENO" && array[0].ToString().ToUpper() != "CAMPAIGN" && array[0].ToString().ToUpper() != "PROCESS" && array[0].ToString().ToUpper() != "SETCALLBACK" && array[0].ToString().ToUpper() != "SENDAUTOSMS" && array[0].ToString().ToUpper() != "SMSTEMPLATEID" && array[0].ToString().ToUpper() != "ISFILEWISE")
+                            if (keyValue[0].ToUpper() != "MODULE" && keyValue[0].ToUpper() != "ACTION" && keyValue[0].ToUpper() != "USERNAME" && keyValue[0].ToUpper() != "PASSWORD" && keyValue[0].ToUpper() != "PHONENO" && keyValue[0].ToUpper() != "CAMPAIGN" && keyValue[0].ToUpper() != "PROCESS" && keyValue[0].ToUpper() != "SETCALLBACK" && keyValue[0].ToUpper() != "SENDAUTOSMS" && keyValue[0].ToUpper() != "SMSTEMPLATEID" && keyValue[0].ToUpper() != "ISFILEWISE")
                             {
-                                strSMSMessage = strSMSMessage.Replace("<<" + array[0].ToString().Replace(";", "").Replace("'", "") + ">>", array[1].ToString().Replace(";", "").Replace("'", ""));
+                                strSMSMessage = strSMSMessage.Replace("<<" + keyValue[0].Replace(";", "").Replace("'", "") + ">>", keyValue[1].Replace(";", "").Replace("'", ""));
                             }
                         }
                     }
