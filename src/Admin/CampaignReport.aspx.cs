@@ -377,14 +377,14 @@ public class CampaignReport : MyDataPage, IRequiresSessionState
     {
         get
         {
-            return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            return (global::System.Web.Profile.DefaultProfile)Context.Profile;
         }
     }
     protected ASP.global_asax ApplicationInstance
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return (ASP.global_asax)Context.ApplicationInstance;
         }
     }
 
