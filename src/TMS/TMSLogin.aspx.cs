@@ -88,9 +88,9 @@ public partial class TMS_TMSLogin : System.Web.UI.Page
                 }
             }
             HyperLink1.NavigateUrl = FunciotnClassObj.DevelopedByWebsite();
-            HyperLink1.Text = "Developed By " + FunciotnClassObj.DevelopedBy() + "";
+            HyperLink1.Text = "Developed By " + FunciotnClassObj.DevelopedBy();
             Company_Logo.ImageUrl = FunciotnClassObj.ExecuteScalarString("SELECT Company_Logo FROM Company_Setup");
-            this.Title = this.Title + FunciotnClassObj.SoftwareVersion() + " Developed By " + FunciotnClassObj.DevelopedBy() + " Registered To " + FunciotnClassObj.ExecuteScalarString("SELECT Company_Name FROM Company_Setup") + "";
+            this.Title = this.Title + FunciotnClassObj.SoftwareVersion() + " Developed By " + FunciotnClassObj.DevelopedBy() + " Registered To " + FunciotnClassObj.ExecuteScalarString("SELECT Company_Name FROM Company_Setup");
             ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "Script", "this.close();", true);
         }
     }
