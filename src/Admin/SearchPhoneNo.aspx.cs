@@ -39,7 +39,7 @@ public partial class SearchPhoneNo : MyDataPage
             dgvMasterTable.DataBind();
             dgvCampaignMaster.DataBind();
             dgvLogMaster.DataBind();
-            DataTable dtData = new DataTable();
+            DataTable dtData;
             if ((dtData = FunctionClassObj.GetData("SELECT * FROM Process_" + ddlProcessName.SelectedValue + "_Master WHERE Phone_No = '" + txtPhoneNo.Text.Replace("'", "''") + "' ORDER BY Master_Id")).Rows.Count > 0)
             {
                 lblMaster_Id.Text = dtData.Rows[0]["Master_Id"].ToString();
