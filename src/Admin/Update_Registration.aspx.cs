@@ -42,12 +42,12 @@ public partial class Update_Registration : System.Web.UI.Page
         {
             if (!IsPostBack)
             {
-                if (System.Convert.ToString((Request.QueryString["Error"])) == "ErrorValidatingSW")
+                if (System.Convert.ToString(Request.QueryString["Error"]) == "ErrorValidatingSW")
                 {
                     DisplayError("Error while validating Hardware Key with Software Key.Please contact Example Softwares for more details of error.");
                 }
 
-                if (System.Convert.ToString((Request.QueryString["Error"])) == "DemoCopyExpired")
+                if (System.Convert.ToString(Request.QueryString["Error"]) == "DemoCopyExpired")
                 {
                     DisplayError("Your DEMO Copy of Example WeBCRM software has been expired.Please get it registerd by Example Softwares to continuoue using this software.");
                 }
@@ -91,7 +91,7 @@ public partial class Update_Registration : System.Web.UI.Page
         catch (Exception ex)
         {
             ShowError.Visible = true;
-            ErrorMessage.Text = "Error : " + ex.Message.ToString();
+            ErrorMessage.Text = "Error : " + ex.Message;
         }
     }
 
@@ -166,7 +166,7 @@ public partial class Update_Registration : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            DisplayError("Error : " + ex.Message.ToString());
+            DisplayError("Error : " + ex.Message);
         }
         #endregion
 
@@ -191,7 +191,7 @@ public partial class Update_Registration : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            DisplayError("Error : " + ex.Message.ToString());
+            DisplayError("Error : " + ex.Message);
         }
         #endregion
 
