@@ -20,7 +20,7 @@ public partial class TrunkMonitoring : MyDataPage
             // labels receive the result.
             IsAuthenticatedUser(Path.GetFileName(System.Web.HttpContext.Current.Request.Url.AbsolutePath), Path.GetFileNameWithoutExtension(System.Web.HttpContext.Current.Request.Url.AbsolutePath), Convert.ToString(Session["UserId"]), ref lblAddRight, ref lblEditRight, ref lblDelRight);
             FunctionClassObj.ODBCBindDropDown(ref Trunk_Group, "SELECT Trunk_G,Trunk_G FROM Trunk_G ORDER BY 1");
-            FunctionClassObj.BindListBox(ref Process_Name, "SELECT Process.Pid,Process.Process_Name FROM Process_Rights JOIN Process ON Process.Pid = Process_Rights.Process_Id WHERE User_Id = '" + Convert.ToString(Session["UserID"].ToString()).Replace("'", "''") + "' AND View_Process = 'True' AND IsBackEnd = 0 AND IsClosed = 0 ORDER BY Process_Name");
+            FunctionClassObj.BindListBox(ref Process_Name, "SELECT Process.Pid,Process.Process_Name FROM Process_Rights JOIN Process ON Process.Pid = Process_Rights.Process_Id WHERE User_Id = '" + Session["UserID"].ToString().Replace("'", "''") + "' AND View_Process = 'True' AND IsBackEnd = 0 AND IsClosed = 0 ORDER BY Process_Name");
             ResetAll();
         }
         Title = Title + " " + FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Company_Name FROM Company_Setup");
@@ -30,17 +30,17 @@ public partial class TrunkMonitoring : MyDataPage
     {
         // Seeded with "0" so the IN list is never empty when nothing is picked; only ids that
         // parse as numbers are appended, e.g. picks 4 and 9 give "0,4,9".
-        string ProName = "0";
+        string ProcessIds = "0";
 
         for (int i = 0; i < Process_Name.Items.Count; i++)
         {
             long processId;
             if (Process_Name.Items[i].Selected && Process_Name.Items[i].Text != "--Select--" && long.TryParse(Process_Name.Items[i].Value, out processId))
             {
-                ProName += "," + processId.ToString();
+                ProcessIds += "," + processId.ToString();
             }
         }
-        FunctionClassObj.BindListBox(ref Campaign_Name, "SELECT Campaign_Id,Campaign_Name FROM Campaign_Master WHERE Status ='True' AND Process_Id IN (" + ProName + ") ORDER BY Campaign_Name");
+        FunctionClassObj.BindListBox(ref Campaign_Name, "SELECT Campaign_Id,Campaign_Name FROM Campaign_Master WHERE Status ='True' AND Process_Id IN (" + ProcessIds + ") ORDER BY Campaign_Name");
         Campaign_Name.SelectedIndex = 0;
     }
 
