@@ -10,7 +10,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
 {
     public Administrator_MasterPage Master
     {
-        get { return ((Administrator_MasterPage)this.Page.Master); }
+        get { return (Administrator_MasterPage)Page.Master; }
     }
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -21,15 +21,15 @@ public partial class Admin_AgentBreakMaster : MyDataPage
 
         if (!IsPostBack)
         {
-            base.IsAuthenticatedUser(System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath), System.IO.Path.GetFileNameWithoutExtension(HttpContext.Current.Request.Url.AbsolutePath), Convert.ToString(Session["UserId"]), ref lblAddRight, ref lblEditRight, ref lblDelRight);
-            base.GetData();
+            IsAuthenticatedUser(System.IO.Path.GetFileName(HttpContext.Current.Request.Url.AbsolutePath), System.IO.Path.GetFileNameWithoutExtension(HttpContext.Current.Request.Url.AbsolutePath), Convert.ToString(Session["UserId"]), ref lblAddRight, ref lblEditRight, ref lblDelRight);
+            GetData();
             DisplayData();
             if (dtMain.Rows.Count <= 0)
             {
                 lblMode.Text= "";
             }        
         }
-        this.Title = Title + " " + FunctionClassObj.ExecuteScalarString("SELECT Company_Name FROM Company_Setup");
+        Title = Title + " " + FunctionClassObj.ExecuteScalarString("SELECT Company_Name FROM Company_Setup");
         
         Master.registerpostback(printExcel);
         Master.registerpostback(printWord);
@@ -83,7 +83,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                 }
                 rowId = Convert.ToInt32(lblRowId.Text);
                 base.MyRefresh("Delete");
-                base.AddUserLog("PREDEFINED Name : " + Emergency_Name.Text + " Deleted.");
+                AddUserLog("PREDEFINED Name : " + Emergency_Name.Text + " Deleted.");
                 DisplayMessage("Record deleted successfully!!");
                 if (FunctionClassObj.ExecuteScalar("SELECT Count(Predefined_Id) FROM Predefined_No_Master ") == 0)
                 {
@@ -108,18 +108,18 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                 {
 
                     lblBreakId.Text= FunctionClassObj.ExecuteScalarString("INSERT INTO " + TableName + "(Predefined_Name,Phone_No) VALUES('" + Emergency_Name.Text.Trim().Replace("'", "''") + "','" + Phone_No.Text.Trim().Replace("'", "''") + "');SELECT SCOPE_IDENTITY()");               
-                    base.AddUserLog("Predefined Name : " + Emergency_Name.Text + " Added.");
+                    AddUserLog("Predefined Name : " + Emergency_Name.Text + " Added.");
                 }
                 else
                 {
                     FunctionClassObj.ExecuteCommand("UPDATE " + TableName + " SET Predefined_Name = '" + Emergency_Name.Text.Trim().Replace("'", "''") + "',Phone_No ='" + Phone_No.Text.Trim().Replace("'", "''") + "' WHERE Predefined_ID = " + lblBreakId.Text);                   
-                    base.AddUserLog("Predefined Name : " + Emergency_Name.Text + " Edited.");
+                    AddUserLog("Predefined Name : " + Emergency_Name.Text + " Edited.");
                 }
                 DisplayMessage("Record saved sucessfully!!");
                 currentPosition = FunctionClassObj.ExecuteScalar("SELECT row_no FROM (SELECT *,row_number() Over (Order By " + TableOrderBy + ") AS row_no FROM " + TableName + ") AS " + TableName + " WHERE Predefined_Id = " + FunctionClassObj.StringToInt(lblBreakId.Text));
                 lblCurrentPosition.Text = Convert.ToString(currentPosition);
                 lblMode.Text = "Edit";  
-                base.GetData();
+                GetData();
                 DisplayData();
                 break;
             case "Cancel":
@@ -245,7 +245,6 @@ public partial class Admin_AgentBreakMaster : MyDataPage
         try
         {
             string columnList = string.Empty;
-            int totalSearchCriteria = 0;
             for (int i = 0; i < ddSearch.Items.Count; i++)
             {
                 if (ddSearch.Items[i].Value != "--Select--")
@@ -254,7 +253,6 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                         columnList = ddSearch.Items[i].Value.Substring(1);
                     else
                         columnList = columnList + ", " + ddSearch.Items[i].Value.Substring(1);
-                    totalSearchCriteria = totalSearchCriteria + 1;
                 }
             }
             string strSearchQuery = "SELECT * FROM (SELECT row_number() OVER (ORDER BY " + TableOrderBy + ") SrNo, " + columnList + " FROM " + TableName + ") " + TableName;
@@ -279,7 +277,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
                     strSearchQuery = strSearchQuery + " Like '%" + txtSearch.Text.Trim().Replace("'", "") + "%' ";
                 else
                     strSearchQuery = strSearchQuery + Search_Opr1.SelectedValue + " '" + txtSearch.Text.Trim().Replace("'", "") + "' ";
-                if (ddSearch1.SelectedValue.ToString() != "--Select--")
+                if (ddSearch1.SelectedValue != "--Select--")
                 {
                     strSearchQuery = strSearchQuery + RadioButtonList1.SelectedValue + " " + ddSearch1.SelectedValue.Substring(1);
                     if (ddSearch1.SelectedValue.Substring(0, 1) == "n")
@@ -348,7 +346,7 @@ public partial class Admin_AgentBreakMaster : MyDataPage
         System.IO.StringWriter stringWrite = new System.IO.StringWriter();
         System.Web.UI.HtmlTextWriter htmlWrite = new System.Web.UI.HtmlTextWriter(stringWrite);
         dgvSearchGrid.RenderControl(htmlWrite);
-        this.Session["PrintMe"] = stringWrite.ToString();
+        Session["PrintMe"] = stringWrite.ToString();
         ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "", "PrintOpen()", true);
     }
     protected void printExcel_Click(object sender, ImageClickEventArgs e)
