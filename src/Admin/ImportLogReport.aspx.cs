@@ -44,13 +44,13 @@ public class ImportLogReport : MyDataPage, System.Web.SessionState.IRequiresSess
         #region SafeTypedAccessors
         protected new System.Web.Profile.DefaultProfile Profile {
             get {
-                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+                return (System.Web.Profile.DefaultProfile)Context.Profile;
             }
         }
 
         protected new ASP.global_asax ApplicationInstance {
             get {
-                return ((ASP.global_asax)(this.Context.ApplicationInstance));
+                return (ASP.global_asax)Context.ApplicationInstance;
             }
         }
 
