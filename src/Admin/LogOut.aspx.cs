@@ -23,7 +23,7 @@ public partial class LogOut : System.Web.UI.Page
                     Session["Agent_Name"] = null;
                     // The row is matched on the client's remote address and the session's
                     // extension, so it must run before the session is abandoned.
-                    objFun.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = NULL,Campaign_Id = NULL,Caller_Id = NULL,Called_No = NULL,Log_In_Time = NULL,Break_Name = NULL WHERE Computer_Name = '" + Request.ServerVariables["remote_addr"].ToString().Replace("'", "''") + "' AND Extention_No ='" + Convert.ToString(Session["Extention_No"]).Replace("'", "''") + "'");
+                    objFun.ExecuteCommand("UPDATE Admin_Extention_Master SET Agent_Name = NULL,Campaign_Id = NULL,Caller_Id = NULL,Called_No = NULL,Log_In_Time = NULL,Break_Name = NULL WHERE Computer_Name = '" + Request.ServerVariables["remote_addr"].Replace("'", "''") + "' AND Extention_No ='" + Convert.ToString(Session["Extention_No"]).Replace("'", "''") + "'");
                 }
                 catch
                 {
