@@ -11,7 +11,6 @@ public partial class Admin_ListLogStatus : System.Web.UI.Page
 {
     FunciotnClass FunctionClassObj = new FunciotnClass();
     DataTable dtTemp = new DataTable();
-    Random rnd = new Random();
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -21,10 +20,10 @@ public partial class Admin_ListLogStatus : System.Web.UI.Page
             {
                 if (Request.QueryString["Process"] != null)
                 {
-                    Title = Request.QueryString["Process"].ToString();
+                    Title = Request.QueryString["Process"];
                     Title = Title + " : List Log Status";
                 }
-                FunctionClassObj.BindListBox(ref San_FileName, "SELECT DISTINCT t1.File_Id,File_Name FROM File_Master t1 JOIN Campaign_" + SafeIdentifier(Request.QueryString["ProcessId"].ToString()) + "_Mapping C1 ON t1.File_id = c1.File_Id WHERE File_Name IS NOT NULL AND Mark_For_Deletion = 0 AND C1.Campaign_Id IN(" + Convert.ToString(Session["CampaignId"]) + ") ORDER BY File_Name ");
+                FunctionClassObj.BindListBox(ref San_FileName, "SELECT DISTINCT t1.File_Id,File_Name FROM File_Master t1 JOIN Campaign_" + SafeIdentifier(Request.QueryString["ProcessId"]) + "_Mapping C1 ON t1.File_id = c1.File_Id WHERE File_Name IS NOT NULL AND Mark_For_Deletion = 0 AND C1.Campaign_Id IN(" + Convert.ToString(Session["CampaignId"]) + ") ORDER BY File_Name ");
                 // Starts at 1, so the first list item is never preselected.
                 for (int i = 1; San_FileName.Items.Count > i; i++)
                 {
@@ -58,7 +57,7 @@ public partial class Admin_ListLogStatus : System.Web.UI.Page
                     "SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND Disposition is  NULL AND Hangup_Cause IS NULL) THEN 1 ELSE 0 END) FreshNumber, " +
                     "SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NOT NULL AND Last_Call_Time IS NOT NULL) THEN 1 ELSE 0 END) Resheduled, " +
                     "SUM(CASE WHEN (Dialed = 0 AND Call_Again_Time IS NULL AND (Disposition is NOT NULL OR Hangup_Cause IS NOT NULL)) THEN 1 ELSE 0 END) CallAgain " +
-                    " FROM File_Master JOIN Campaign_" + SafeIdentifier(Request.QueryString["ProcessId"].ToString()) + "_Mapping C1 ON C1.File_id = File_Master.File_Id " +
+                    " FROM File_Master JOIN Campaign_" + SafeIdentifier(Request.QueryString["ProcessId"]) + "_Mapping C1 ON C1.File_id = File_Master.File_Id " +
                     "JOIN Campaign_Master ON Campaign_Master.Campaign_Id = C1.Campaign_Id WHERE File_Master.isActive = 1 AND Status = 1 AND Mark_For_Deletion = 0 AND C1.Campaign_Id IN(" + Convert.ToString(Session["CampaignId"]) + ")";
     }
 
@@ -81,33 +80,33 @@ public partial class Admin_ListLogStatus : System.Web.UI.Page
 
     protected void Timer1_Tick(object sender, EventArgs e)
     {
-        string SrNo = string.Empty;
+        string FileCondition = string.Empty;
         for (int i = 0; San_FileName.Items.Count > i; i++)
         {
             if (San_FileName.Items[i].Selected == true)
             {
-                if (string.IsNullOrEmpty(SrNo))
+                if (string.IsNullOrEmpty(FileCondition))
                 {
                     // Quotes are doubled so a file name containing an apostrophe stays one SQL
                     // string literal.
-                    SrNo += " AND (File_Name ='" + San_FileName.Items[i].Text.Replace("'", "''") + "'";
+                    FileCondition += " AND (File_Name ='" + San_FileName.Items[i].Text.Replace("'", "''") + "'";
                 }
                 else
                 {
-                    SrNo += " OR File_Name ='" + San_FileName.Items[i].Text.Replace("'", "''") + "'";
+                    FileCondition += " OR File_Name ='" + San_FileName.Items[i].Text.Replace("'", "''") + "'";
                 }
             }
         }
         // Closes the parenthesis opened with the first selected file; with nothing selected no
         // filter is added and every file of the campaigns is counted.
-        if (!string.IsNullOrEmpty(SrNo))
+        if (!string.IsNullOrEmpty(FileCondition))
         {
-            SrNo += " )";
+            FileCondition += " )";
         }
         // WITH CUBE adds a grand-total row whose File_Name is NULL; mapping NULL to 'zzzzzzzzzz'
         // sorts that total row last. The closing ") AS t1" ends the inner SELECT opened in
         // BuildStatusQuery, so its GROUP BY must come after the file filter.
-        dtTemp = FunctionClassObj.GetData(BuildStatusQuery() + SrNo + " GROUP BY File_Name WITH CUBE) AS t1 ORDER BY CASE WHEN File_Name IS NULL THEN 'zzzzzzzzzz' ELSE File_Name END");
+        dtTemp = FunctionClassObj.GetData(BuildStatusQuery() + FileCondition + " GROUP BY File_Name WITH CUBE) AS t1 ORDER BY CASE WHEN File_Name IS NULL THEN 'zzzzzzzzzz' ELSE File_Name END");
         if (dtTemp.Rows.Count > 0)
         {
             gvCampaign.DataSource = dtTemp;
