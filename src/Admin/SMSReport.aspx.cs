@@ -9,7 +9,6 @@ using System.Data;
 public partial class SMSReport : MyDataPage
 {
     public string sqlString = "";
-    FunciotnClass FunciotnClassObj = new FunciotnClass();
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -80,7 +79,7 @@ public partial class SMSReport : MyDataPage
     protected void gvSMS_SelectedIndexChanging(object sender, GridViewSelectEventArgs e)
     {
         int index = e.NewSelectedIndex;
-        string val = gvSMS.Rows[index].Cells[1].Text.ToString();
+        string val = gvSMS.Rows[index].Cells[1].Text;
         Response.Write(val);
 
     }
@@ -95,7 +94,7 @@ public partial class SMSReport : MyDataPage
     }
     protected void lnkDeliveryStatus_Click(object sender, EventArgs e)
     {
-        DataTable dt = FunciotnClassObj.GetData("SELECT Log_Id,Process_Name,SMS_Log.Pid,Log_Date,Phone_No,Delivery_Status,SMS_LOG.User_Name,SMS_Message FROM SMS_Log JOIN Process ON SMS_Log.Pid = Process.Pid WHERE Log_Id = " + ((LinkButton)sender).CommandArgument + "");
+        DataTable dt = FunctionClassObj.GetData("SELECT Log_Id,Process_Name,SMS_Log.Pid,Log_Date,Phone_No,Delivery_Status,SMS_LOG.User_Name,SMS_Message FROM SMS_Log JOIN Process ON SMS_Log.Pid = Process.Pid WHERE Log_Id = " + ((LinkButton)sender).CommandArgument);
 
         if (dt.Rows.Count > 0)
         {
@@ -104,7 +103,7 @@ public partial class SMSReport : MyDataPage
             lblPhoneNo.Text = dt.Rows[0]["Phone_No"].ToString();
             lblUserName.Text = dt.Rows[0]["User_Name"].ToString();
             lblDate.Text = dt.Rows[0]["Log_Date"].ToString();
-            lblBranch.Text = FunciotnClassObj.ExecuteScalarString("SELECT Branch_Name FROM Process_" + dt.Rows[0]["PId"].ToString() + "_Master JOIN Branch_Master ON Process_" + dt.Rows[0]["PId"].ToString() + "_Master.Branch_Id = Branch_Master.Branch_Id WHERE Phone_No = '" + dt.Rows[0]["Phone_No"].ToString() + "'");
+            lblBranch.Text = FunctionClassObj.ExecuteScalarString("SELECT Branch_Name FROM Process_" + dt.Rows[0]["PId"].ToString() + "_Master JOIN Branch_Master ON Process_" + dt.Rows[0]["PId"].ToString() + "_Master.Branch_Id = Branch_Master.Branch_Id WHERE Phone_No = '" + dt.Rows[0]["Phone_No"].ToString() + "'");
             lblDeliveryStatus.Text = dt.Rows[0]["Delivery_Status"].ToString();
             lblMessage.Text = dt.Rows[0]["SMS_Message"].ToString();
         }
@@ -189,7 +188,7 @@ public partial class SMSReport : MyDataPage
         }
         else if (rdoReportType.SelectedValue == "Details")
         {
-            sqlString = "SELECT Row_Number() over (order by Log_Date) SrNo,Convert(Varchar,Log_Date,13) SMS_Date,SMS_Log.Phone_No Phone_No,SMS_Message SMS,Delivery_Status,User_Name FROM SMS_Log LEFT JOIN Process_" + Process_Name.SelectedValue + "_Master ON Process_" + Process_Name.SelectedValue + "_Master.Phone_No = SMS_Log.Phone_No LEFT JOIN Branch_Master ON Process_" + Process_Name.SelectedValue + "_Master.Branch_Id = Branch_Master.Branch_Id  WHERE 1 = 1 " + searchQuery + "";
+            sqlString = "SELECT Row_Number() over (order by Log_Date) SrNo,Convert(Varchar,Log_Date,13) SMS_Date,SMS_Log.Phone_No Phone_No,SMS_Message SMS,Delivery_Status,User_Name FROM SMS_Log LEFT JOIN Process_" + Process_Name.SelectedValue + "_Master ON Process_" + Process_Name.SelectedValue + "_Master.Phone_No = SMS_Log.Phone_No LEFT JOIN Branch_Master ON Process_" + Process_Name.SelectedValue + "_Master.Branch_Id = Branch_Master.Branch_Id  WHERE 1 = 1 " + searchQuery;
         }
         else
         {
@@ -230,9 +229,9 @@ public partial class SMSReport : MyDataPage
             CheckBox chkRow = (gvOutboxSMS.Rows[i].Cells[0].FindControl("CheckBox1") as CheckBox);
             if (chkRow.Checked)
             {
-                string SMSMessage = FunciotnClassObj.ExecuteScalarString("SELECT SMS_Message FROM SMS_Log WHERE Log_Id = '" + chkRow.Text + "'");
-                string sendResponse = FunciotnClassObj.SendSMS(FunciotnClassObj.ExecuteScalarString("SELECT TOP 1 Authentication_String FROM Company_Setup"), gvOutboxSMS.Rows[i].Cells[1].Text.Trim(), SMSMessage);
-                FunciotnClassObj.generateSMSLog(gvOutboxSMS.Rows[i].Cells[1].Text.Trim(), SMSMessage, sendResponse, Convert.ToString(Session["UserName"]), FunciotnClassObj.ExecuteScalarString("SELECT Pid FROM SMS_Log WHERE Log_Id = '" + chkRow.Text + "'"));
+                string SMSMessage = FunctionClassObj.ExecuteScalarString("SELECT SMS_Message FROM SMS_Log WHERE Log_Id = '" + chkRow.Text + "'");
+                string sendResponse = FunctionClassObj.SendSMS(FunctionClassObj.ExecuteScalarString("SELECT TOP 1 Authentication_String FROM Company_Setup"), gvOutboxSMS.Rows[i].Cells[1].Text.Trim(), SMSMessage);
+                FunctionClassObj.generateSMSLog(gvOutboxSMS.Rows[i].Cells[1].Text.Trim(), SMSMessage, sendResponse, Convert.ToString(Session["UserName"]), FunctionClassObj.ExecuteScalarString("SELECT Pid FROM SMS_Log WHERE Log_Id = '" + chkRow.Text + "'"));
             }
         }
         Response.Redirect("SMSReport.aspx?Active=" + TabContainer1.ActiveTabIndex);
@@ -255,7 +254,7 @@ public partial class SMSReport : MyDataPage
 
         sqlString = sqlString + " ORDER BY Log_Id DESC";
 
-        dtTemp = FunciotnClassObj.GetData(sqlString);
+        dtTemp = FunctionClassObj.GetData(sqlString);
 
         gvSMS.DataSource = dtTemp;
         gvSMS.DataBind();
@@ -288,7 +287,7 @@ public partial class SMSReport : MyDataPage
 
         sqlString = sqlString + "ORDER BY Log_Id DESC";
 
-        dtTemp = FunciotnClassObj.GetData(sqlString);
+        dtTemp = FunctionClassObj.GetData(sqlString);
 
         gvSentSMS.DataSource = dtTemp;
         gvSentSMS.DataBind();
@@ -321,7 +320,7 @@ public partial class SMSReport : MyDataPage
 
         sqlString = sqlString + "ORDER BY Log_Id DESC";
 
-        dtTemp = FunciotnClassObj.GetData(sqlString);
+        dtTemp = FunctionClassObj.GetData(sqlString);
 
         gvOutboxSMS.DataSource = dtTemp;
         gvOutboxSMS.DataBind();
